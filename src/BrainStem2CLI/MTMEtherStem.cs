@@ -1,0 +1,122 @@
+using System;
+using bs = Jalrevan.BrainStem;
+namespace Jalrevan.BrainStem2CLI
+{
+public partial class MTMEtherStem : IDisposable
+{
+    private ModuleClass m_module;
+    private AppClass[] m_app;
+    private ClockClass m_clock;
+    private DigitalClass[] m_digital;
+    private I2CClass[] m_i2c;
+    private PointerClass[] m_pointer;
+    private RCServoClass[] m_servo;
+    private SignalClass[] m_signal;
+    private SystemClass m_system;
+    private StoreClass[] m_store;
+    private TimerClass[] m_timer;
+    /// <summary>
+    /// Native object that every part wrapper below points into. The wrappers hold raw addresses
+    /// inside it, so they are valid only while this object lives.
+    /// </summary>
+    private unsafe aMTMEtherStem* _aMTMEtherStem;
+
+    public ModuleClass module    {      get {return m_module;}      set {m_module = value;}    }
+    public AppClass[] app    {      get {return m_app;}      set {m_app = value;}    }
+    public ClockClass clock    {      get {return m_clock;}      set {m_clock = value;}    }
+    public DigitalClass[] digital    {      get {return m_digital;}      set {m_digital = value;}    }
+    public I2CClass[] i2c    {      get {return m_i2c;}      set {m_i2c = value;}    }
+    public PointerClass[] pointer    {      get {return m_pointer;}      set {m_pointer = value;}    }
+    public RCServoClass[] servo    {      get {return m_servo;}      set {m_servo = value;}    }
+    public SignalClass[] signal    {      get {return m_signal;}      set {m_signal = value;}    }
+    public SystemClass system    {      get {return m_system;}      set {m_system = value;}    }
+    public StoreClass[] store    {      get {return m_store;}      set {m_store = value;}    }
+    public TimerClass[] timer    {      get {return m_timer;}      set {m_timer = value;}    }
+
+    /// <summary>
+    /// Builds one wrapper per part at a fixed byte offset from the native object. The blocks are
+    /// packed back to back: apps 44..76, clock 76, digital 84..204, I2C 204..228, pointer 228..260,
+    /// servo 260..324, signal 324..364, store 364..388, system 388, timer 396..460. Changing a
+    /// count or stride moves every later block.
+    /// </summary>
+    private unsafe void init()
+    {
+            // Module sits at offset zero, so the object's own address is also its module address.
+            m_module = new ModuleClass((bs.Module*)_aMTMEtherStem);
+                m_app = new AppClass[4];
+            for(int ___ind0_app=0; ___ind0_app < m_app.Length; ___ind0_app++)
+            {
+                m_app[___ind0_app] = new AppClass((bs.AppClass*)((byte*)_aMTMEtherStem + 44 + ___ind0_app * 8));
+            }
+            m_clock = new ClockClass((bs.ClockClass*)((byte*)_aMTMEtherStem + 76));
+                m_digital = new DigitalClass[15];
+            for(int ___ind0_digital=0; ___ind0_digital < m_digital.Length; ___ind0_digital++)
+            {
+                // Fifteen 8-byte slots. digital[14] starts at 84 + 14*8 = 196 and ends at 204,
+                // where I2C begins.
+                m_digital[___ind0_digital] = new DigitalClass((bs.DigitalClass*)((byte*)_aMTMEtherStem + 84 + ___ind0_digital * 8));
+            }
+                m_i2c = new I2CClass[2];
+            for(int ___ind0_i2c=0; ___ind0_i2c < m_i2c.Length; ___ind0_i2c++)
+            {
+                // I2C entries are 12 bytes apart, not 8, so bus 1 starts at 216.
+                m_i2c[___ind0_i2c] = new I2CClass((bs.I2CClass*)((byte*)_aMTMEtherStem + 204 + ___ind0_i2c * 12));
+            }
+                m_pointer = new PointerClass[4];
+            for(int ___ind0_pointer=0; ___ind0_pointer < m_pointer.Length; ___ind0_pointer++)
+            {
+                m_pointer[___ind0_pointer] = new PointerClass((bs.PointerClass*)((byte*)_aMTMEtherStem + 228 + ___ind0_pointer * 8));
+            }
+                m_servo = new RCServoClass[8];
+            for(int ___ind0_servo=0; ___ind0_servo < m_servo.Length; ___ind0_servo++)
+            {
+                m_servo[___ind0_servo] = new RCServoClass((bs.RCServoClass*)((byte*)_aMTMEtherStem + 260 + ___ind0_servo * 8));
+            }
+                m_signal = new SignalClass[5];
+            for(int ___ind0_signal=0; ___ind0_signal < m_signal.Length; ___ind0_signal++)
+            {
+                m_signal[___ind0_signal] = new SignalClass((bs.SignalClass*)((byte*)_aMTMEtherStem + 324 + ___ind0_signal * 8));
+            }
+            m_system = new SystemClass((bs.SystemClass*)((byte*)_aMTMEtherStem + 388));
+                m_store = new StoreClass[3];
+            for(int ___ind0_store=0; ___ind0_store < m_store.Length; ___ind0_store++)
+            {
+                m_store[___ind0_store] = new StoreClass((bs.StoreClass*)((byte*)_aMTMEtherStem + 364 + ___ind0_store * 8));
+            }
+                m_timer = new TimerClass[8];
+            for(int ___ind0_timer=0; ___ind0_timer < m_timer.Length; ___ind0_timer++)
+            {
+                m_timer[___ind0_timer] = new TimerClass((bs.TimerClass*)((byte*)_aMTMEtherStem + 396 + ___ind0_timer * 8));
+            }
+    }
+
+    /// <summary>
+    /// Lets this method observe corrupted-state exceptions, such as access violations from native
+    /// code.
+    /// </summary>
+    [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+    protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+    {
+        // Dispose() passes true and gets DestroyInstance. A false caller gets FinalizeInstance
+        // instead.
+        if ((A_0))
+        {
+            {
+                DestroyInstance();
+            }
+        }
+        else
+        {
+            FinalizeInstance();
+        }
+    }
+    public void Dispose()
+    {
+        Dispose(true);
+        System.GC.SuppressFinalize(this);
+        // Keeps this object reachable until SuppressFinalize has run, so its finalizer cannot
+        // start mid-dispose.
+        GC.KeepAlive(this);
+    }
+}
+}

@@ -1,0 +1,114 @@
+using System;
+using bs = Jalrevan.BrainStem;
+namespace Jalrevan.BrainStem2CLI
+{
+public partial class MTMPM1 : IDisposable
+{
+    private ModuleClass m_module;
+    private AppClass[] m_app;
+    private DigitalClass[] m_digital;
+    private I2CClass[] m_i2c;
+    private PointerClass[] m_pointer;
+    private RailClass[] m_rail;
+    private StoreClass[] m_store;
+    private SystemClass m_system;
+    private TemperatureClass m_temperature;
+    private TimerClass[] m_timer;
+    /// <summary>
+    /// Native object that every part wrapper points into. The wrappers are valid only while it
+    /// lives.
+    /// </summary>
+    private unsafe aMTMPM1* _aMTMPM1;
+
+    public ModuleClass module    {      get {return m_module;}      set {m_module = value;}    }
+    public AppClass[] app    {      get {return m_app;}      set {m_app = value;}    }
+    public DigitalClass[] digital    {      get {return m_digital;}      set {m_digital = value;}    }
+    public I2CClass[] i2c    {      get {return m_i2c;}      set {m_i2c = value;}    }
+    public PointerClass[] pointer    {      get {return m_pointer;}      set {m_pointer = value;}    }
+    public RailClass[] rail    {      get {return m_rail;}      set {m_rail = value;}    }
+    public StoreClass[] store    {      get {return m_store;}      set {m_store = value;}    }
+    public SystemClass system    {      get {return m_system;}      set {m_system = value;}    }
+    public TemperatureClass temperature    {      get {return m_temperature;}      set {m_temperature = value;}    }
+    public TimerClass[] timer    {      get {return m_timer;}      set {m_timer = value;}    }
+
+    /// <summary>
+    /// Offsets follow the native layout: apps 12..44, digital 44..60, I2C 60..72, pointer 72..104,
+    /// rail 104..120, store 120..136, system 136, temperature 144, timer 152..216. Resizing a block
+    /// shifts every later one.
+    /// </summary>
+    private unsafe void init()
+    {
+            // Module sits at offset zero, so the object's own address is also its module address.
+            m_module = new ModuleClass((bs.Module*)_aMTMPM1);
+                m_app = new AppClass[4];
+            for(int ___ind0_app=0; ___ind0_app < m_app.Length; ___ind0_app++)
+            {
+                m_app[___ind0_app] = new AppClass((bs.AppClass*)((byte*)_aMTMPM1 + 12 + ___ind0_app * 8));
+            }
+                m_digital = new DigitalClass[2];
+            for(int ___ind0_digital=0; ___ind0_digital < m_digital.Length; ___ind0_digital++)
+            {
+                m_digital[___ind0_digital] = new DigitalClass((bs.DigitalClass*)((byte*)_aMTMPM1 + 44 + ___ind0_digital * 8));
+            }
+                m_i2c = new I2CClass[1];
+            for(int ___ind0_i2c=0; ___ind0_i2c < m_i2c.Length; ___ind0_i2c++)
+            {
+                // One I2C slot 12 bytes wide, 60..72, instead of the usual 8.
+                m_i2c[___ind0_i2c] = new I2CClass((bs.I2CClass*)((byte*)_aMTMPM1 + 60 + ___ind0_i2c * 12));
+            }
+                m_pointer = new PointerClass[4];
+            for(int ___ind0_pointer=0; ___ind0_pointer < m_pointer.Length; ___ind0_pointer++)
+            {
+                m_pointer[___ind0_pointer] = new PointerClass((bs.PointerClass*)((byte*)_aMTMPM1 + 72 + ___ind0_pointer * 8));
+            }
+                m_rail = new RailClass[2];
+            for(int ___ind0_rail=0; ___ind0_rail < m_rail.Length; ___ind0_rail++)
+            {
+                m_rail[___ind0_rail] = new RailClass((bs.RailClass*)((byte*)_aMTMPM1 + 104 + ___ind0_rail * 8));
+            }
+            m_system = new SystemClass((bs.SystemClass*)((byte*)_aMTMPM1 + 136));
+                m_store = new StoreClass[2];
+            for(int ___ind0_store=0; ___ind0_store < m_store.Length; ___ind0_store++)
+            {
+                // Stores are built after system but sit before it. store[1] is at 120 + 8 = 128
+                // and ends at 136.
+                m_store[___ind0_store] = new StoreClass((bs.StoreClass*)((byte*)_aMTMPM1 + 120 + ___ind0_store * 8));
+            }
+            m_temperature = new TemperatureClass((bs.TemperatureClass*)((byte*)_aMTMPM1 + 144));
+                m_timer = new TimerClass[8];
+            for(int ___ind0_timer=0; ___ind0_timer < m_timer.Length; ___ind0_timer++)
+            {
+                m_timer[___ind0_timer] = new TimerClass((bs.TimerClass*)((byte*)_aMTMPM1 + 152 + ___ind0_timer * 8));
+            }
+    }
+
+    /// <summary>
+    /// Lets this method observe corrupted-state exceptions, such as access violations from native
+    /// code.
+    /// </summary>
+    [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+    protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+    {
+        // Dispose() passes true and gets DestroyInstance. A false caller gets FinalizeInstance
+        // instead.
+        if ((A_0))
+        {
+            {
+                DestroyInstance();
+            }
+        }
+        else
+        {
+            FinalizeInstance();
+        }
+    }
+    public void Dispose()
+    {
+        Dispose(true);
+        System.GC.SuppressFinalize(this);
+        // Keeps this object reachable until SuppressFinalize has run, so its finalizer cannot
+        // start mid-dispose.
+        GC.KeepAlive(this);
+    }
+}
+}

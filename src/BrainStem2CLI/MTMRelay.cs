@@ -1,0 +1,232 @@
+using System;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+
+namespace Jalrevan.BrainStem2CLI
+{
+	public partial class MTMRelay:IDisposable
+	{
+		private ModuleClass _module;
+
+		private AppClass[] _app;
+
+		private DigitalClass[] _digital;
+
+		private I2CClass[] _i2c;
+
+		private PointerClass[] _pointer;
+
+		private RelayClass[] _relay;
+
+		private StoreClass[] _store;
+
+		private SystemClass _system;
+
+		private TimerClass[] _timer;
+
+		private unsafe aMTMRelay* _aMTMRelay;
+
+		public ModuleClass module
+		{
+			get
+			{
+				return _module;
+			}
+			set
+			{
+				_module = value;
+			}
+		}
+
+		public AppClass[] app
+		{
+			get
+			{
+				return _app;
+			}
+			set
+			{
+				_app = value;
+			}
+		}
+
+		public DigitalClass[] digital
+		{
+			get
+			{
+				return _digital;
+			}
+			set
+			{
+				_digital = value;
+			}
+		}
+
+		public I2CClass[] i2c
+		{
+			get
+			{
+				return _i2c;
+			}
+			set
+			{
+				_i2c = value;
+			}
+		}
+
+		public PointerClass[] pointer
+		{
+			get
+			{
+				return _pointer;
+			}
+			set
+			{
+				_pointer = value;
+			}
+		}
+
+		public RelayClass[] relay
+		{
+			get
+			{
+				return _relay;
+			}
+			set
+			{
+				_relay = value;
+			}
+		}
+
+		public StoreClass[] store
+		{
+			get
+			{
+				return _store;
+			}
+			set
+			{
+				_store = value;
+			}
+		}
+
+		public SystemClass system
+		{
+			get
+			{
+				return _system;
+			}
+			set
+			{
+				_system = value;
+			}
+		}
+
+		public TimerClass[] timer
+		{
+			get
+			{
+				return _timer;
+			}
+			set
+			{
+				_timer = value;
+			}
+		}
+
+		/// <summary>
+		/// Each part gets a wrapper pointing at a fixed byte offset inside the native object.
+		/// Offsets and strides must match the native layout exactly, and the wrappers stay valid
+		/// only while _aMTMRelay does.
+		/// </summary>
+		private unsafe void init()
+		{
+			_module = new ModuleClass((Jalrevan.BrainStem.Module*)_aMTMRelay);
+			_app = new AppClass[4];
+			for (int i = 0; i < _app.Length; i++)
+			{
+				// Four apps, 8 bytes apart, at offsets 12, 20, 28 and 36.
+				AppClass app = new AppClass((Jalrevan.BrainStem.AppClass*)(i * 8 + (nint)_aMTMRelay + 12));
+				_app[i] = app;
+			}
+			_digital = new DigitalClass[4];
+			for (int j = 0; j < _digital.Length; j++)
+			{
+				// Digital pins sit at 44, 52, 60 and 68.
+				DigitalClass digital = new DigitalClass((Jalrevan.BrainStem.DigitalClass*)(j * 8 + (nint)_aMTMRelay + 44));
+				_digital[j] = digital;
+			}
+			_i2c = new I2CClass[1];
+			int i2cIndex = 0;
+			if (0 < _i2c.Length)
+			{
+				int i2cOffset;
+				for (i2cOffset = 0; i2cIndex < _i2c.Length; i2cIndex = i2cIndex + 1, i2cOffset = i2cOffset + 12)
+				{
+					// One I2C bus at offset 76; the 12-byte stride matters only if the array
+					// grows.
+					I2CClass i2C = new I2CClass((Jalrevan.BrainStem.I2CClass*)((nint)i2cOffset + (nint)_aMTMRelay + 76));
+					_i2c[i2cIndex] = i2C;
+				}
+			}
+			_pointer = new PointerClass[4];
+			int pointerIndex = 0;
+			if (0 < _pointer.Length)
+			{
+				int pointerOffset;
+				// Pointers sit at 88, 96, 104 and 112.
+				for (pointerOffset = 88; pointerIndex < _pointer.Length; pointerIndex = pointerIndex + 1, pointerOffset = pointerOffset + 8)
+				{
+					PointerClass pointer = new PointerClass((Jalrevan.BrainStem.PointerClass*)((nint)pointerOffset + (nint)_aMTMRelay));
+					_pointer[pointerIndex] = pointer;
+				}
+			}
+			// System sits at 168, between the stores at 152 and 160 and the timers.
+			_system = new SystemClass((Jalrevan.BrainStem.SystemClass*)((nint)_aMTMRelay + 168));
+			_store = new StoreClass[2];
+			int storeIndex = 0;
+			if (0 < _store.Length)
+			{
+				int storeOffset;
+				for (storeOffset = 152; storeIndex < _store.Length; storeIndex = storeIndex + 1, storeOffset = storeOffset + 8)
+				{
+					StoreClass store = new StoreClass((Jalrevan.BrainStem.StoreClass*)((nint)storeOffset + (nint)_aMTMRelay));
+					_store[storeIndex] = store;
+				}
+			}
+			_timer = new TimerClass[8];
+			int timerIndex = 0;
+			if (0 < _timer.Length)
+			{
+				int timerOffset;
+				// Eight timers, from 176 to 232.
+				for (timerOffset = 176; timerIndex < _timer.Length; timerIndex = timerIndex + 1, timerOffset = timerOffset + 8)
+				{
+					TimerClass timer = new TimerClass((Jalrevan.BrainStem.TimerClass*)((nint)timerOffset + (nint)_aMTMRelay));
+					_timer[timerIndex] = timer;
+				}
+			}
+		}
+
+		[HandleProcessCorruptedStateExceptions]
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			// Exactly one of cfd or cfe runs per call, never both.
+			if (disposing)
+			{
+				cfd();
+				return;
+			}
+			cfe();
+		}
+
+		public void Dispose()
+		{
+			Dispose(true);
+			GC.SuppressFinalize(this);
+			// Keeps this object reachable until the release and SuppressFinalize finish, so the
+			// finalizer cannot run meanwhile.
+			GC.KeepAlive(this);
+		}
+	}
+}

@@ -1,0 +1,535 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+using Jalrevan.BrainStem;
+
+namespace Jalrevan.BrainStem2CLI
+{
+	public partial class USBSystemClass : EntityClass
+	{
+		/// <summary>
+		/// Handle of the native entity; nothing shown here reads it after construction.
+		/// </summary>
+		private unsafe Jalrevan.BrainStem.USBSystemClass* _pEntity;
+
+		/// <summary>
+		/// Native entity that every setter below passes to the hub layer.
+		/// </summary>
+		private unsafe Jalrevan.BrainStem.USBSystemClass* _rEntity;
+
+		/// <summary>
+		/// Binds the native entity to the module's native object and index before the base class
+		/// records entity type 38 and the same index.
+		/// </summary>
+		public unsafe void init(ModuleClass module, byte index)
+		{
+			Jalrevan.BrainStem.USBSystemClass* value = _rEntity;
+			global::Jalrevan.BrainStem.Module* modulePtr = module.getModule();
+			global::Module1.bwn(value, modulePtr, index);
+			init(module, 38, index);
+		}
+
+		public unsafe aErr setUpstream(byte port)
+		{
+			// GC.KeepAlive after the call keeps this wrapper reachable until the native call
+			// returns, so finalization cannot release _rEntity mid-call.
+			global::aErr val = global::Module1.bwp(_rEntity, port);
+			GC.KeepAlive(this);
+			// The native error code is cast straight across, so both aErr enums must keep the same
+			// numeric values.
+			return (aErr)val;
+		}
+
+		public unsafe aErr setEnumerationDelay(uint msDelay)
+		{
+			global::aErr val = global::Module1.bwr(_rEntity, msDelay);
+			GC.KeepAlive(this);
+			return (aErr)val;
+		}
+
+		public unsafe aErr setEnabledList(uint enabledList)
+		{
+			global::aErr val = global::Module1.bwu(_rEntity, enabledList);
+			GC.KeepAlive(this);
+			return (aErr)val;
+		}
+
+		public unsafe aErr setPowerBehavior(byte behavior)
+		{
+			global::aErr val = global::Module1.bwz(_rEntity, behavior);
+			GC.KeepAlive(this);
+			return (aErr)val;
+		}
+
+		public unsafe aErr setDataRoleBehavior(byte behavior)
+		{
+			global::aErr val = global::Module1.bxd(_rEntity, behavior);
+			GC.KeepAlive(this);
+			return (aErr)val;
+		}
+
+		public unsafe aErr setSelectorMode(byte mode)
+		{
+			global::aErr val = global::Module1.bxh(_rEntity, mode);
+			GC.KeepAlive(this);
+			return (aErr)val;
+		}
+
+		public unsafe aErr setUpstreamHS(byte port)
+		{
+			global::aErr val = global::Module1.bxj(_rEntity, port);
+			GC.KeepAlive(this);
+			return (aErr)val;
+		}
+
+		public unsafe aErr setUpstreamSS(byte port)
+		{
+			global::aErr val = global::Module1.bxl(_rEntity, port);
+			GC.KeepAlive(this);
+			return (aErr)val;
+		}
+
+		public unsafe aErr setOverride(uint overrides)
+		{
+			global::aErr val = global::Module1.bxn(_rEntity, overrides);
+			GC.KeepAlive(this);
+			return (aErr)val;
+		}
+
+		public unsafe aErr setDataHSMaxDatarate(uint datarate)
+		{
+			global::aErr val = global::Module1.bxo(_rEntity, datarate);
+			GC.KeepAlive(this);
+			return (aErr)val;
+		}
+
+		public unsafe aErr setDataSSMaxDatarate(uint datarate)
+		{
+			global::aErr val = global::Module1.bxq(_rEntity, datarate);
+			GC.KeepAlive(this);
+			return (aErr)val;
+		}
+
+		/// <summary>
+		/// In both branches the finally block runs base.Dispose even if the entity's own release
+		/// call throws.
+		/// </summary>
+		[HandleProcessCorruptedStateExceptions]
+		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (disposing)
+			{
+				try
+				{
+					cbf();
+				}
+				finally
+				{
+					base.Dispose(disposing);
+				}
+			}
+			else
+			{
+				try
+				{
+					cbg();
+				}
+				finally
+				{
+					base.Dispose(disposing);
+				}
+			}
+		}
+	}
+	public partial class MTMDAQ1 : IDisposable
+	{
+		private ModuleClass _module;
+		private AnalogClass[] _analog;
+		private AppClass[] _app;
+		private DigitalClass[] _digital;
+		private I2CClass[] _i2c;
+		private PointerClass[] _pointer;
+		private StoreClass[] _store;
+		private SystemClass _system;
+		private TimerClass[] _timer;
+		private unsafe aMTMDAQ1* _aMTMDAQ1;
+
+		public ModuleClass module
+		{
+			get
+			{
+				return _module;
+			}
+			set
+			{
+				_module = value;
+			}
+		}
+
+		public AnalogClass[] analog
+		{
+			get
+			{
+				return _analog;
+			}
+			set
+			{
+				_analog = value;
+			}
+		}
+
+		public AppClass[] app
+		{
+			get
+			{
+				return _app;
+			}
+			set
+			{
+				_app = value;
+			}
+		}
+
+		public DigitalClass[] digital
+		{
+			get
+			{
+				return _digital;
+			}
+			set
+			{
+				_digital = value;
+			}
+		}
+
+		public I2CClass[] i2c
+		{
+			get
+			{
+				return _i2c;
+			}
+			set
+			{
+				_i2c = value;
+			}
+		}
+
+		public PointerClass[] pointer
+		{
+			get
+			{
+				return _pointer;
+			}
+			set
+			{
+				_pointer = value;
+			}
+		}
+
+		public StoreClass[] store
+		{
+			get
+			{
+				return _store;
+			}
+			set
+			{
+				_store = value;
+			}
+		}
+
+		public SystemClass system
+		{
+			get
+			{
+				return _system;
+			}
+			set
+			{
+				_system = value;
+			}
+		}
+
+		public TimerClass[] timer
+		{
+			get
+			{
+				return _timer;
+			}
+			set
+			{
+				_timer = value;
+			}
+		}
+
+		private unsafe void init()
+		{
+			// The module view starts at offset 0 of the native object.
+			_module = new ModuleClass((Jalrevan.BrainStem.Module*)_aMTMDAQ1);
+			// Each view points into the one native object at a fixed byte offset, so these offsets
+			// must match its layout. The blocks are packed back to back: analog 12 + 18×8 = 156
+			// (app), 156 + 4×8 = 188 (digital), 188 + 2×8 = 204 (i2c), 204 + 1×12 = 216 (pointer),
+			// 216 + 4×8 = 248 (store), 248 + 2×8 = 264 (system), 264 + 8 = 272 (timer). Changing
+			// any array length shifts every later offset.
+			_analog = new AnalogClass[18];
+			for (int i = 0; i < _analog.Length; i++)
+			{
+				AnalogClass analogClass = new AnalogClass((Jalrevan.BrainStem.AnalogClass*)(i * 8 + (nint)_aMTMDAQ1 + 12));
+				_analog[i] = analogClass;
+			}
+			_app = new AppClass[4];
+			for (int j = 0; j < _app.Length; j++)
+			{
+				AppClass appClass = new AppClass((Jalrevan.BrainStem.AppClass*)(j * 8 + (nint)_aMTMDAQ1 + 156));
+				_app[j] = appClass;
+			}
+			_digital = new DigitalClass[2];
+			for (int k = 0; k < _digital.Length; k++)
+			{
+				DigitalClass digitalClass = new DigitalClass((Jalrevan.BrainStem.DigitalClass*)(k * 8 + (nint)_aMTMDAQ1 + 188));
+				_digital[k] = digitalClass;
+			}
+			_i2c = new I2CClass[1];
+			for (int l = 0; l < _i2c.Length; l++)
+			{
+				// I2C entries use a 12-byte stride, not 8.
+				I2CClass i2CClass = new I2CClass((Jalrevan.BrainStem.I2CClass*)(l * 12 + (nint)_aMTMDAQ1 + 204));
+				_i2c[l] = i2CClass;
+			}
+			_pointer = new PointerClass[4];
+			for (int m = 0; m < _pointer.Length; m++)
+			{
+				PointerClass pointerClass = new PointerClass((Jalrevan.BrainStem.PointerClass*)(m * 8 + (nint)_aMTMDAQ1 + 216));
+				_pointer[m] = pointerClass;
+			}
+			// System is created before store but sits after it in memory, at 264.
+			_system = new SystemClass((Jalrevan.BrainStem.SystemClass*)((nint)_aMTMDAQ1 + 264));
+			_store = new StoreClass[2];
+			for (int n = 0; n < _store.Length; n++)
+			{
+				StoreClass storeClass = new StoreClass((Jalrevan.BrainStem.StoreClass*)(n * 8 + (nint)_aMTMDAQ1 + 248));
+				_store[n] = storeClass;
+			}
+			_timer = new TimerClass[8];
+			for (int num = 0; num < _timer.Length; num++)
+			{
+				TimerClass timerClass = new TimerClass((Jalrevan.BrainStem.TimerClass*)(num * 8 + (nint)_aMTMDAQ1 + 272));
+				_timer[num] = timerClass;
+			}
+		}
+
+		/// <summary>
+		/// disposing is true only from Dispose(); false means the finalizer path, where other
+		/// managed objects must not be touched.
+		/// </summary>
+		[HandleProcessCorruptedStateExceptions]
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (disposing)
+			{
+				ccc();
+				return;
+			}
+			ccd();
+		}
+
+		public void Dispose()
+		{
+			Dispose(disposing: true);
+			// Resources are already released, so the finalizer must not run the release path
+			// again.
+			GC.SuppressFinalize(this);
+			GC.KeepAlive(this);
+		}
+	}
+	public partial class MTMDAQ2 : IDisposable
+	{
+		private ModuleClass _module;
+		private AnalogClass[] _analog;
+		private AppClass[] _app;
+		private DigitalClass[] _digital;
+		private I2CClass[] _i2c;
+		private PointerClass[] _pointer;
+		private StoreClass[] _store;
+		private SystemClass _system;
+		private TimerClass[] _timer;
+		private unsafe aMTMDAQ2* _aMTMDAQ2;
+
+		public ModuleClass module
+		{
+			get
+			{
+				return _module;
+			}
+			set
+			{
+				_module = value;
+			}
+		}
+
+		public AnalogClass[] analog
+		{
+			get
+			{
+				return _analog;
+			}
+			set
+			{
+				_analog = value;
+			}
+		}
+
+		public AppClass[] app
+		{
+			get
+			{
+				return _app;
+			}
+			set
+			{
+				_app = value;
+			}
+		}
+
+		public DigitalClass[] digital
+		{
+			get
+			{
+				return _digital;
+			}
+			set
+			{
+				_digital = value;
+			}
+		}
+
+		public I2CClass[] i2c
+		{
+			get
+			{
+				return _i2c;
+			}
+			set
+			{
+				_i2c = value;
+			}
+		}
+
+		public PointerClass[] pointer
+		{
+			get
+			{
+				return _pointer;
+			}
+			set
+			{
+				_pointer = value;
+			}
+		}
+
+		public StoreClass[] store
+		{
+			get
+			{
+				return _store;
+			}
+			set
+			{
+				_store = value;
+			}
+		}
+
+		public SystemClass system
+		{
+			get
+			{
+				return _system;
+			}
+			set
+			{
+				_system = value;
+			}
+		}
+
+		public TimerClass[] timer
+		{
+			get
+			{
+				return _timer;
+			}
+			set
+			{
+				_timer = value;
+			}
+		}
+
+		private unsafe void init()
+		{
+			// Same layout and offsets as MTMDAQ1; a change to one class's offsets must be repeated
+			// in the other.
+			_module = new ModuleClass((Jalrevan.BrainStem.Module*)_aMTMDAQ2);
+			_analog = new AnalogClass[18];
+			for (int i = 0; i < _analog.Length; i++)
+			{
+				AnalogClass analogClass = new AnalogClass((Jalrevan.BrainStem.AnalogClass*)(i * 8 + (nint)_aMTMDAQ2 + 12));
+				_analog[i] = analogClass;
+			}
+			_app = new AppClass[4];
+			for (int j = 0; j < _app.Length; j++)
+			{
+				AppClass appClass = new AppClass((Jalrevan.BrainStem.AppClass*)(j * 8 + (nint)_aMTMDAQ2 + 156));
+				_app[j] = appClass;
+			}
+			_digital = new DigitalClass[2];
+			for (int k = 0; k < _digital.Length; k++)
+			{
+				DigitalClass digitalClass = new DigitalClass((Jalrevan.BrainStem.DigitalClass*)(k * 8 + (nint)_aMTMDAQ2 + 188));
+				_digital[k] = digitalClass;
+			}
+			_i2c = new I2CClass[1];
+			for (int l = 0; l < _i2c.Length; l++)
+			{
+				I2CClass i2CClass = new I2CClass((Jalrevan.BrainStem.I2CClass*)(l * 12 + (nint)_aMTMDAQ2 + 204));
+				_i2c[l] = i2CClass;
+			}
+			_pointer = new PointerClass[4];
+			for (int m = 0; m < _pointer.Length; m++)
+			{
+				PointerClass pointerClass = new PointerClass((Jalrevan.BrainStem.PointerClass*)(m * 8 + (nint)_aMTMDAQ2 + 216));
+				_pointer[m] = pointerClass;
+			}
+			_system = new SystemClass((Jalrevan.BrainStem.SystemClass*)((nint)_aMTMDAQ2 + 264));
+			_store = new StoreClass[2];
+			for (int n = 0; n < _store.Length; n++)
+			{
+				StoreClass storeClass = new StoreClass((Jalrevan.BrainStem.StoreClass*)(n * 8 + (nint)_aMTMDAQ2 + 248));
+				_store[n] = storeClass;
+			}
+			_timer = new TimerClass[8];
+			for (int num = 0; num < _timer.Length; num++)
+			{
+				TimerClass timerClass = new TimerClass((Jalrevan.BrainStem.TimerClass*)(num * 8 + (nint)_aMTMDAQ2 + 272));
+				_timer[num] = timerClass;
+			}
+		}
+
+		[HandleProcessCorruptedStateExceptions]
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (disposing)
+			{
+				ccn();
+				return;
+			}
+			cco();
+		}
+
+		public void Dispose()
+		{
+			Dispose(disposing: true);
+			GC.SuppressFinalize(this);
+			GC.KeepAlive(this);
+		}
+	}
+}

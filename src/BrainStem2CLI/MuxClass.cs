@@ -1,0 +1,86 @@
+using System;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+
+namespace Jalrevan.BrainStem2CLI
+{
+    public unsafe partial class MuxClass : EntityClass
+    {
+        private Jalrevan.BrainStem.MuxClass* _pEntity;
+        private Jalrevan.BrainStem.MuxClass* _rEntity;
+
+        /// <summary>
+        /// Binds this wrapper to one multiplexer. The entity code 6 must match the native type.
+        /// </summary>
+        public void init(ModuleClass module, Byte index)
+        {
+            Jalrevan.BrainStem.MuxClass* rPtr = this._rEntity;
+            Jalrevan.BrainStem.Module* pModule = module.getModule();
+            Module1.muxInit(rPtr, pModule, index);
+            init(module, 6, index);
+        }
+        public aErr setEnable(Byte enable)
+        {
+            global::aErr result = Module1.muxSetEnable(this._rEntity, enable);
+            // Stops collection of this object until the native call has returned.
+            GC.KeepAlive(this);
+            return (aErr)result;
+        }
+        public aErr setChannel(Byte channel)
+        {
+            global::aErr result = Module1.muxSetChannel(this._rEntity, channel);
+            GC.KeepAlive(this);
+            return (aErr)result;
+        }
+        /// <summary>
+        /// Configuration and split mode are signed ints, unlike the byte-sized settings, and are
+        /// passed through unchanged.
+        /// </summary>
+        public aErr setConfiguration(Int32 config)
+        {
+            global::aErr result = Module1.muxSetConfiguration(this._rEntity, config);
+            GC.KeepAlive(this);
+            return (aErr)result;
+        }
+        public aErr setSplitMode(Int32 splitMode)
+        {
+            global::aErr result = Module1.muxSetSplitMode(this._rEntity, splitMode);
+            GC.KeepAlive(this);
+            return (aErr)result;
+        }
+        public aErr setDataDirection(Byte direction)
+        {
+            global::aErr result = Module1.muxSetDataDirection(this._rEntity, direction);
+            GC.KeepAlive(this);
+            return (aErr)result;
+        }
+
+        [HandleProcessCorruptedStateExceptions]
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+            if (disposing)
+            {
+                try
+                {
+                    // Base cleanup still runs in finally if delete() throws.
+                    delete();
+                }
+                finally
+                {
+                    base.Dispose(true);
+                }
+            }
+            else
+            {
+                try
+                {
+                    finalize();
+                }
+                finally
+                {
+                    base.Dispose(false);
+                }
+            }
+        }
+    }
+}

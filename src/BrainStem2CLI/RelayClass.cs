@@ -1,0 +1,49 @@
+namespace Jalrevan.BrainStem2CLI
+{
+	using System;
+
+	using Jalrevan.BrainStem;
+
+	public unsafe partial class RelayClass : EntityClass
+	{
+		private Jalrevan.BrainStem.RelayClass* _pEntity;
+		private Jalrevan.BrainStem.RelayClass* _rEntity;
+
+		public void init(ModuleClass module, byte index)
+		{
+			// The native binding comes first, then the base records type 34 with the same index.
+			NativeModule.pModule_BrainStem_init(_rEntity, module.getModule(), index);
+			base.init(module, 34, index);
+		}
+
+		// setEnable
+		public aErr setEnable(byte enable)
+		{
+			aErr c;
+			c = (aErr)NativeModule.pModule_relay_setEnable(_rEntity, enable);
+			// Prevents this object being finalized while the native call still uses _rEntity.
+			System.GC.KeepAlive(this);
+			return c;
+		}
+
+		[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+		protected override void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
+		{
+			// Either path ends in base.Dispose through finally, even when native teardown throws.
+			if (disposing)
+			{
+				try
+				{
+				Destroy();
+				} finally { base.Dispose(true); }
+			}
+			else
+			{
+				try
+				{
+				FinalizeEntity();
+				} finally { base.Dispose(false); }
+			}
+		}
+	}
+}

@@ -1,0 +1,78 @@
+namespace Jalrevan.BrainStem2CLI
+{
+	using System;
+
+	using Jalrevan.BrainStem;
+
+	public unsafe partial class SignalClass : EntityClass
+	{
+		private Jalrevan.BrainStem.SignalClass* _pEntity;
+		private Jalrevan.BrainStem.SignalClass* _rEntity;
+
+		public void init(ModuleClass module, byte index)
+		{
+			// Native binding precedes base.init with type 14 and the same module and index.
+			NativeModule.pModule_BrainStem_init(_rEntity, module.getModule(), index);
+			base.init(module, 14, index);
+		}
+
+		// setEnable
+		public aErr setEnable(byte enable)
+		{
+			aErr c;
+			c = (aErr)NativeModule.pModule_signal_setEnable(_rEntity, enable);
+			// Keeps this object reachable until the native call completes.
+			System.GC.KeepAlive(this);
+			return c;
+		}
+
+		// setInvert
+		public aErr setInvert(byte invert)
+		{
+			aErr c;
+			c = (aErr)NativeModule.pModule_signal_setInvert(_rEntity, invert);
+			System.GC.KeepAlive(this);
+			return c;
+		}
+
+		// setT3Time
+		public aErr setT3Time(uint t3_nsec)
+		{
+			// The time is in nanoseconds as a uint, so the largest value is about 4.29 seconds.
+			aErr c;
+			c = (aErr)NativeModule.pModule_signal_setT3Time(_rEntity, t3_nsec);
+			System.GC.KeepAlive(this);
+			return c;
+		}
+
+		// setT2Time
+		public aErr setT2Time(uint t2_nsec)
+		{
+			aErr c;
+			c = (aErr)NativeModule.pModule_signal_setT2Time(_rEntity, t2_nsec);
+			System.GC.KeepAlive(this);
+			return c;
+		}
+
+		[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+		protected override void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
+		{
+			// Explicit disposal destroys the native entity; the finalizer only finalizes it;
+			// base.Dispose runs in finally either way.
+			if (disposing)
+			{
+				try
+				{
+				Destroy();
+				} finally { base.Dispose(true); }
+			}
+			else
+			{
+				try
+				{
+				FinalizeEntity();
+				} finally { base.Dispose(false); }
+			}
+		}
+	}
+}

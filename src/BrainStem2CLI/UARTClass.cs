@@ -1,0 +1,246 @@
+using System;
+
+namespace Jalrevan.BrainStem2CLI
+{
+    public partial class UARTClass : EntityClass
+    {
+        /// <summary>
+        /// Binds the native UART entity to the module's native object first, then runs the managed
+        /// base init with entity type 35 and the same index, so both layers refer to the same
+        /// entity slot.
+        /// </summary>
+        unsafe public void init(ModuleClass module, Byte index)
+        {
+
+            Jalrevan.BrainStem.UARTClass* local_r_entity;
+            Jalrevan.BrainStem.Module* local_module;
+
+            local_r_entity = this._rEntity;
+            local_module = module.getModule();
+            NativeMethods.UARTClass_init(local_r_entity, local_module, index);
+
+            // The 35 must stay in step with the entity type the native layer uses for UART, or the
+            // managed state will describe another entity.
+            init(module, 35, index);
+        }
+           
+        #region Methods
+        #region Public 
+
+        /// <summary>
+        /// Enables or disables the UART interface.
+        /// </summary>
+        unsafe public aErr setEnable(Byte enabled)
+        {
+
+            Jalrevan.BrainStem.UARTClass* local_r_entity;
+            Byte local_enabled;
+            global::aErr local_return;
+
+            local_r_entity = this._rEntity;
+            local_enabled = enabled;
+            // The byte goes to the native driver unchanged; this wrapper does no range check, so
+            // the return code is the only report of a rejected value.
+            local_return = NativeMethods.UARTClass_setEnable(local_r_entity, local_enabled);
+
+            // Keeps this object reachable until the native call returns, so the finalizer cannot
+            // free the native entity while it is still in use.
+            GC.KeepAlive(this);
+
+            return((aErr)local_return);
+        }
+            
+        /// <summary>
+        /// Sets the UART baud rate.
+        /// </summary>
+        unsafe public aErr setBaudRate(UInt32 rate)
+        {
+
+            Jalrevan.BrainStem.UARTClass* local_r_entity;
+            UInt32 local_rate;
+            global::aErr local_return;
+
+            local_r_entity = this._rEntity;
+            local_rate = rate;
+            // The rate passes through unchanged as a 32-bit value; any limit on allowed rates
+            // comes from the native driver's error code.
+            local_return = NativeMethods.UARTClass_setBaudRate(local_r_entity, local_rate);
+
+            GC.KeepAlive(this);
+
+            return((aErr)local_return);
+        }
+            
+        /// <summary>
+        /// Sets the UART protocol.
+        /// </summary>
+        unsafe public aErr setProtocol(Byte protocol)
+        {
+
+            Jalrevan.BrainStem.UARTClass* local_r_entity;
+            Byte local_protocol;
+            global::aErr local_return;
+
+            local_r_entity = this._rEntity;
+            local_protocol = protocol;
+            local_return = NativeMethods.UARTClass_setProtocol(local_r_entity, local_protocol);
+
+            GC.KeepAlive(this);
+
+            return((aErr)local_return);
+        }
+            
+        /// <summary>
+        /// Sets the UART link channel.
+        /// </summary>
+        unsafe public aErr setLinkChannel(Byte channel)
+        {
+
+            Jalrevan.BrainStem.UARTClass* local_r_entity;
+            Byte local_channel;
+            global::aErr local_return;
+
+            local_r_entity = this._rEntity;
+            local_channel = channel;
+            local_return = NativeMethods.UARTClass_setLinkChannel(local_r_entity, local_channel);
+
+            GC.KeepAlive(this);
+
+            return((aErr)local_return);
+        }
+            
+        /// <summary>
+        /// Sets the number of stop bits.
+        /// </summary>
+        unsafe public aErr setStopBits(Byte stopBits)
+        {
+
+            Jalrevan.BrainStem.UARTClass* local_r_entity;
+            Byte local_stopBits;
+            global::aErr local_return;
+
+            local_r_entity = this._rEntity;
+            local_stopBits = stopBits;
+            local_return = NativeMethods.UARTClass_setStopBits(local_r_entity, local_stopBits);
+
+            GC.KeepAlive(this);
+
+            return((aErr)local_return);
+        }
+            
+        /// <summary>
+        /// Sets the parity mode used.
+        /// </summary>
+        unsafe public aErr setParity(Byte parity)
+        {
+
+            Jalrevan.BrainStem.UARTClass* local_r_entity;
+            Byte local_parity;
+            global::aErr local_return;
+
+            local_r_entity = this._rEntity;
+            local_parity = parity;
+            local_return = NativeMethods.UARTClass_setParity(local_r_entity, local_parity);
+
+            GC.KeepAlive(this);
+
+            return((aErr)local_return);
+        }
+            
+        /// <summary>
+        /// Sets the number of data bits.
+        /// </summary>
+        unsafe public aErr setDataBits(Byte dataBits)
+        {
+
+            Jalrevan.BrainStem.UARTClass* local_r_entity;
+            Byte local_dataBits;
+            global::aErr local_return;
+
+            local_r_entity = this._rEntity;
+            local_dataBits = dataBits;
+            local_return = NativeMethods.UARTClass_setDataBits(local_r_entity, local_dataBits);
+
+            GC.KeepAlive(this);
+
+            return((aErr)local_return);
+        }
+
+        /// <summary>
+        /// Sets the flow control mode.
+        /// </summary>
+        unsafe public aErr setFlowControl(Byte flowControl)
+        {
+
+            Jalrevan.BrainStem.UARTClass* local_r_entity;
+            Byte local_flowControl;
+            global::aErr local_return;
+
+            local_r_entity = this._rEntity;
+            local_flowControl = flowControl;
+            local_return = NativeMethods.UARTClass_setFlowControl(local_r_entity, local_flowControl);
+
+            GC.KeepAlive(this);
+
+            return((aErr)local_return);
+        }
+        
+        #endregion
+
+        #endregion
+        #region Overrides
+
+        /// <summary>
+        /// Lets a corrupted-state exception raised during native teardown reach this method's
+        /// try/finally, so base cleanup still runs.
+        /// </summary>
+        [global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions()]
+        protected override void Dispose(bool disposing)
+        {
+
+            // An explicit Dispose destructs the native entity; the finalizer path only releases
+            // native memory, and base cleanup runs either way.
+            if (disposing != false)
+            {
+                try
+                {
+                    Destruct();
+                }
+                finally
+                {
+                    // In a finally block so the base entity is released even when Destruct throws.
+                    base.Dispose(true);
+                }
+                return;
+            }
+
+            try
+            {
+                FinalizeNative();
+            }
+            finally
+            {
+                base.Dispose(false);
+            }
+         
+        }
+            
+
+        #endregion
+        #region "Fields"
+
+        #region Unmanaged fields
+        #region Unmanaged private fields 
+        
+        /// <summary>
+        /// Two native pointers are kept; every call in this class goes through _rEntity.
+        /// </summary>
+        unsafe private Jalrevan.BrainStem.UARTClass* _pEntity;
+        unsafe private Jalrevan.BrainStem.UARTClass* _rEntity;
+
+
+        #endregion 
+        #endregion 
+        #endregion 
+    }
+}

@@ -1,0 +1,623 @@
+using System;
+
+namespace Jalrevan.BrainStem2CLI
+{
+    public partial class USBClass : EntityClass
+    {
+
+        /// <summary>
+        /// Binds the native USB entity to the module's native object, then runs the managed base
+        /// init with entity type 18 and the same index.
+        /// </summary>
+        unsafe public void init(ModuleClass module, Byte index)
+        {
+
+            Jalrevan.BrainStem.USBClass* local_r_entity;
+            Jalrevan.BrainStem.Module* local_module;
+
+            local_r_entity = this._rEntity;
+            local_module = module.getModule();
+            NativeMethods.USBClass_init(local_r_entity, local_module, index);
+
+            // The 18 must match the entity type the native layer uses for USB, or the managed
+            // state will describe another entity.
+            init(module, 18, index);
+        }
+           
+        #region Methods
+        #region Public 
+
+        /// <summary>
+        /// The port enable command will enable USB port for operation.
+        /// </summary>
+        /// <param name='channel'>Port of the module</param>
+        /// <returns> returns aErr indicating command completed or returned error</returns>
+        unsafe public aErr setPortEnable(Byte channel)
+        {
+
+            Jalrevan.BrainStem.USBClass* local_r_entity;
+            Byte local_channel;
+            global::aErr local_return;
+
+            local_r_entity = this._rEntity;
+            local_channel = channel;
+            // The channel byte is forwarded unchanged; an out-of-range port shows up only in the
+            // returned error code.
+            local_return = NativeMethods.USBClass_setPortEnable(local_r_entity, local_channel);
+
+            // Keeps the wrapper alive across the native call so finalization cannot release the
+            // entity during the call.
+            GC.KeepAlive(this);
+
+            return((aErr)local_return);
+        }
+            
+        /// <summary>
+        /// The port disable command will disable USB port for operation.
+        /// </summary>
+        /// <param name='channel'>Port of the module</param>
+        /// <returns> returns aErr indicating command completed or returned error</returns>
+        unsafe public aErr setPortDisable(Byte channel)
+        {
+
+            Jalrevan.BrainStem.USBClass* local_r_entity;
+            Byte local_channel;
+            global::aErr local_return;
+
+            local_r_entity = this._rEntity;
+            local_channel = channel;
+            local_return = NativeMethods.USBClass_setPortDisable(local_r_entity, local_channel);
+
+            GC.KeepAlive(this);
+
+            return((aErr)local_return);
+        }
+            
+        /// <summary>
+        /// The setDataEnable command will enable the data lines of the port.
+        /// </summary>
+        /// <param name='channel'>Port of the module</param>
+        /// <returns> returns aErr indicating command completed or returned error</returns>
+        unsafe public aErr setDataEnable(Byte channel)
+        {
+
+            Jalrevan.BrainStem.USBClass* local_r_entity;
+            Byte local_channel;
+            global::aErr local_return;
+
+            local_r_entity = this._rEntity;
+            local_channel = channel;
+            local_return = NativeMethods.USBClass_setDataEnable(local_r_entity, local_channel);
+
+            GC.KeepAlive(this);
+
+            return((aErr)local_return);
+        }
+            
+        /// <summary>
+        /// The setDataDisable command will disable the data lines of the port.
+        /// </summary>
+        /// <param name='channel'>Port of the module</param>
+        /// <returns> returns aErr indicating command completed or returned error</returns>
+        unsafe public aErr setDataDisable(Byte channel)
+        {
+
+            Jalrevan.BrainStem.USBClass* local_r_entity;
+            Byte local_channel;
+            global::aErr local_return;
+
+            local_r_entity = this._rEntity;
+            local_channel = channel;
+            local_return = NativeMethods.USBClass_setDataDisable(local_r_entity, local_channel);
+
+            GC.KeepAlive(this);
+
+            return((aErr)local_return);
+        }
+            
+        /// <summary>
+        /// The hi speed data enable command will enable the hi-speed data lines of the port.
+        /// </summary>
+        /// <param name='channel'>Port of the module</param>
+        /// <returns> returns aErr indicating command completed or returned error</returns>
+        unsafe public aErr setHiSpeedDataEnable(Byte channel)
+        {
+
+            Jalrevan.BrainStem.USBClass* local_r_entity;
+            Byte local_channel;
+            global::aErr local_return;
+
+            local_r_entity = this._rEntity;
+            local_channel = channel;
+            local_return = NativeMethods.USBClass_setHiSpeedDataEnable(local_r_entity, local_channel);
+
+            GC.KeepAlive(this);
+
+            return((aErr)local_return);
+        }
+            
+        /// <summary>
+        /// The hi speed data disable command will disable the hi-speed data lines of the port.
+        /// </summary>
+        /// <param name='channel'>Port of the module</param>
+        /// <returns> returns aErr indicating command completed or returned error</returns>
+        unsafe public aErr setHiSpeedDataDisable(Byte channel)
+        {
+
+            Jalrevan.BrainStem.USBClass* local_r_entity;
+            Byte local_channel;
+            global::aErr local_return;
+
+            local_r_entity = this._rEntity;
+            local_channel = channel;
+            local_return = NativeMethods.USBClass_setHiSpeedDataDisable(local_r_entity, local_channel);
+
+            GC.KeepAlive(this);
+
+            return((aErr)local_return);
+        }
+            
+        /// <summary>
+        /// The super_speed data enable command will enable the SuperSpeed data lines of the port.
+        /// </summary>
+        /// <param name='channel'>Port of the module</param>
+        /// <returns> returns aErr indicating command completed or returned error</returns>
+        unsafe public aErr setSuperSpeedDataEnable(Byte channel)
+        {
+
+            Jalrevan.BrainStem.USBClass* local_r_entity;
+            Byte local_channel;
+            global::aErr local_return;
+
+            local_r_entity = this._rEntity;
+            local_channel = channel;
+            local_return = NativeMethods.USBClass_setSuperSpeedDataEnable(local_r_entity, local_channel);
+
+            GC.KeepAlive(this);
+
+            return((aErr)local_return);
+        }
+            
+        /// <summary>
+        /// The super_speed data disable command will disable the SuperSpeed data lines of the port.
+        /// </summary>
+        /// <param name='channel'>Port of the module</param>
+        /// <returns> returns aErr indicating command completed or returned error</returns>
+        unsafe public aErr setSuperSpeedDataDisable(Byte channel)
+        {
+
+            Jalrevan.BrainStem.USBClass* local_r_entity;
+            Byte local_channel;
+            global::aErr local_return;
+
+            local_r_entity = this._rEntity;
+            local_channel = channel;
+            local_return = NativeMethods.USBClass_setSuperSpeedDataDisable(local_r_entity, local_channel);
+
+            GC.KeepAlive(this);
+
+            return((aErr)local_return);
+        }
+            
+        /// <summary>
+        /// The setPowerEnable command will enable power on the port.
+        /// </summary>
+        /// <param name='channel'>Port of the module</param>
+        /// <returns> returns aErr indicating command completed or returned error</returns>
+        unsafe public aErr setPowerEnable(Byte channel)
+        {
+
+            Jalrevan.BrainStem.USBClass* local_r_entity;
+            Byte local_channel;
+            global::aErr local_return;
+
+            local_r_entity = this._rEntity;
+            local_channel = channel;
+            local_return = NativeMethods.USBClass_setPowerEnable(local_r_entity, local_channel);
+
+            GC.KeepAlive(this);
+
+            return((aErr)local_return);
+        }
+            
+        /// <summary>
+        /// The setPowerDisable command will disable power on the port.
+        /// </summary>
+        /// <param name='channel'>Port of the module</param>
+        /// <returns> returns aErr indicating command completed or returned error</returns>
+        unsafe public aErr setPowerDisable(Byte channel)
+        {
+
+            Jalrevan.BrainStem.USBClass* local_r_entity;
+            Byte local_channel;
+            global::aErr local_return;
+
+            local_r_entity = this._rEntity;
+            local_channel = channel;
+            local_return = NativeMethods.USBClass_setPowerDisable(local_r_entity, local_channel);
+
+            GC.KeepAlive(this);
+
+            return((aErr)local_return);
+        }
+            
+        /// <summary>
+        /// Configures the hub's features for the desired operational mode.
+        /// </summary>
+        /// <param name='mode'>Hub mode value</param>
+        /// <returns> returns aErr indicating command completed or returned error</returns>
+        unsafe public aErr setHubMode(UInt32 mode)
+        {
+
+            Jalrevan.BrainStem.USBClass* local_r_entity;
+            UInt32 local_mode;
+            global::aErr local_return;
+
+            local_r_entity = this._rEntity;
+            local_mode = mode;
+            // The full 32-bit mode value goes to the hub unchanged; this wrapper does not split or
+            // check its bits.
+            local_return = NativeMethods.USBClass_setHubMode(local_r_entity, local_mode);
+
+            GC.KeepAlive(this);
+
+            return((aErr)local_return);
+        }
+            
+        /// <summary>
+        /// Clear port error status
+        /// </summary>
+        /// <param name='channel'>Port of the module</param>
+        /// <returns> returns aErr indicating command completed or returned error</returns>
+        unsafe public aErr clearPortErrorStatus(Byte channel)
+        {
+
+            Jalrevan.BrainStem.USBClass* local_r_entity;
+            Byte local_channel;
+            global::aErr local_return;
+
+            local_r_entity = this._rEntity;
+            local_channel = channel;
+            local_return = NativeMethods.USBClass_clearPortErrorStatus(local_r_entity, local_channel);
+
+            GC.KeepAlive(this);
+
+            return((aErr)local_return);
+        }
+            
+        /// <summary>
+        /// Sets the mode of the upstream port.
+        /// </summary>
+        /// <returns> returns aErr indicating command completed or returned error</returns>
+        unsafe public aErr setUpstreamMode(Byte mode)
+        {
+
+            Jalrevan.BrainStem.USBClass* local_r_entity;
+            Byte local_mode;
+            global::aErr local_return;
+
+            local_r_entity = this._rEntity;
+            local_mode = mode;
+            local_return = NativeMethods.USBClass_setUpstreamMode(local_r_entity, local_mode);
+
+            GC.KeepAlive(this);
+
+            return((aErr)local_return);
+        }
+            
+        /// <summary>
+        /// Sets the enumeration delay.
+        /// </summary>
+        /// <param name='ms_delay'>Delay in milliseconds</param>
+        /// <returns> returns aErr indicating command completed or returned error</returns>
+        unsafe public aErr setEnumerationDelay(UInt32 ms_delay)
+        {
+
+            Jalrevan.BrainStem.USBClass* local_r_entity;
+            UInt32 local_ms_delay;
+            global::aErr local_return;
+
+            local_r_entity = this._rEntity;
+            local_ms_delay = ms_delay;
+            // The delay is in milliseconds and is forwarded unchanged; zero is passed through like
+            // any other value.
+            local_return = NativeMethods.USBClass_setEnumerationDelay(local_r_entity, local_ms_delay);
+
+            GC.KeepAlive(this);
+
+            return((aErr)local_return);
+        }
+            
+        /// <summary>
+        /// Sets a current limit on a port.
+        /// </summary>
+        /// <param name='channel'>Port of the module</param>
+        /// <param name='microamps'>New current limit value</param>
+        /// <returns> returns aErr indicating command completed or returned error</returns>
+        unsafe public aErr setPortCurrentLimit(Byte channel, UInt32 microamps)
+        {
+
+            Jalrevan.BrainStem.USBClass* local_r_entity;
+            Byte local_channel;
+            UInt32 local_microamps;
+            global::aErr local_return;
+
+            local_r_entity = this._rEntity;
+            local_channel = channel;
+            local_microamps = microamps;
+            // The limit is in microamps, so 500 mA is passed as 500000; the value is not checked
+            // or rounded here.
+            local_return = NativeMethods.USBClass_setPortCurrentLimit(local_r_entity, local_channel, local_microamps);
+
+            GC.KeepAlive(this);
+
+            return((aErr)local_return);
+        }
+            
+        /// <summary>
+        /// Sets the mode of the selected port.
+        /// </summary>
+        /// <returns> returns aErr indicating command completed or returned error</returns>
+        unsafe public aErr setPortMode(Byte channel, UInt32 mode)
+        {
+
+            Jalrevan.BrainStem.USBClass* local_r_entity;
+            Byte local_channel;
+            UInt32 local_mode;
+            global::aErr local_return;
+
+            local_r_entity = this._rEntity;
+            local_channel = channel;
+            local_mode = mode;
+            local_return = NativeMethods.USBClass_setPortMode(local_r_entity, local_channel, local_mode);
+
+            GC.KeepAlive(this);
+
+            return((aErr)local_return);
+        }
+
+        /// <summary>
+        /// This command controls boosting for the upstream port.
+        /// </summary>
+        /// <param name='setting'>Boost mode setting</param>
+        /// <returns> returns aErr indicating command completed or returned error</returns>
+        unsafe public aErr setUpstreamBoostMode(Byte setting)
+        {
+
+            Jalrevan.BrainStem.USBClass* local_r_entity;
+            Byte local_setting;
+            global::aErr local_return;
+
+            local_r_entity = this._rEntity;
+            local_setting = setting;
+            local_return = NativeMethods.USBClass_setUpstreamBoostMode(local_r_entity, local_setting);
+
+            GC.KeepAlive(this);
+
+            return((aErr)local_return);
+        }
+            
+        /// <summary>
+        /// This command controls boosting for the downstream port.
+        /// </summary>
+        /// <param name='setting'>Boost mode setting</param>
+        /// <returns> returns aErr indicating command completed or returned error</returns>
+        unsafe public aErr setDownstreamBoostMode(Byte setting)
+        {
+
+            Jalrevan.BrainStem.USBClass* local_r_entity;
+            Byte local_setting;
+            global::aErr local_return;
+
+            local_r_entity = this._rEntity;
+            local_setting = setting;
+            local_return = NativeMethods.USBClass_setDownstreamBoostMode(local_r_entity, local_setting);
+
+            GC.KeepAlive(this);
+
+            return((aErr)local_return);
+        }
+            
+        /// <summary>
+        /// Sets the connect mode of the port.
+        /// </summary>
+        /// <param name='channel'>Port number for which this command is to be executed.</param>
+        /// <param name='mode'>Connect mode of the port</param>
+        /// <returns> returns aErr indicating command completed or returned error</returns>
+        unsafe public aErr setConnectMode(Byte channel, Byte mode)
+        {
+
+            Jalrevan.BrainStem.USBClass* local_r_entity;
+            Byte local_channel;
+            Byte local_mode;
+            global::aErr local_return;
+
+            local_r_entity = this._rEntity;
+            local_channel = channel;
+            local_mode = mode;
+            // Both channel and mode are raw bytes; which mode values are valid is decided by the
+            // native driver.
+            local_return = NativeMethods.USBClass_setConnectMode(local_r_entity, local_channel, local_mode);
+
+            GC.KeepAlive(this);
+
+            return((aErr)local_return);
+        }
+            
+        /// <summary>
+        /// The setCC1Enable command enables or disables CC1 pin on a port.
+        /// </summary>
+        /// <param name='channel'>Port number for which this behavior is to be implemented.</param>
+        /// <param name='enable'>Enable or disable value</param>
+        /// <returns> returns aErr indicating command completed or returned error</returns>
+        unsafe public aErr setCC1Enable(Byte channel, Byte enable)
+        {
+
+            Jalrevan.BrainStem.USBClass* local_r_entity;
+            Byte local_channel;
+            Byte local_enable;
+            global::aErr local_return;
+
+            local_r_entity = this._rEntity;
+            local_channel = channel;
+            local_enable = enable;
+            local_return = NativeMethods.USBClass_setCC1Enable(local_r_entity, local_channel, local_enable);
+
+            GC.KeepAlive(this);
+
+            return((aErr)local_return);
+        }
+            
+        /// <summary>
+        /// The setCC2Enable command enables or disables CC2 pin on a port.
+        /// </summary>
+        /// <param name='channel'>Port number for which this behavior is to be implemented.</param>
+        /// <param name='enable'>Enable or disable value</param>
+        /// <returns> returns aErr indicating command completed or returned error</returns>
+        unsafe public aErr setCC2Enable(Byte channel, Byte enable)
+        {
+
+            Jalrevan.BrainStem.USBClass* local_r_entity;
+            Byte local_channel;
+            Byte local_enable;
+            global::aErr local_return;
+
+            local_r_entity = this._rEntity;
+            local_channel = channel;
+            local_enable = enable;
+            local_return = NativeMethods.USBClass_setCC2Enable(local_r_entity, local_channel, local_enable);
+
+            GC.KeepAlive(this);
+
+            return((aErr)local_return);
+        }
+            
+        /// <summary>
+        /// This command enables/disables SBU pin routing.
+        /// </summary>
+        /// <param name='channel'>Port number for which this behavior is to be implemented.</param>
+        /// <param name='enable'>Enable or disable value</param>
+        /// <returns> returns aErr indicating command completed or returned error</returns>
+        unsafe public aErr setSBUEnable(Byte channel, Byte enable)
+        {
+
+            Jalrevan.BrainStem.USBClass* local_r_entity;
+            Byte local_channel;
+            Byte local_enable;
+            global::aErr local_return;
+
+            local_r_entity = this._rEntity;
+            local_channel = channel;
+            local_enable = enable;
+            local_return = NativeMethods.USBClass_setSBUEnable(local_r_entity, local_channel, local_enable);
+
+            GC.KeepAlive(this);
+
+            return((aErr)local_return);
+        }
+            
+        /// <summary>
+        /// The command controls the cable orientation of the port.
+        /// </summary>
+        /// <param name='channel'>Port number for which this behavior is to be implemented.</param>
+        /// <param name='enable'>Enable or disable value</param>
+        /// <returns> returns aErr indicating command completed or returned error</returns>
+        unsafe public aErr setCableFlip(Byte channel, Byte enable)
+        {
+
+            Jalrevan.BrainStem.USBClass* local_r_entity;
+            Byte local_channel;
+            Byte local_enable;
+            global::aErr local_return;
+
+            local_r_entity = this._rEntity;
+            local_channel = channel;
+            local_enable = enable;
+            local_return = NativeMethods.USBClass_setCableFlip(local_r_entity, local_channel, local_enable);
+
+            GC.KeepAlive(this);
+
+            return((aErr)local_return);
+        }
+            
+        /// <summary>
+        /// The setAltModeConfig command controls alternate modes on the port.
+        /// </summary>
+        /// <param name='channel'>Port number for which this behavior is to be implemented.</param>
+        /// <param name='configuration'>Bitwise configuration value to enable/disable various alt modes.</param>
+        /// <returns> returns aErr indicating command completed or returned error</returns>
+        unsafe public aErr setAltModeConfig(Byte channel, UInt32 configuration)
+        {
+
+            Jalrevan.BrainStem.USBClass* local_r_entity;
+            Byte local_channel;
+            UInt32 local_configuration;
+            global::aErr local_return;
+
+            local_r_entity = this._rEntity;
+            local_channel = channel;
+            local_configuration = configuration;
+            // The configuration is a bit mask sent whole, so to change one alt mode the caller
+            // must build the full mask.
+            local_return = NativeMethods.USBClass_setAltModeConfig(local_r_entity, local_channel, local_configuration);
+
+            GC.KeepAlive(this);
+
+            return((aErr)local_return);
+        }
+        
+        #endregion
+
+        #endregion
+        #region Overrides
+
+        /// <summary>
+        /// Lets a corrupted-state exception raised during native teardown reach this method's
+        /// try/finally, so base cleanup still runs.
+        /// </summary>
+        [global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions()]
+        protected override void Dispose(bool disposing)
+        {
+
+            // An explicit Dispose destructs the native entity; the finalizer path only releases
+            // native memory, and base cleanup runs either way.
+            if (disposing != false)
+            {
+                try
+                {
+                    Destruct();
+                }
+                finally
+                {
+                    base.Dispose(true);
+                }
+                return;
+            }
+
+            try
+            {
+                FinalizeNative();
+            }
+            finally
+            {
+                base.Dispose(false);
+            }
+         
+        }
+            
+
+        #endregion
+        #region "Fields"
+
+        #region Unmanaged fields
+        #region Unmanaged private fields 
+        
+        unsafe private Jalrevan.BrainStem.USBClass* _pEntity;
+        unsafe private Jalrevan.BrainStem.USBClass* _rEntity;
+
+
+        #endregion 
+        #endregion 
+        #endregion 
+    }
+}
