@@ -17,6 +17,20 @@ namespace Jalrevan
             private unsafe aMTMUSBStem* _aMTMUSBStem;
 
             /// <summary>
+            /// Creates the native device object and lays the wrappers over it.
+            /// </summary>
+            public unsafe MTMUSBStem()
+            {
+                _aMTMUSBStem = NativeHeap.New<aMTMUSBStem>();
+                init();
+            }
+
+            ~MTMUSBStem()
+            {
+                Dispose(false);
+            }
+
+            /// <summary>
             /// Module object for this device.
             /// </summary>
             public ModuleClass module { get; set; }
@@ -139,9 +153,23 @@ namespace Jalrevan
                 }
             }
 
+            private void ReleaseManaged()
+            {
+                ReleaseNative();
+            }
+
             /// <summary>
-            /// Release is split by caller. An explicit Dispose frees only managed state; the
-            /// finalizer path frees only native state.
+            /// Frees the native device object once, on either path.
+            /// </summary>
+            private unsafe void ReleaseNative()
+            {
+                NativeHeap.Delete(_aMTMUSBStem);
+                _aMTMUSBStem = null;
+            }
+
+            /// <summary>
+            /// Release is split by caller: an explicit Dispose runs ReleaseManaged, the finalizer path
+            /// ReleaseNative, and either frees the native device object, once.
             /// </summary>
             [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
             protected virtual void Dispose(bool disposing)

@@ -12,6 +12,20 @@ namespace Jalrevan
             private unsafe aPD3M* _aPD3M;
 
             /// <summary>
+            /// Creates the native device object and lays the wrappers over it.
+            /// </summary>
+            public unsafe PD3M()
+            {
+                _aPD3M = NativeHeap.New<aPD3M>();
+                init();
+            }
+
+            ~PD3M()
+            {
+                Dispose(false);
+            }
+
+            /// <summary>
             /// Module object for this device.
             /// </summary>
             public ModuleClass module { get; set; }
@@ -45,9 +59,22 @@ namespace Jalrevan
                 system = new SystemClass((Jalrevan.BrainStem.SystemClass*)(native + 12));
             }
 
+            private void ReleaseManaged()
+            {
+                ReleaseNative();
+            }
+
             /// <summary>
-            /// An explicit Dispose releases managed state only, and the finalizer path releases
-            /// native state only.
+            /// Frees the native device object once, on either path.
+            /// </summary>
+            private unsafe void ReleaseNative()
+            {
+                NativeHeap.Delete(_aPD3M);
+                _aPD3M = null;
+            }
+
+            /// <summary>
+            /// An explicit Dispose and the finalizer path both release the native device object, once.
             /// </summary>
             [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
             protected virtual void Dispose(bool disposing)

@@ -12,6 +12,20 @@ namespace Jalrevan
             private unsafe aUSBCSwitch* _aUSBCSwitch;
 
             /// <summary>
+            /// Creates the native device object and lays the wrappers over it.
+            /// </summary>
+            public unsafe USBCSwitch()
+            {
+                _aUSBCSwitch = NativeHeap.New<aUSBCSwitch>();
+                init();
+            }
+
+            ~USBCSwitch()
+            {
+                Dispose(false);
+            }
+
+            /// <summary>
             /// Module object for this device.
             /// </summary>
             public ModuleClass module { get; set; }
@@ -67,9 +81,23 @@ namespace Jalrevan
                 usb = new USBClass((Jalrevan.BrainStem.USBClass*)(native + 44));
             }
 
+            private void ReleaseManaged()
+            {
+                ReleaseNative();
+            }
+
             /// <summary>
-            /// The disposing flag selects managed-only or native-only release. Each path frees only
-            /// its own half.
+            /// Frees the native device object once, on either path.
+            /// </summary>
+            private unsafe void ReleaseNative()
+            {
+                NativeHeap.Delete(_aUSBCSwitch);
+                _aUSBCSwitch = null;
+            }
+
+            /// <summary>
+            /// The disposing flag selects the explicit or the finalizer release. Either path frees the
+            /// native device object, once.
             /// </summary>
             [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
             protected virtual void Dispose(bool disposing)

@@ -12,6 +12,20 @@ namespace Jalrevan
             private unsafe aUSBCSwitchPro* _aUSBCSwitchPro;
 
             /// <summary>
+            /// Creates the native device object and lays the wrappers over it.
+            /// </summary>
+            public unsafe USBCSwitchPro()
+            {
+                _aUSBCSwitchPro = NativeHeap.New<aUSBCSwitchPro>();
+                init();
+            }
+
+            ~USBCSwitchPro()
+            {
+                Dispose(false);
+            }
+
+            /// <summary>
             /// Module object for this device.
             /// </summary>
             public ModuleClass module { get; set; }
@@ -136,9 +150,23 @@ namespace Jalrevan
                 }
             }
 
+            private void ReleaseManaged()
+            {
+                ReleaseNative();
+            }
+
             /// <summary>
-            /// A true argument releases managed state only; a false argument, from finalization,
-            /// releases native state only.
+            /// Frees the native device object once, on either path.
+            /// </summary>
+            private unsafe void ReleaseNative()
+            {
+                NativeHeap.Delete(_aUSBCSwitchPro);
+                _aUSBCSwitchPro = null;
+            }
+
+            /// <summary>
+            /// A true argument, from Dispose, and a false argument, from finalization, both release
+            /// the native device object, once.
             /// </summary>
             [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
             protected virtual void Dispose(bool disposing)

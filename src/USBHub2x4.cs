@@ -12,6 +12,20 @@ namespace Jalrevan
             private unsafe aUSBHub2x4* _aUSBHub2x4;
 
             /// <summary>
+            /// Creates the native device object and lays the wrappers over it.
+            /// </summary>
+            public unsafe USBHub2x4()
+            {
+                _aUSBHub2x4 = NativeHeap.New<aUSBHub2x4>();
+                init();
+            }
+
+            ~USBHub2x4()
+            {
+                Dispose(false);
+            }
+
+            /// <summary>
             /// Module object for this device.
             /// </summary>
             public ModuleClass module { get; set; }
@@ -96,8 +110,23 @@ namespace Jalrevan
                 hub = new HubClass((aUSBHub2x4.HubClass*)(native + 12));
             }
 
+            private void ReleaseManaged()
+            {
+                ReleaseNative();
+            }
+
             /// <summary>
-            /// Managed and native release are split between the two callers of this method.
+            /// Frees the native device object once, on either path.
+            /// </summary>
+            private unsafe void ReleaseNative()
+            {
+                NativeHeap.Delete(_aUSBHub2x4);
+                _aUSBHub2x4 = null;
+            }
+
+            /// <summary>
+            /// Dispose and the finalizer both release the native device object, once, whichever comes
+            /// first.
             /// </summary>
             [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
             protected virtual void Dispose(bool disposing)
@@ -128,6 +157,15 @@ namespace Jalrevan
                 /// controls the lifetime of that block.
                 /// </summary>
                 private unsafe aUSBHub2x4.HubClass* _hub;
+
+                /// <summary>
+                /// Refers to the hub entity inside the device object and builds its ports.
+                /// </summary>
+                internal unsafe HubClass(aUSBHub2x4.HubClass* hub) : base((Jalrevan.BrainStem.USBSystemClass*)hub)
+                {
+                    _hub = hub;
+                    init();
+                }
 
                 ///<summary> Port object for the device. </summary>
                 /// Port class

@@ -10,6 +10,22 @@ namespace Jalrevan.BrainStem2CLI
         private Jalrevan.BrainStem.AnalogClass* _rEntity;
 
         /// <summary>
+        /// Owns a new native entity, to be bound with init.
+        /// </summary>
+        public AnalogClass()
+        {
+            this._pEntity = NativeHeap.New<Jalrevan.BrainStem.AnalogClass>();
+            this._rEntity = this._pEntity;
+        }
+        /// <summary>
+        /// Refers to an entity inside a device's native object, which the device owns.
+        /// </summary>
+        internal AnalogClass(Jalrevan.BrainStem.AnalogClass* entity)
+        {
+            this._rEntity = entity;
+        }
+
+        /// <summary>
         /// Binds this wrapper to analog channel index on the module. The entity code 30 identifies
         /// the analog type to the base class.
         /// </summary>
@@ -82,6 +98,19 @@ namespace Jalrevan.BrainStem2CLI
             global::aErr result = Module1.analogInitiateBulkCapture(this._rEntity);
             GC.KeepAlive(this);
             return (aErr)result;
+        }
+
+        private void delete()
+        {
+            finalize();
+        }
+        /// <summary>
+        /// Frees the native entity only if this wrapper owns it, and only once.
+        /// </summary>
+        private void finalize()
+        {
+            NativeHeap.Delete(this._pEntity);
+            this._pEntity = null;
         }
 
         [HandleProcessCorruptedStateExceptions]

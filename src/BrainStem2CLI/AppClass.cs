@@ -10,6 +10,22 @@ namespace Jalrevan.BrainStem2CLI
         private Jalrevan.BrainStem.AppClass* _rEntity;
 
         /// <summary>
+        /// Owns a new native entity, to be bound with init.
+        /// </summary>
+        public AppClass()
+        {
+            this._pEntity = NativeHeap.New<Jalrevan.BrainStem.AppClass>();
+            this._rEntity = this._pEntity;
+        }
+        /// <summary>
+        /// Refers to an entity inside a device's native object, which the device owns.
+        /// </summary>
+        internal AppClass(Jalrevan.BrainStem.AppClass* entity)
+        {
+            this._rEntity = entity;
+        }
+
+        /// <summary>
         /// Binds this wrapper to one app slot on the module. The entity code 5 must match the
         /// native app type.
         /// </summary>
@@ -29,6 +45,19 @@ namespace Jalrevan.BrainStem2CLI
             // returned.
             GC.KeepAlive(this);
             return (aErr)result;
+        }
+
+        private void delete()
+        {
+            finalize();
+        }
+        /// <summary>
+        /// Frees the native entity only if this wrapper owns it, and only once.
+        /// </summary>
+        private void finalize()
+        {
+            NativeHeap.Delete(this._pEntity);
+            this._pEntity = null;
         }
 
         [HandleProcessCorruptedStateExceptions]

@@ -10,6 +10,22 @@ namespace Jalrevan.BrainStem2CLI
         private Jalrevan.BrainStem.ClockClass* _rEntity;
 
         /// <summary>
+        /// Owns a new native entity, to be bound with init.
+        /// </summary>
+        public ClockClass()
+        {
+            this._pEntity = NativeHeap.New<Jalrevan.BrainStem.ClockClass>();
+            this._rEntity = this._pEntity;
+        }
+        /// <summary>
+        /// Refers to an entity inside a device's native object, which the device owns.
+        /// </summary>
+        internal ClockClass(Jalrevan.BrainStem.ClockClass* entity)
+        {
+            this._rEntity = entity;
+        }
+
+        /// <summary>
         /// Binds this wrapper to one clock entity. The entity code 83 must match the native clock
         /// type.
         /// </summary>
@@ -64,6 +80,19 @@ namespace Jalrevan.BrainStem2CLI
             global::aErr result = Module1.clockSetSecond(this._rEntity, second);
             GC.KeepAlive(this);
             return (aErr)result;
+        }
+
+        private void delete()
+        {
+            finalize();
+        }
+        /// <summary>
+        /// Frees the native entity only if this wrapper owns it, and only once.
+        /// </summary>
+        private void finalize()
+        {
+            NativeHeap.Delete(this._pEntity);
+            this._pEntity = null;
         }
 
         [HandleProcessCorruptedStateExceptions]

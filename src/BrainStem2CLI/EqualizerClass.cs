@@ -10,6 +10,22 @@ namespace Jalrevan.BrainStem2CLI
         private Jalrevan.BrainStem.EqualizerClass* _rEntity;
 
         /// <summary>
+        /// Owns a new native entity, to be bound with init.
+        /// </summary>
+        public EqualizerClass()
+        {
+            this._pEntity = NativeHeap.New<Jalrevan.BrainStem.EqualizerClass>();
+            this._rEntity = this._pEntity;
+        }
+        /// <summary>
+        /// Refers to an entity inside a device's native object, which the device owns.
+        /// </summary>
+        internal EqualizerClass(Jalrevan.BrainStem.EqualizerClass* entity)
+        {
+            this._rEntity = entity;
+        }
+
+        /// <summary>
         /// Binds this wrapper to one equalizer. The entity code 15 must match the native equalizer
         /// type.
         /// </summary>
@@ -35,6 +51,19 @@ namespace Jalrevan.BrainStem2CLI
             global::aErr result = Module1.equalizerSetTransmitterConfig(this._rEntity, config);
             GC.KeepAlive(this);
             return (aErr)result;
+        }
+
+        private void delete()
+        {
+            finalize();
+        }
+        /// <summary>
+        /// Frees the native entity only if this wrapper owns it, and only once.
+        /// </summary>
+        private void finalize()
+        {
+            NativeHeap.Delete(this._pEntity);
+            this._pEntity = null;
         }
 
         [HandleProcessCorruptedStateExceptions]

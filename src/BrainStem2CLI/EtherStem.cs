@@ -6,6 +6,15 @@ namespace Jalrevan.BrainStem2CLI
     {
 
         /// <summary>
+        /// Creates the native device object and lays the wrappers over it.
+        /// </summary>
+        unsafe public EtherStem()
+        {
+            _aEtherStem = NativeHeap.New<aEtherStem>();
+            init();
+        }
+
+        /// <summary>
         /// Builds the managed entity wrappers at fixed byte offsets inside the native aEtherStem
         /// object, so these offsets must match that object's memory layout exactly.
         /// </summary>
@@ -198,6 +207,20 @@ namespace Jalrevan.BrainStem2CLI
         ~EtherStem()
         {
             Dispose(false);
+        }
+
+        private void Destruct()
+        {
+            FinalizeNative();
+        }
+
+        /// <summary>
+        /// Frees the native device object once, on either path.
+        /// </summary>
+        unsafe private void FinalizeNative()
+        {
+            NativeHeap.Delete(_aEtherStem);
+            _aEtherStem = null;
         }
 
         [global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions()]

@@ -10,6 +10,22 @@ namespace Jalrevan.BrainStem2CLI
         private Jalrevan.BrainStem.EthernetClass* _rEntity;
 
         /// <summary>
+        /// Owns a new native entity, to be bound with init.
+        /// </summary>
+        public EthernetClass()
+        {
+            this._pEntity = NativeHeap.New<Jalrevan.BrainStem.EthernetClass>();
+            this._rEntity = this._pEntity;
+        }
+        /// <summary>
+        /// Refers to an entity inside a device's native object, which the device owns.
+        /// </summary>
+        internal EthernetClass(Jalrevan.BrainStem.EthernetClass* entity)
+        {
+            this._rEntity = entity;
+        }
+
+        /// <summary>
         /// Binds this wrapper to one network interface. The entity code 39 must match the native
         /// type.
         /// </summary>
@@ -41,6 +57,19 @@ namespace Jalrevan.BrainStem2CLI
             global::aErr result = Module1.ethernetSetInterfacePort(this._rEntity, service, port);
             GC.KeepAlive(this);
             return (aErr)result;
+        }
+
+        private void delete()
+        {
+            finalize();
+        }
+        /// <summary>
+        /// Frees the native entity only if this wrapper owns it, and only once.
+        /// </summary>
+        private void finalize()
+        {
+            NativeHeap.Delete(this._pEntity);
+            this._pEntity = null;
         }
 
         [HandleProcessCorruptedStateExceptions]

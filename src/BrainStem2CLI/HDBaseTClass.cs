@@ -10,6 +10,22 @@ namespace Jalrevan.BrainStem2CLI
         private Jalrevan.BrainStem.HDBaseTClass* _rEntity;
 
         /// <summary>
+        /// Owns a new native entity, to be bound with init.
+        /// </summary>
+        public HDBaseTClass()
+        {
+            this._pEntity = NativeHeap.New<Jalrevan.BrainStem.HDBaseTClass>();
+            this._rEntity = this._pEntity;
+        }
+        /// <summary>
+        /// Refers to an entity inside a device's native object, which the device owns.
+        /// </summary>
+        internal HDBaseTClass(Jalrevan.BrainStem.HDBaseTClass* entity)
+        {
+            this._rEntity = entity;
+        }
+
+        /// <summary>
         /// Binds this wrapper to one HDBaseT link. The entity code 41 must match the native type.
         /// </summary>
         public void init(ModuleClass module, Byte index)
@@ -25,6 +41,19 @@ namespace Jalrevan.BrainStem2CLI
             // Stops collection of this object until the native call has returned.
             GC.KeepAlive(this);
             return (aErr)result;
+        }
+
+        private void delete()
+        {
+            finalize();
+        }
+        /// <summary>
+        /// Frees the native entity only if this wrapper owns it, and only once.
+        /// </summary>
+        private void finalize()
+        {
+            NativeHeap.Delete(this._pEntity);
+            this._pEntity = null;
         }
 
         [HandleProcessCorruptedStateExceptions]

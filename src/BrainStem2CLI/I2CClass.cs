@@ -10,6 +10,22 @@ namespace Jalrevan.BrainStem2CLI
         private Jalrevan.BrainStem.I2CClass* _rEntity;
 
         /// <summary>
+        /// Owns a new native entity, to be bound with init.
+        /// </summary>
+        public I2CClass()
+        {
+            this._pEntity = NativeHeap.New<Jalrevan.BrainStem.I2CClass>();
+            this._rEntity = this._pEntity;
+        }
+        /// <summary>
+        /// Refers to an entity inside a device's native object, which the device owns.
+        /// </summary>
+        internal I2CClass(Jalrevan.BrainStem.I2CClass* entity)
+        {
+            this._rEntity = entity;
+        }
+
+        /// <summary>
         /// Binds this wrapper to one bus entity. The entity code 8 must match the native type.
         /// </summary>
         public void init(ModuleClass module, Byte index)
@@ -34,6 +50,19 @@ namespace Jalrevan.BrainStem2CLI
             global::aErr result = Module1.i2cSetSpeed(this._rEntity, speed);
             GC.KeepAlive(this);
             return (aErr)result;
+        }
+
+        private void delete()
+        {
+            finalize();
+        }
+        /// <summary>
+        /// Frees the native entity only if this wrapper owns it, and only once.
+        /// </summary>
+        private void finalize()
+        {
+            NativeHeap.Delete(this._pEntity);
+            this._pEntity = null;
         }
 
         [HandleProcessCorruptedStateExceptions]

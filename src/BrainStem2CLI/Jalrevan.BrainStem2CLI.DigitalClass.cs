@@ -10,6 +10,22 @@ namespace Jalrevan.BrainStem2CLI
         private Jalrevan.BrainStem.DigitalClass* _rEntity;
 
         /// <summary>
+        /// Owns a new native entity, to be bound with init.
+        /// </summary>
+        public DigitalClass()
+        {
+            this._pEntity = NativeHeap.New<Jalrevan.BrainStem.DigitalClass>();
+            this._rEntity = this._pEntity;
+        }
+        /// <summary>
+        /// Refers to an entity inside a device's native object, which the device owns.
+        /// </summary>
+        internal DigitalClass(Jalrevan.BrainStem.DigitalClass* entity)
+        {
+            this._rEntity = entity;
+        }
+
+        /// <summary>
         /// Binds this wrapper to one digital pin. The entity code 31 must match the native digital
         /// type.
         /// </summary>
@@ -58,6 +74,19 @@ namespace Jalrevan.BrainStem2CLI
             global::aErr result = Module1.digitalSetLinkChannel(this._rEntity, linkChannel);
             GC.KeepAlive(this);
             return (aErr)result;
+        }
+
+        private void delete()
+        {
+            finalize();
+        }
+        /// <summary>
+        /// Frees the native entity only if this wrapper owns it, and only once.
+        /// </summary>
+        private void finalize()
+        {
+            NativeHeap.Delete(this._pEntity);
+            this._pEntity = null;
         }
 
         [HandleProcessCorruptedStateExceptions]

@@ -21,6 +21,20 @@ public partial class MTMEtherStem : IDisposable
     /// </summary>
     private unsafe aMTMEtherStem* _aMTMEtherStem;
 
+    /// <summary>
+    /// Creates the native device object and lays the wrappers over it.
+    /// </summary>
+    public unsafe MTMEtherStem()
+    {
+        _aMTMEtherStem = NativeHeap.New<aMTMEtherStem>();
+        init();
+    }
+
+    ~MTMEtherStem()
+    {
+        Dispose(false);
+    }
+
     public ModuleClass module    {      get {return m_module;}      set {m_module = value;}    }
     public AppClass[] app    {      get {return m_app;}      set {m_app = value;}    }
     public ClockClass clock    {      get {return m_clock;}      set {m_clock = value;}    }
@@ -88,6 +102,20 @@ public partial class MTMEtherStem : IDisposable
             {
                 m_timer[___ind0_timer] = new TimerClass((bs.TimerClass*)((byte*)_aMTMEtherStem + 396 + ___ind0_timer * 8));
             }
+    }
+
+    private void DestroyInstance()
+    {
+        FinalizeInstance();
+    }
+
+    /// <summary>
+    /// Frees the native device object once, on either path.
+    /// </summary>
+    private unsafe void FinalizeInstance()
+    {
+        NativeHeap.Delete(_aMTMEtherStem);
+        _aMTMEtherStem = null;
     }
 
     /// <summary>

@@ -25,6 +25,20 @@ public partial class MTMIOSerial : IDisposable
     /// </summary>
     private unsafe aMTMIOSerial* _aMTMIOSerial;
 
+    /// <summary>
+    /// Creates the native device object and lays the wrappers over it.
+    /// </summary>
+    public unsafe MTMIOSerial()
+    {
+        _aMTMIOSerial = NativeHeap.New<aMTMIOSerial>();
+        init();
+    }
+
+    ~MTMIOSerial()
+    {
+        Dispose(false);
+    }
+
     public ModuleClass module    {      get {return m_module;}      set {m_module = value;}    }
     public AppClass[] app    {      get {return m_app;}      set {m_app = value;}    }
     public DigitalClass[] digital    {      get {return m_digital;}      set {m_digital = value;}    }
@@ -112,6 +126,20 @@ public partial class MTMIOSerial : IDisposable
             m_hub = new MTMIOSerial.HubClass((aMTMIOSerial.HubClass*)((byte*)_aMTMIOSerial + 12));
     }
 
+    private void DestroyInstance()
+    {
+        FinalizeInstance();
+    }
+
+    /// <summary>
+    /// Frees the native device object once, on either path.
+    /// </summary>
+    private unsafe void FinalizeInstance()
+    {
+        NativeHeap.Delete(_aMTMIOSerial);
+        _aMTMIOSerial = null;
+    }
+
     /// <summary>
     /// Lets this method observe corrupted-state exceptions, such as access violations from native
     /// code.
@@ -151,6 +179,15 @@ public partial class MTMIOSerial : IDisposable
         /// Points at offset 12 of the parent native object.
         /// </summary>
         private unsafe aMTMIOSerial.HubClass* _hub;
+
+        /// <summary>
+        /// Refers to the hub entity inside the device object and builds its ports.
+        /// </summary>
+        internal unsafe HubClass(aMTMIOSerial.HubClass* hub) : base((bs.USBSystemClass*)hub)
+        {
+            _hub = hub;
+            init();
+        }
 
         private void toggle()
         {

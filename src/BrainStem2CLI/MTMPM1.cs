@@ -20,6 +20,20 @@ public partial class MTMPM1 : IDisposable
     /// </summary>
     private unsafe aMTMPM1* _aMTMPM1;
 
+    /// <summary>
+    /// Creates the native device object and lays the wrappers over it.
+    /// </summary>
+    public unsafe MTMPM1()
+    {
+        _aMTMPM1 = NativeHeap.New<aMTMPM1>();
+        init();
+    }
+
+    ~MTMPM1()
+    {
+        Dispose(false);
+    }
+
     public ModuleClass module    {      get {return m_module;}      set {m_module = value;}    }
     public AppClass[] app    {      get {return m_app;}      set {m_app = value;}    }
     public DigitalClass[] digital    {      get {return m_digital;}      set {m_digital = value;}    }
@@ -80,6 +94,20 @@ public partial class MTMPM1 : IDisposable
             {
                 m_timer[___ind0_timer] = new TimerClass((bs.TimerClass*)((byte*)_aMTMPM1 + 152 + ___ind0_timer * 8));
             }
+    }
+
+    private void DestroyInstance()
+    {
+        FinalizeInstance();
+    }
+
+    /// <summary>
+    /// Frees the native device object once, on either path.
+    /// </summary>
+    private unsafe void FinalizeInstance()
+    {
+        NativeHeap.Delete(_aMTMPM1);
+        _aMTMPM1 = null;
     }
 
     /// <summary>

@@ -26,6 +26,20 @@ namespace Jalrevan.BrainStem2CLI
 
 		private unsafe aMTMRelay* _aMTMRelay;
 
+		/// <summary>
+		/// Creates the native device object and lays the wrappers over it.
+		/// </summary>
+		public unsafe MTMRelay()
+		{
+			_aMTMRelay = NativeHeap.New<aMTMRelay>();
+			init();
+		}
+
+		~MTMRelay()
+		{
+			Dispose(false);
+		}
+
 		public ModuleClass module
 		{
 			get
@@ -181,6 +195,18 @@ namespace Jalrevan.BrainStem2CLI
 					_pointer[pointerIndex] = pointer;
 				}
 			}
+			_relay = new RelayClass[4];
+			int relayIndex = 0;
+			if (0 < _relay.Length)
+			{
+				int relayOffset;
+				// Relays sit at 120, 128, 136 and 144, after the pointers.
+				for (relayOffset = 120; relayIndex < _relay.Length; relayIndex = relayIndex + 1, relayOffset = relayOffset + 8)
+				{
+					RelayClass relay = new RelayClass((Jalrevan.BrainStem.RelayClass*)((nint)relayOffset + (nint)_aMTMRelay));
+					_relay[relayIndex] = relay;
+				}
+			}
 			// System sits at 168, between the stores at 152 and 160 and the timers.
 			_system = new SystemClass((Jalrevan.BrainStem.SystemClass*)((nint)_aMTMRelay + 168));
 			_store = new StoreClass[2];
@@ -206,6 +232,20 @@ namespace Jalrevan.BrainStem2CLI
 					_timer[timerIndex] = timer;
 				}
 			}
+		}
+
+		private void cfd()
+		{
+			cfe();
+		}
+
+		/// <summary>
+		/// Frees the native device object once, on either path.
+		/// </summary>
+		private unsafe void cfe()
+		{
+			NativeHeap.Delete(_aMTMRelay);
+			_aMTMRelay = null;
 		}
 
 		[HandleProcessCorruptedStateExceptions]

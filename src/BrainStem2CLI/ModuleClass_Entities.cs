@@ -9,7 +9,7 @@ namespace Jalrevan.BrainStem2CLI
 	public partial class USBSystemClass : EntityClass
 	{
 		/// <summary>
-		/// Handle of the native entity; nothing shown here reads it after construction.
+		/// Native entity this wrapper owns, if it made one; only cbg reads it, to free it.
 		/// </summary>
 		private unsafe Jalrevan.BrainStem.USBSystemClass* _pEntity;
 
@@ -17,6 +17,24 @@ namespace Jalrevan.BrainStem2CLI
 		/// Native entity that every setter below passes to the hub layer.
 		/// </summary>
 		private unsafe Jalrevan.BrainStem.USBSystemClass* _rEntity;
+
+		/// <summary>
+		/// Owns a new native entity, to be bound with init.
+		/// </summary>
+		public unsafe USBSystemClass()
+		{
+			_pEntity = NativeHeap.New<Jalrevan.BrainStem.USBSystemClass>();
+			_rEntity = _pEntity;
+		}
+
+		/// <summary>
+		/// Refers to an entity inside a device's native object, such as a hub, which the device
+		/// owns.
+		/// </summary>
+		internal unsafe USBSystemClass(Jalrevan.BrainStem.USBSystemClass* entity)
+		{
+			_rEntity = entity;
+		}
 
 		/// <summary>
 		/// Binds the native entity to the module's native object and index before the base class
@@ -111,6 +129,20 @@ namespace Jalrevan.BrainStem2CLI
 			return (aErr)val;
 		}
 
+		private void cbf()
+		{
+			cbg();
+		}
+
+		/// <summary>
+		/// Frees the native entity only if this wrapper owns it, and only once.
+		/// </summary>
+		private unsafe void cbg()
+		{
+			NativeHeap.Delete(_pEntity);
+			_pEntity = null;
+		}
+
 		/// <summary>
 		/// In both branches the finally block runs base.Dispose even if the entity's own release
 		/// call throws.
@@ -154,6 +186,20 @@ namespace Jalrevan.BrainStem2CLI
 		private SystemClass _system;
 		private TimerClass[] _timer;
 		private unsafe aMTMDAQ1* _aMTMDAQ1;
+
+		/// <summary>
+		/// Creates the native device object and lays the wrappers over it.
+		/// </summary>
+		public unsafe MTMDAQ1()
+		{
+			_aMTMDAQ1 = NativeHeap.New<aMTMDAQ1>();
+			init();
+		}
+
+		~MTMDAQ1()
+		{
+			Dispose(false);
+		}
 
 		public ModuleClass module
 		{
@@ -319,6 +365,20 @@ namespace Jalrevan.BrainStem2CLI
 			}
 		}
 
+		private void ccc()
+		{
+			ccd();
+		}
+
+		/// <summary>
+		/// Frees the native device object once, on either path.
+		/// </summary>
+		private unsafe void ccd()
+		{
+			NativeHeap.Delete(_aMTMDAQ1);
+			_aMTMDAQ1 = null;
+		}
+
 		/// <summary>
 		/// disposing is true only from Dispose(); false means the finalizer path, where other
 		/// managed objects must not be touched.
@@ -355,6 +415,20 @@ namespace Jalrevan.BrainStem2CLI
 		private SystemClass _system;
 		private TimerClass[] _timer;
 		private unsafe aMTMDAQ2* _aMTMDAQ2;
+
+		/// <summary>
+		/// Creates the native device object and lays the wrappers over it.
+		/// </summary>
+		public unsafe MTMDAQ2()
+		{
+			_aMTMDAQ2 = NativeHeap.New<aMTMDAQ2>();
+			init();
+		}
+
+		~MTMDAQ2()
+		{
+			Dispose(false);
+		}
 
 		public ModuleClass module
 		{
@@ -512,6 +586,20 @@ namespace Jalrevan.BrainStem2CLI
 				TimerClass timerClass = new TimerClass((Jalrevan.BrainStem.TimerClass*)(num * 8 + (nint)_aMTMDAQ2 + 272));
 				_timer[num] = timerClass;
 			}
+		}
+
+		private void ccn()
+		{
+			cco();
+		}
+
+		/// <summary>
+		/// Frees the native device object once, on either path.
+		/// </summary>
+		private unsafe void cco()
+		{
+			NativeHeap.Delete(_aMTMDAQ2);
+			_aMTMDAQ2 = null;
 		}
 
 		[HandleProcessCorruptedStateExceptions]

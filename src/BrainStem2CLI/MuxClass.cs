@@ -10,6 +10,22 @@ namespace Jalrevan.BrainStem2CLI
         private Jalrevan.BrainStem.MuxClass* _rEntity;
 
         /// <summary>
+        /// Owns a new native entity, to be bound with init.
+        /// </summary>
+        public MuxClass()
+        {
+            this._pEntity = NativeHeap.New<Jalrevan.BrainStem.MuxClass>();
+            this._rEntity = this._pEntity;
+        }
+        /// <summary>
+        /// Refers to an entity inside a device's native object, which the device owns.
+        /// </summary>
+        internal MuxClass(Jalrevan.BrainStem.MuxClass* entity)
+        {
+            this._rEntity = entity;
+        }
+
+        /// <summary>
         /// Binds this wrapper to one multiplexer. The entity code 6 must match the native type.
         /// </summary>
         public void init(ModuleClass module, Byte index)
@@ -53,6 +69,19 @@ namespace Jalrevan.BrainStem2CLI
             global::aErr result = Module1.muxSetDataDirection(this._rEntity, direction);
             GC.KeepAlive(this);
             return (aErr)result;
+        }
+
+        private void delete()
+        {
+            finalize();
+        }
+        /// <summary>
+        /// Frees the native entity only if this wrapper owns it, and only once.
+        /// </summary>
+        private void finalize()
+        {
+            NativeHeap.Delete(this._pEntity);
+            this._pEntity = null;
         }
 
         [HandleProcessCorruptedStateExceptions]

@@ -10,6 +10,22 @@ namespace Jalrevan.BrainStem2CLI
         private Jalrevan.BrainStem.PointerClass* _rEntity;
 
         /// <summary>
+        /// Owns a new native entity, to be bound with init.
+        /// </summary>
+        public PointerClass()
+        {
+            this._pEntity = NativeHeap.New<Jalrevan.BrainStem.PointerClass>();
+            this._rEntity = this._pEntity;
+        }
+        /// <summary>
+        /// Refers to an entity inside a device's native object, which the device owns.
+        /// </summary>
+        internal PointerClass(Jalrevan.BrainStem.PointerClass* entity)
+        {
+            this._rEntity = entity;
+        }
+
+        /// <summary>
         /// Binds this wrapper to one memory pointer. The entity code 7 must match the native type.
         /// </summary>
         public void init(ModuleClass module, Byte index)
@@ -82,6 +98,19 @@ namespace Jalrevan.BrainStem2CLI
             global::aErr result = Module1.pointerSetInt(this._rEntity, value);
             GC.KeepAlive(this);
             return (aErr)result;
+        }
+
+        private void delete()
+        {
+            finalize();
+        }
+        /// <summary>
+        /// Frees the native entity only if this wrapper owns it, and only once.
+        /// </summary>
+        private void finalize()
+        {
+            NativeHeap.Delete(this._pEntity);
+            this._pEntity = null;
         }
 
         [HandleProcessCorruptedStateExceptions]

@@ -13,6 +13,24 @@ namespace Jalrevan.BrainStem2CLI
         /// </summary>
         private unsafe Jalrevan.BrainStem.PortClass* _rEntity;
         /////////////////////////////
+        // Constructors
+        /// <summary>
+        /// Owns a new native entity, to be bound with init.
+        /// </summary>
+        public unsafe PortClass ()
+        {
+            this._pEntity = NativeHeap.New<Jalrevan.BrainStem.PortClass> ();
+            this._rEntity = this._pEntity;
+        }
+
+        /// <summary>
+        /// Refers to an entity inside a device's native object, which the device owns.
+        /// </summary>
+        internal unsafe PortClass (Jalrevan.BrainStem.PortClass* entity)
+        {
+            this._rEntity = entity;
+        }
+        /////////////////////////////
         // Public methods
         public unsafe void init(ModuleClass module, byte index)
         {
@@ -298,16 +316,31 @@ namespace Jalrevan.BrainStem2CLI
             return retVal;
         }
         /////////////////////////////
+        // Private methods
+        private void DisposeManagedResources ()
+        {
+            this.DisposeNativeResources ();
+        }
+
+        /// <summary>
+        /// Frees the native entity only if this wrapper owns it, and only once.
+        /// </summary>
+        private unsafe void DisposeNativeResources ()
+        {
+            NativeHeap.Delete (this._pEntity);
+            this._pEntity = null;
+        }
+        /////////////////////////////
         // Protected methods
         [ System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
         protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            // With disposing true, only managed resources are released; the false path is the
-            // finalizer path of the dispose pattern, where only native resources are touched. In
-            // both paths the base Dispose sits in a finally block, so base cleanup still runs if
-            // the derived cleanup throws. The attribute on this method lets those finally blocks
-            // also run for corrupted-state exceptions, such as access violations raised from
-            // native code.
+            // With disposing true, managed resources and an owned native entity are released; the
+            // false path is the finalizer path of the dispose pattern, where only native resources
+            // are touched. In both paths the base Dispose sits in a finally block, so base cleanup
+            // still runs if the derived cleanup throws. The attribute on this method lets those
+            // finally blocks also run for corrupted-state exceptions, such as access violations
+            // raised from native code.
             if (disposing)
             {
                 try

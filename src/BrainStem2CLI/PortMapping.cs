@@ -35,6 +35,28 @@ namespace Jalrevan.BrainStem2CLI
             lastError = update();
         }
 
+        /// <summary>
+        /// Frees the previous native list, then asks for at most _MAX_LIST_LENGTH records and
+        /// builds deviceList from them.
+        /// </summary>
+        public aErr update()
+        {
+            global::DeviceNode* pDevList = null;
+            UInt32 numDevices = 0;
+
+            delete();
+            global::aErr result = Module1.getDownstreamDevices(&pDevList, _MAX_LIST_LENGTH, &numDevices);
+            _devList = pDevList;
+            _numDevices = numDevices;
+
+            deviceList = new DeviceNode[_numDevices];
+            for (UInt32 i = 0; i < _numDevices; i++)
+            {
+                deviceList[i] = new DeviceNode(_devList + i);
+            }
+            return (aErr)result;
+        }
+
         private void delete()
         {
             global::DeviceNode* pDevList = _devList;

@@ -13,6 +13,24 @@ namespace Jalrevan.BrainStem2CLI
         /// </summary>
         private unsafe Jalrevan.BrainStem.PowerDeliveryClass* _rEntity;
         /////////////////////////////
+        // Constructors
+        /// <summary>
+        /// Owns a new native entity, to be bound with init.
+        /// </summary>
+        public unsafe PowerDeliveryClass ()
+        {
+            this._pEntity = NativeHeap.New<Jalrevan.BrainStem.PowerDeliveryClass> ();
+            this._rEntity = this._pEntity;
+        }
+
+        /// <summary>
+        /// Refers to an entity inside a device's native object, which the device owns.
+        /// </summary>
+        internal unsafe PowerDeliveryClass (Jalrevan.BrainStem.PowerDeliveryClass* entity)
+        {
+            this._rEntity = entity;
+        }
+        /////////////////////////////
         // Public methods
         public unsafe void init(ModuleClass module, byte index)
         {
@@ -113,6 +131,21 @@ namespace Jalrevan.BrainStem2CLI
             aErr retVal = U.PowerDelivery.setFastRoleSwapCurrent (this._rEntity, swapCurrent);
             GC.KeepAlive (this);
             return retVal;
+        }
+        /////////////////////////////
+        // Private methods
+        private void DisposeManagedResources ()
+        {
+            this.DisposeNativeResources ();
+        }
+
+        /// <summary>
+        /// Frees the native entity only if this wrapper owns it, and only once.
+        /// </summary>
+        private unsafe void DisposeNativeResources ()
+        {
+            NativeHeap.Delete (this._pEntity);
+            this._pEntity = null;
         }
         /////////////////////////////
         // Protected methods

@@ -12,6 +12,19 @@ namespace Jalrevan.BrainStem2CLI
 		private Jalrevan.BrainStem.RCServoClass* _pEntity;
 		private Jalrevan.BrainStem.RCServoClass* _rEntity;
 
+		// Owns a new native entity, to be bound with init.
+		public RCServoClass()
+		{
+			_pEntity = NativeHeap.New<Jalrevan.BrainStem.RCServoClass>();
+			_rEntity = _pEntity;
+		}
+
+		// Refers to an entity inside a device's native object, which the device owns.
+		internal RCServoClass(Jalrevan.BrainStem.RCServoClass* entity)
+		{
+			_rEntity = entity;
+		}
+
 		public void init(ModuleClass module, byte index)
 		{
 			// Binds the native entity before the base records module, type 13 and index.
@@ -46,6 +59,18 @@ namespace Jalrevan.BrainStem2CLI
 			c = (aErr)NativeModule.pModule_rcservo_setReverse(_rEntity, reverse);
 			System.GC.KeepAlive(this);
 			return c;
+		}
+
+		private void Destroy()
+		{
+			FinalizeEntity();
+		}
+
+		// Frees the native entity only if this wrapper owns it, and only once.
+		private void FinalizeEntity()
+		{
+			NativeHeap.Delete(_pEntity);
+			_pEntity = null;
 		}
 
 		/// <summary>

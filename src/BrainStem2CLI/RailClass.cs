@@ -8,10 +8,23 @@ namespace Jalrevan.BrainStem2CLI
 	{
 		/// <summary>
 		/// Points to the native entity; every call in this class goes through _rEntity, and
-		/// _pEntity is not read here.
+		/// _pEntity is read only to free an entity this wrapper owns.
 		/// </summary>
 		private Jalrevan.BrainStem.RailClass* _pEntity;
 		private Jalrevan.BrainStem.RailClass* _rEntity;
+
+		// Owns a new native entity, to be bound with init.
+		public RailClass()
+		{
+			_pEntity = NativeHeap.New<Jalrevan.BrainStem.RailClass>();
+			_rEntity = _pEntity;
+		}
+
+		// Refers to an entity inside a device's native object, which the device owns.
+		internal RailClass(Jalrevan.BrainStem.RailClass* entity)
+		{
+			_rEntity = entity;
+		}
 
 		public void init(ModuleClass module, byte index)
 		{
@@ -132,6 +145,18 @@ namespace Jalrevan.BrainStem2CLI
 			c = (aErr)NativeModule.pModule_rail_clearFaults(_rEntity);
 			System.GC.KeepAlive(this);
 			return c;
+		}
+
+		private void Destroy()
+		{
+			FinalizeEntity();
+		}
+
+		// Frees the native entity only if this wrapper owns it, and only once.
+		private void FinalizeEntity()
+		{
+			NativeHeap.Delete(_pEntity);
+			_pEntity = null;
 		}
 
 		/// <summary>

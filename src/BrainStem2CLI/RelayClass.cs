@@ -9,6 +9,19 @@ namespace Jalrevan.BrainStem2CLI
 		private Jalrevan.BrainStem.RelayClass* _pEntity;
 		private Jalrevan.BrainStem.RelayClass* _rEntity;
 
+		// Owns a new native entity, to be bound with init.
+		public RelayClass()
+		{
+			_pEntity = NativeHeap.New<Jalrevan.BrainStem.RelayClass>();
+			_rEntity = _pEntity;
+		}
+
+		// Refers to an entity inside a device's native object, which the device owns.
+		internal RelayClass(Jalrevan.BrainStem.RelayClass* entity)
+		{
+			_rEntity = entity;
+		}
+
 		public void init(ModuleClass module, byte index)
 		{
 			// The native binding comes first, then the base records type 34 with the same index.
@@ -24,6 +37,18 @@ namespace Jalrevan.BrainStem2CLI
 			// Prevents this object being finalized while the native call still uses _rEntity.
 			System.GC.KeepAlive(this);
 			return c;
+		}
+
+		private void Destroy()
+		{
+			FinalizeEntity();
+		}
+
+		// Frees the native entity only if this wrapper owns it, and only once.
+		private void FinalizeEntity()
+		{
+			NativeHeap.Delete(_pEntity);
+			_pEntity = null;
 		}
 
 		[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]

@@ -9,6 +9,19 @@ namespace Jalrevan.BrainStem2CLI
 		private Jalrevan.BrainStem.SignalClass* _pEntity;
 		private Jalrevan.BrainStem.SignalClass* _rEntity;
 
+		// Owns a new native entity, to be bound with init.
+		public SignalClass()
+		{
+			_pEntity = NativeHeap.New<Jalrevan.BrainStem.SignalClass>();
+			_rEntity = _pEntity;
+		}
+
+		// Refers to an entity inside a device's native object, which the device owns.
+		internal SignalClass(Jalrevan.BrainStem.SignalClass* entity)
+		{
+			_rEntity = entity;
+		}
+
 		public void init(ModuleClass module, byte index)
 		{
 			// Native binding precedes base.init with type 14 and the same module and index.
@@ -52,6 +65,18 @@ namespace Jalrevan.BrainStem2CLI
 			c = (aErr)NativeModule.pModule_signal_setT2Time(_rEntity, t2_nsec);
 			System.GC.KeepAlive(this);
 			return c;
+		}
+
+		private void Destroy()
+		{
+			FinalizeEntity();
+		}
+
+		// Frees the native entity only if this wrapper owns it, and only once.
+		private void FinalizeEntity()
+		{
+			NativeHeap.Delete(_pEntity);
+			_pEntity = null;
 		}
 
 		[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]

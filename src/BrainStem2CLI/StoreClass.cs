@@ -9,6 +9,19 @@ namespace Jalrevan.BrainStem2CLI
 		private Jalrevan.BrainStem.StoreClass* _pEntity;
 		private Jalrevan.BrainStem.StoreClass* _rEntity;
 
+		// Owns a new native entity, to be bound with init.
+		public StoreClass()
+		{
+			_pEntity = NativeHeap.New<Jalrevan.BrainStem.StoreClass>();
+			_rEntity = _pEntity;
+		}
+
+		// Refers to an entity inside a device's native object, which the device owns.
+		internal StoreClass(Jalrevan.BrainStem.StoreClass* entity)
+		{
+			_rEntity = entity;
+		}
+
 		public void init(ModuleClass module, byte index)
 		{
 			// Binds natively first, then the base records type 77 and the index.
@@ -42,6 +55,18 @@ namespace Jalrevan.BrainStem2CLI
 			c = (aErr)NativeModule.pModule_store_setSlotLocked(_rEntity, slot, @lock);
 			System.GC.KeepAlive(this);
 			return c;
+		}
+
+		private void Destroy()
+		{
+			FinalizeEntity();
+		}
+
+		// Frees the native entity only if this wrapper owns it, and only once.
+		private void FinalizeEntity()
+		{
+			NativeHeap.Delete(_pEntity);
+			_pEntity = null;
 		}
 
 		[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]

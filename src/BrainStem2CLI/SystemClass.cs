@@ -9,6 +9,19 @@ namespace Jalrevan.BrainStem2CLI
 		private Jalrevan.BrainStem.SystemClass* _pEntity;
 		private Jalrevan.BrainStem.SystemClass* _rEntity;
 
+		// Owns a new native entity, to be bound with init.
+		public SystemClass()
+		{
+			_pEntity = NativeHeap.New<Jalrevan.BrainStem.SystemClass>();
+			_rEntity = _pEntity;
+		}
+
+		// Refers to an entity inside a device's native object, which the device owns.
+		internal SystemClass(Jalrevan.BrainStem.SystemClass* entity)
+		{
+			_rEntity = entity;
+		}
+
 		public void init(ModuleClass module, byte index)
 		{
 			// Binds the native entity before the base records type 3 and the index.
@@ -144,6 +157,18 @@ namespace Jalrevan.BrainStem2CLI
 			c = (aErr)NativeModule.pModule_system_setLinkInterface(_rEntity, linkInterface);
 			System.GC.KeepAlive(this);
 			return c;
+		}
+
+		private void Destroy()
+		{
+			FinalizeEntity();
+		}
+
+		// Frees the native entity only if this wrapper owns it, and only once.
+		private void FinalizeEntity()
+		{
+			NativeHeap.Delete(_pEntity);
+			_pEntity = null;
 		}
 
 		[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]

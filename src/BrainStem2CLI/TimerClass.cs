@@ -9,6 +9,19 @@ namespace Jalrevan.BrainStem2CLI
 		private Jalrevan.BrainStem.TimerClass* _pEntity;
 		private Jalrevan.BrainStem.TimerClass* _rEntity;
 
+		// Owns a new native entity, to be bound with init.
+		public TimerClass()
+		{
+			_pEntity = NativeHeap.New<Jalrevan.BrainStem.TimerClass>();
+			_rEntity = _pEntity;
+		}
+
+		// Refers to an entity inside a device's native object, which the device owns.
+		internal TimerClass(Jalrevan.BrainStem.TimerClass* entity)
+		{
+			_rEntity = entity;
+		}
+
 		public void init(ModuleClass module, byte index)
 		{
 			// Native binding first, then the base records type 79 and the index.
@@ -35,6 +48,18 @@ namespace Jalrevan.BrainStem2CLI
 			c = (aErr)NativeModule.pModule_timer_setMode(_rEntity, mode);
 			System.GC.KeepAlive(this);
 			return c;
+		}
+
+		private void Destroy()
+		{
+			FinalizeEntity();
+		}
+
+		// Frees the native entity only if this wrapper owns it, and only once.
+		private void FinalizeEntity()
+		{
+			NativeHeap.Delete(_pEntity);
+			_pEntity = null;
 		}
 
 		[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]

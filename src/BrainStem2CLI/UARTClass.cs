@@ -4,6 +4,23 @@ namespace Jalrevan.BrainStem2CLI
 {
     public partial class UARTClass : EntityClass
     {
+
+        /// <summary>
+        /// Owns a new native entity, to be bound with init.
+        /// </summary>
+        unsafe public UARTClass()
+        {
+            this._pEntity = NativeHeap.New<Jalrevan.BrainStem.UARTClass>();
+            this._rEntity = this._pEntity;
+        }
+
+        /// <summary>
+        /// Refers to an entity inside a device's native object, which the device owns.
+        /// </summary>
+        unsafe internal UARTClass(Jalrevan.BrainStem.UARTClass* entity)
+        {
+            this._rEntity = entity;
+        }
         /// <summary>
         /// Binds the native UART entity to the module's native object first, then runs the managed
         /// base init with entity type 35 and the same index, so both layers refer to the same
@@ -188,6 +205,21 @@ namespace Jalrevan.BrainStem2CLI
         #endregion
 
         #endregion
+
+        private void Destruct()
+        {
+            FinalizeNative();
+        }
+
+        /// <summary>
+        /// Frees the native entity only if this wrapper owns it, and only once.
+        /// </summary>
+        unsafe private void FinalizeNative()
+        {
+            NativeHeap.Delete(this._pEntity);
+            this._pEntity = null;
+        }
+
         #region Overrides
 
         /// <summary>

@@ -6,6 +6,23 @@ namespace Jalrevan.BrainStem2CLI
     {
 
         /// <summary>
+        /// Owns a new native entity, to be bound with init.
+        /// </summary>
+        unsafe public USBClass()
+        {
+            this._pEntity = NativeHeap.New<Jalrevan.BrainStem.USBClass>();
+            this._rEntity = this._pEntity;
+        }
+
+        /// <summary>
+        /// Refers to an entity inside a device's native object, which the device owns.
+        /// </summary>
+        unsafe internal USBClass(Jalrevan.BrainStem.USBClass* entity)
+        {
+            this._rEntity = entity;
+        }
+
+        /// <summary>
         /// Binds the native USB entity to the module's native object, then runs the managed base
         /// init with entity type 18 and the same index.
         /// </summary>
@@ -569,6 +586,21 @@ namespace Jalrevan.BrainStem2CLI
         #endregion
 
         #endregion
+
+        private void Destruct()
+        {
+            FinalizeNative();
+        }
+
+        /// <summary>
+        /// Frees the native entity only if this wrapper owns it, and only once.
+        /// </summary>
+        unsafe private void FinalizeNative()
+        {
+            NativeHeap.Delete(this._pEntity);
+            this._pEntity = null;
+        }
+
         #region Overrides
 
         /// <summary>

@@ -28,6 +28,15 @@ namespace Jalrevan.BrainStem2CLI
             /// </summary>
             unsafe private aUSBHub3c.HubClass* _hub;
 
+            /// <summary>
+            /// Refers to the hub entity inside the device object and builds its ports.
+            /// </summary>
+            unsafe internal HubClass(aUSBHub3c.HubClass* hub) : base((Jalrevan.BrainStem.USBSystemClass*)hub)
+            {
+                this._hub = hub;
+                init();
+            }
+
             private void _Dispose()
             {
             }
@@ -62,7 +71,7 @@ namespace Jalrevan.BrainStem2CLI
                 for (int i=0; i<this._port.Length; ++i) {
                     // The wrapper only receives an address, so it stays valid only while the
                     // native hub it points into is alive.
-                    PortClass tmp = new PortClass((Jalrevan.BrainStem.PortClass*)((int)(i * sizeof(Jalrevan.BrainStem.PortClass)) + (int)((void*)this._hub) + 8));
+                    PortClass tmp = new PortClass((Jalrevan.BrainStem.PortClass*)((int)(i * sizeof(Jalrevan.BrainStem.PortClass)) + (nint)((void*)this._hub) + 8));
                     this._port[i] = tmp;
                 }
             }
@@ -120,6 +129,20 @@ namespace Jalrevan.BrainStem2CLI
         /// Native device object; init() derives every function wrapper's address from it.
         /// </summary>
         unsafe private aUSBHub3c* _aUSBHub3c;
+
+        /// <summary>
+        /// Creates the native device object and lays the wrappers over it.
+        /// </summary>
+        unsafe public USBHub3c()
+        {
+            _aUSBHub3c = NativeHeap.New<aUSBHub3c>();
+            init();
+        }
+
+        ~USBHub3c()
+        {
+            Dispose(false);
+        }
 
         public ModuleClass module
         {
@@ -253,12 +276,12 @@ namespace Jalrevan.BrainStem2CLI
             _module = new ModuleClass((Jalrevan.BrainStem.Module*)_aUSBHub3c);
             _i2c = new I2CClass[1];
             // A single I2C channel at offset 252.
-            I2CClass _i2c_tmp0 = new I2CClass((Jalrevan.BrainStem.I2CClass*)((int)((void*)_aUSBHub3c) + 252));
+            I2CClass _i2c_tmp0 = new I2CClass((Jalrevan.BrainStem.I2CClass*)((nint)((void*)_aUSBHub3c) + 252));
             _i2c[0] = _i2c_tmp0;
             _pd = new PowerDeliveryClass[8];
             
             for (int i=0; i<this._pd.Length; ++i) {
-                PowerDeliveryClass tmp = new PowerDeliveryClass((Jalrevan.BrainStem.PowerDeliveryClass*)((int)(i * sizeof(Jalrevan.BrainStem.PowerDeliveryClass)) + (int)((void*)_aUSBHub3c) + 84));
+                PowerDeliveryClass tmp = new PowerDeliveryClass((Jalrevan.BrainStem.PowerDeliveryClass*)((int)(i * sizeof(Jalrevan.BrainStem.PowerDeliveryClass)) + (nint)((void*)_aUSBHub3c) + 84));
                 this._pd[i] = tmp;
             }
             
@@ -266,36 +289,52 @@ namespace Jalrevan.BrainStem2CLI
             _rail = new RailClass[7];
             
             for (int i=0; i<this._rail.Length; ++i) {
-                RailClass tmp = new RailClass((Jalrevan.BrainStem.RailClass*)((int)(i * sizeof(Jalrevan.BrainStem.RailClass)) + (int)((void*)_aUSBHub3c) + 148));
+                RailClass tmp = new RailClass((Jalrevan.BrainStem.RailClass*)((int)(i * sizeof(Jalrevan.BrainStem.RailClass)) + (nint)((void*)_aUSBHub3c) + 148));
                 this._rail[i] = tmp;
             }
             
             // Offset 220 places system between the stores at 204 and the temperature sensors at
             // 228.
-            _system = new SystemClass((Jalrevan.BrainStem.SystemClass*)((int)((void*)_aUSBHub3c) + 220));
+            _system = new SystemClass((Jalrevan.BrainStem.SystemClass*)((nint)((void*)_aUSBHub3c) + 220));
             _store = new StoreClass[2];
             
             for (int i=0; i<this._store.Length; ++i) {
-                StoreClass tmp = new StoreClass((Jalrevan.BrainStem.StoreClass*)((int)(i * sizeof(Jalrevan.BrainStem.StoreClass)) + (int)((void*)_aUSBHub3c) + 204));
+                StoreClass tmp = new StoreClass((Jalrevan.BrainStem.StoreClass*)((int)(i * sizeof(Jalrevan.BrainStem.StoreClass)) + (nint)((void*)_aUSBHub3c) + 204));
                 this._store[i] = tmp;
             }
             
             _temperature = new TemperatureClass[3];
             
             for (int i=0; i<this._temperature.Length; ++i) {
-                TemperatureClass tmp = new TemperatureClass((Jalrevan.BrainStem.TemperatureClass*)((int)(i * sizeof(Jalrevan.BrainStem.TemperatureClass)) + (int)((void*)_aUSBHub3c) + 228));
+                TemperatureClass tmp = new TemperatureClass((Jalrevan.BrainStem.TemperatureClass*)((int)(i * sizeof(Jalrevan.BrainStem.TemperatureClass)) + (nint)((void*)_aUSBHub3c) + 228));
                 this._temperature[i] = tmp;
             }
             
+            // The USB entity at 264, between the I2C channel (252 to 264) and the UARTs at 272.
+            _usb = new USBClass((Jalrevan.BrainStem.USBClass*)((nint)((void*)_aUSBHub3c) + 264));
             _uart = new UARTClass[2];
             
             for (int i=0; i<this._uart.Length; ++i) {
-                UARTClass tmp = new UARTClass((Jalrevan.BrainStem.UARTClass*)((int)(i * sizeof(Jalrevan.BrainStem.UARTClass)) + (int)((void*)_aUSBHub3c) + 272));
+                UARTClass tmp = new UARTClass((Jalrevan.BrainStem.UARTClass*)((int)(i * sizeof(Jalrevan.BrainStem.UARTClass)) + (nint)((void*)_aUSBHub3c) + 272));
                 this._uart[i] = tmp;
             }
             
             // The hub wrapper points 12 bytes in, and its ports are a further 8 bytes beyond that.
-            _hub = new USBHub3c.HubClass((aUSBHub3c.HubClass*)((int)((void*)_aUSBHub3c) + 12));
+            _hub = new USBHub3c.HubClass((aUSBHub3c.HubClass*)((nint)((void*)_aUSBHub3c) + 12));
+        }
+
+        private void _Dispose()
+        {
+            _Finalize();
+        }
+
+        /// <summary>
+        /// Frees the native device object once, on either path.
+        /// </summary>
+        unsafe private void _Finalize()
+        {
+            NativeHeap.Delete(_aUSBHub3c);
+            _aUSBHub3c = null;
         }
 
         [HandleProcessCorruptedStateExceptions]

@@ -28,6 +28,15 @@ namespace Jalrevan.BrainStem2CLI
             /// </summary>
             unsafe private aUSBHub3p.HubClass* _hub;
 
+            /// <summary>
+            /// Refers to the hub entity inside the device object and builds its ports.
+            /// </summary>
+            unsafe internal HubClass(aUSBHub3p.HubClass* hub) : base((Jalrevan.BrainStem.USBSystemClass*)hub)
+            {
+                this._hub = hub;
+                init();
+            }
+
             private void _Dispose()
             {
             }
@@ -57,7 +66,7 @@ namespace Jalrevan.BrainStem2CLI
                 this._port = new PortClass[8];
                 
                 for (int i=0; i<this._port.Length; ++i) {
-                    PortClass tmp = new PortClass((Jalrevan.BrainStem.PortClass*)((int)(i * sizeof(Jalrevan.BrainStem.PortClass)) + (int)((void*)this._hub) + 8));
+                    PortClass tmp = new PortClass((Jalrevan.BrainStem.PortClass*)((int)(i * sizeof(Jalrevan.BrainStem.PortClass)) + (nint)((void*)this._hub) + 8));
                     this._port[i] = tmp;
                 }
             }
@@ -111,6 +120,20 @@ namespace Jalrevan.BrainStem2CLI
         /// Native device object from which init() derives all wrapper addresses.
         /// </summary>
         unsafe private aUSBHub3p* _aUSBHub3p;
+
+        /// <summary>
+        /// Creates the native device object and lays the wrappers over it.
+        /// </summary>
+        unsafe public USBHub3p()
+        {
+            _aUSBHub3p = NativeHeap.New<aUSBHub3p>();
+            init();
+        }
+
+        ~USBHub3p()
+        {
+            Dispose(false);
+        }
 
         public ModuleClass module
         {
@@ -232,40 +255,54 @@ namespace Jalrevan.BrainStem2CLI
             _app = new AppClass[4];
             
             for (int i=0; i<this._app.Length; ++i) {
-                AppClass tmp = new AppClass((Jalrevan.BrainStem.AppClass*)((int)(i * sizeof(Jalrevan.BrainStem.AppClass)) + (int)((void*)_aUSBHub3p) + 116));
+                AppClass tmp = new AppClass((Jalrevan.BrainStem.AppClass*)((int)(i * sizeof(Jalrevan.BrainStem.AppClass)) + (nint)((void*)_aUSBHub3p) + 116));
                 this._app[i] = tmp;
             }
             
             _pointer = new PointerClass[4];
             
             for (int i=0; i<this._pointer.Length; ++i) {
-                PointerClass tmp = new PointerClass((Jalrevan.BrainStem.PointerClass*)((int)(i * sizeof(Jalrevan.BrainStem.PointerClass)) + (int)((void*)_aUSBHub3p) + 148));
+                PointerClass tmp = new PointerClass((Jalrevan.BrainStem.PointerClass*)((int)(i * sizeof(Jalrevan.BrainStem.PointerClass)) + (nint)((void*)_aUSBHub3p) + 148));
                 this._pointer[i] = tmp;
             }
             
             // Wrappers are created in a different order from their offsets; system at 196 comes
             // after the stores at 180.
-            _system = new SystemClass((Jalrevan.BrainStem.SystemClass*)((int)((void*)_aUSBHub3p) + 196));
+            _system = new SystemClass((Jalrevan.BrainStem.SystemClass*)((nint)((void*)_aUSBHub3p) + 196));
             _store = new StoreClass[2];
             
             for (int i=0; i<this._store.Length; ++i) {
-                StoreClass tmp = new StoreClass((Jalrevan.BrainStem.StoreClass*)((int)(i * sizeof(Jalrevan.BrainStem.StoreClass)) + (int)((void*)_aUSBHub3p) + 180));
+                StoreClass tmp = new StoreClass((Jalrevan.BrainStem.StoreClass*)((int)(i * sizeof(Jalrevan.BrainStem.StoreClass)) + (nint)((void*)_aUSBHub3p) + 180));
                 this._store[i] = tmp;
             }
             
             // A single temperature sensor on this device, not an array.
-            _temperature = new TemperatureClass((Jalrevan.BrainStem.TemperatureClass*)((int)((void*)_aUSBHub3p) + 204));
+            _temperature = new TemperatureClass((Jalrevan.BrainStem.TemperatureClass*)((nint)((void*)_aUSBHub3p) + 204));
             _timer = new TimerClass[8];
             
             for (int i=0; i<this._timer.Length; ++i) {
-                TimerClass tmp = new TimerClass((Jalrevan.BrainStem.TimerClass*)((int)(i * sizeof(Jalrevan.BrainStem.TimerClass)) + (int)((void*)_aUSBHub3p) + 212));
+                TimerClass tmp = new TimerClass((Jalrevan.BrainStem.TimerClass*)((int)(i * sizeof(Jalrevan.BrainStem.TimerClass)) + (nint)((void*)_aUSBHub3p) + 212));
                 this._timer[i] = tmp;
             }
             
             // The USB wrapper at 276 follows the eight timers that start at 212.
-            _usb = new USBClass((Jalrevan.BrainStem.USBClass*)((int)((void*)_aUSBHub3p) + 276));
+            _usb = new USBClass((Jalrevan.BrainStem.USBClass*)((nint)((void*)_aUSBHub3p) + 276));
             // The hub wrapper points 12 bytes in, and its ports are a further 8 bytes beyond that.
-            _hub = new USBHub3p.HubClass((aUSBHub3p.HubClass*)((int)((void*)_aUSBHub3p) + 12));
+            _hub = new USBHub3p.HubClass((aUSBHub3p.HubClass*)((nint)((void*)_aUSBHub3p) + 12));
+        }
+
+        private void _Dispose()
+        {
+            _Finalize();
+        }
+
+        /// <summary>
+        /// Frees the native device object once, on either path.
+        /// </summary>
+        unsafe private void _Finalize()
+        {
+            NativeHeap.Delete(_aUSBHub3p);
+            _aUSBHub3p = null;
         }
 
         [HandleProcessCorruptedStateExceptions]
