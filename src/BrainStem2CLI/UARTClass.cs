@@ -4,7 +4,6 @@ namespace Jalrevan.BrainStem2CLI
 {
     public partial class UARTClass : EntityClass
     {
-
         /// <summary>
         /// Owns a new native entity, to be bound with init.
         /// </summary>
@@ -21,6 +20,7 @@ namespace Jalrevan.BrainStem2CLI
         {
             this._rEntity = entity;
         }
+
         /// <summary>
         /// Binds the native UART entity to the module's native object first, then runs the managed
         /// base init with entity type 35 and the same index, so both layers refer to the same
