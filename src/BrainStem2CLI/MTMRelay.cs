@@ -251,7 +251,7 @@ namespace Jalrevan.BrainStem2CLI
 		[HandleProcessCorruptedStateExceptions]
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
-			// Exactly one of cfd or cfe runs per call, never both.
+			// Dispose calls cfd, which goes on to cfe; the finalizer calls cfe alone.
 			if (disposing)
 			{
 				cfd();
