@@ -7,7 +7,7 @@ using System.Security ;
 using System.Reflection ;
 using System.Resources ;
 using vc.cppcli.attributes.av;
-using b;
+using CrtImplementationDetails;
 
 namespace Jalrevan.BrainStem2CLI
 {

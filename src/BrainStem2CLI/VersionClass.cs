@@ -6,7 +6,7 @@ using System.Windows ;
 using System.Security ;
 using System.Resources ;
 using vc.cppcli.attributes.ai;
-using b;
+using CrtImplementationDetails;
 
 namespace Jalrevan.BrainStem2CLI
 {
