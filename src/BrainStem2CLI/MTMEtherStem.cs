@@ -123,15 +123,13 @@ public partial class MTMEtherStem : IDisposable
     /// code.
     /// </summary>
     [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-    protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+    protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
     {
         // Dispose() passes true and gets DestroyInstance. A false caller gets FinalizeInstance
         // instead.
-        if ((A_0))
+        if (disposing)
         {
-            {
-                DestroyInstance();
-            }
+            DestroyInstance();
         }
         else
         {

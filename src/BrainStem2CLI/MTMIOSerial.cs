@@ -145,15 +145,13 @@ public partial class MTMIOSerial : IDisposable
     /// code.
     /// </summary>
     [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-    protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+    protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
     {
         // Dispose() passes true and gets DestroyInstance. A false caller gets FinalizeInstance
         // instead.
-        if ((A_0))
+        if (disposing)
         {
-            {
-                DestroyInstance();
-            }
+            DestroyInstance();
         }
         else
         {
@@ -213,9 +211,9 @@ public partial class MTMIOSerial : IDisposable
         /// Forwards the flag unchanged to USBSystemClass and adds no cleanup of its own.
         /// </summary>
         [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-        protected override void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+        protected override void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
         {
-            if ((A_0))
+            if (disposing)
             {
                 base.Dispose(true);
             }

@@ -81,9 +81,9 @@ namespace Jalrevan.BrainStem2CLI
             /// disposing mode.
             /// </summary>
             [HandleProcessCorruptedStateExceptions]
-            protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+            protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
             {
-                if (A_0)
+                if (disposing)
                 {
                     // The finally block runs base.Dispose(true) even if _Dispose throws.
                     try
@@ -338,10 +338,10 @@ namespace Jalrevan.BrainStem2CLI
         }
 
         [HandleProcessCorruptedStateExceptions]
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             // true means an explicit Dispose call; false means the finalizer path.
-            if (A_0)
+            if (disposing)
             {
                 _Dispose();
             }

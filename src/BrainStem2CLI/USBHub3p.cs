@@ -75,9 +75,9 @@ namespace Jalrevan.BrainStem2CLI
             /// Both paths end in base.Dispose with the matching flag, even if _Dispose throws.
             /// </summary>
             [HandleProcessCorruptedStateExceptions]
-            protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+            protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
             {
-                if (A_0)
+                if (disposing)
                 {
                     try
                     {
@@ -306,10 +306,10 @@ namespace Jalrevan.BrainStem2CLI
         }
 
         [HandleProcessCorruptedStateExceptions]
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             // true means an explicit Dispose call; false means the finalizer path.
-            if (A_0)
+            if (disposing)
             {
                 _Dispose();
             }

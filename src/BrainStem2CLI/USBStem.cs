@@ -271,10 +271,10 @@ namespace Jalrevan.BrainStem2CLI
         }
 
         [HandleProcessCorruptedStateExceptions]
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             // true means an explicit Dispose call; false means the finalizer path.
-            if (A_0)
+            if (disposing)
             {
                 _Dispose();
             }

@@ -126,10 +126,10 @@ namespace Jalrevan.BrainStem2CLI
         }
 
         [HandleProcessCorruptedStateExceptions]
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             // Only the explicit path does any cleanup; the finalizer path does nothing.
-            if (A_0)
+            if (disposing)
             {
                 _Dispose();
             }
