@@ -179,7 +179,7 @@ namespace Jalrevan.BrainStem2CLI
 				{
 					// One I2C bus at offset 76; the 12-byte stride matters only if the array
 					// grows.
-					I2CClass i2C = new I2CClass((Jalrevan.BrainStem.I2CClass*)((nint)i2cOffset + (nint)_aMTMRelay + 76));
+					I2CClass i2C = new I2CClass((Jalrevan.BrainStem.I2CClass*)(i2cOffset + (nint)_aMTMRelay + 76));
 					_i2c[i2cIndex] = i2C;
 				}
 			}
@@ -191,7 +191,7 @@ namespace Jalrevan.BrainStem2CLI
 				// Pointers sit at 88, 96, 104 and 112.
 				for (pointerOffset = 88; pointerIndex < _pointer.Length; pointerIndex = pointerIndex + 1, pointerOffset = pointerOffset + 8)
 				{
-					PointerClass pointer = new PointerClass((Jalrevan.BrainStem.PointerClass*)((nint)pointerOffset + (nint)_aMTMRelay));
+					PointerClass pointer = new PointerClass((Jalrevan.BrainStem.PointerClass*)(pointerOffset + (nint)_aMTMRelay));
 					_pointer[pointerIndex] = pointer;
 				}
 			}
@@ -203,7 +203,7 @@ namespace Jalrevan.BrainStem2CLI
 				// Relays sit at 120, 128, 136 and 144, after the pointers.
 				for (relayOffset = 120; relayIndex < _relay.Length; relayIndex = relayIndex + 1, relayOffset = relayOffset + 8)
 				{
-					RelayClass relay = new RelayClass((Jalrevan.BrainStem.RelayClass*)((nint)relayOffset + (nint)_aMTMRelay));
+					RelayClass relay = new RelayClass((Jalrevan.BrainStem.RelayClass*)(relayOffset + (nint)_aMTMRelay));
 					_relay[relayIndex] = relay;
 				}
 			}
@@ -216,7 +216,7 @@ namespace Jalrevan.BrainStem2CLI
 				int storeOffset;
 				for (storeOffset = 152; storeIndex < _store.Length; storeIndex = storeIndex + 1, storeOffset = storeOffset + 8)
 				{
-					StoreClass store = new StoreClass((Jalrevan.BrainStem.StoreClass*)((nint)storeOffset + (nint)_aMTMRelay));
+					StoreClass store = new StoreClass((Jalrevan.BrainStem.StoreClass*)(storeOffset + (nint)_aMTMRelay));
 					_store[storeIndex] = store;
 				}
 			}
@@ -228,7 +228,7 @@ namespace Jalrevan.BrainStem2CLI
 				// Eight timers, from 176 to 232.
 				for (timerOffset = 176; timerIndex < _timer.Length; timerIndex = timerIndex + 1, timerOffset = timerOffset + 8)
 				{
-					TimerClass timer = new TimerClass((Jalrevan.BrainStem.TimerClass*)((nint)timerOffset + (nint)_aMTMRelay));
+					TimerClass timer = new TimerClass((Jalrevan.BrainStem.TimerClass*)(timerOffset + (nint)_aMTMRelay));
 					_timer[timerIndex] = timer;
 				}
 			}

@@ -66,7 +66,7 @@ namespace Jalrevan.BrainStem2CLI
                 this._port = new PortClass[4];
                 
                 for (int i=0; i<this._port.Length; ++i) {
-                    PortClass tmp = new PortClass((Jalrevan.BrainStem.PortClass*)((int)(i * sizeof(Jalrevan.BrainStem.PortClass)) + (nint)((void*)this._hub) + 8));
+                    PortClass tmp = new PortClass((Jalrevan.BrainStem.PortClass*)(i * sizeof(Jalrevan.BrainStem.PortClass) + (nint)this._hub + 8));
                     this._port[i] = tmp;
                 }
             }
@@ -297,24 +297,24 @@ namespace Jalrevan.BrainStem2CLI
             _pd = new PowerDeliveryClass[3];
             
             for (int i=0; i<this._pd.Length; ++i) {
-                PowerDeliveryClass tmp = new PowerDeliveryClass((Jalrevan.BrainStem.PowerDeliveryClass*)((int)(i * sizeof(Jalrevan.BrainStem.PowerDeliveryClass)) + (nint)((void*)_aUSBExt3c) + 84));
+                PowerDeliveryClass tmp = new PowerDeliveryClass((Jalrevan.BrainStem.PowerDeliveryClass*)(i * sizeof(Jalrevan.BrainStem.PowerDeliveryClass) + (nint)_aUSBExt3c + 84));
                 this._pd[i] = tmp;
             }
             
             _store = new StoreClass[3];
             
             for (int i=0; i<this._store.Length; ++i) {
-                StoreClass tmp = new StoreClass((Jalrevan.BrainStem.StoreClass*)((int)(i * sizeof(Jalrevan.BrainStem.StoreClass)) + (nint)((void*)_aUSBExt3c) + 108));
+                StoreClass tmp = new StoreClass((Jalrevan.BrainStem.StoreClass*)(i * sizeof(Jalrevan.BrainStem.StoreClass) + (nint)_aUSBExt3c + 108));
                 this._store[i] = tmp;
             }
             
-            _system = new SystemClass((Jalrevan.BrainStem.SystemClass*)((nint)((void*)_aUSBExt3c) + 132));
+            _system = new SystemClass((Jalrevan.BrainStem.SystemClass*)((nint)_aUSBExt3c + 132));
             // Seven temperature sensors from offset 140; for example, temperature[6] is at base +
             // 140 + 6 * sizeof(TemperatureClass).
             _temperature = new TemperatureClass[7];
             
             for (int i=0; i<this._temperature.Length; ++i) {
-                TemperatureClass tmp = new TemperatureClass((Jalrevan.BrainStem.TemperatureClass*)((int)(i * sizeof(Jalrevan.BrainStem.TemperatureClass)) + (nint)((void*)_aUSBExt3c) + 140));
+                TemperatureClass tmp = new TemperatureClass((Jalrevan.BrainStem.TemperatureClass*)(i * sizeof(Jalrevan.BrainStem.TemperatureClass) + (nint)_aUSBExt3c + 140));
                 this._temperature[i] = tmp;
             }
             
@@ -322,30 +322,30 @@ namespace Jalrevan.BrainStem2CLI
             _uart = new UARTClass[7];
             
             for (int i=0; i<this._uart.Length; ++i) {
-                UARTClass tmp = new UARTClass((Jalrevan.BrainStem.UARTClass*)((int)(i * sizeof(Jalrevan.BrainStem.UARTClass)) + (nint)((void*)_aUSBExt3c) + 196));
+                UARTClass tmp = new UARTClass((Jalrevan.BrainStem.UARTClass*)(i * sizeof(Jalrevan.BrainStem.UARTClass) + (nint)_aUSBExt3c + 196));
                 this._uart[i] = tmp;
             }
             
-            _usb = new USBClass((Jalrevan.BrainStem.USBClass*)((nint)((void*)_aUSBExt3c) + 252));
+            _usb = new USBClass((Jalrevan.BrainStem.USBClass*)((nint)_aUSBExt3c + 252));
             // Ethernet and PoE are single objects placed below the power delivery block.
-            _ethernet = new EthernetClass((Jalrevan.BrainStem.EthernetClass*)((nint)((void*)_aUSBExt3c) + 52));
-            _poe = new PoEClass((Jalrevan.BrainStem.PoEClass*)((nint)((void*)_aUSBExt3c) + 76));
+            _ethernet = new EthernetClass((Jalrevan.BrainStem.EthernetClass*)((nint)_aUSBExt3c + 52));
+            _poe = new PoEClass((Jalrevan.BrainStem.PoEClass*)((nint)_aUSBExt3c + 76));
             // Two HDBaseT links from offset 60, between ethernet at 52 and PoE at 76.
             _hdbt = new HDBaseTClass[2];
             
             for (int i=0; i<this._hdbt.Length; ++i) {
-                HDBaseTClass tmp = new HDBaseTClass((Jalrevan.BrainStem.HDBaseTClass*)((int)(i * sizeof(Jalrevan.BrainStem.HDBaseTClass)) + (nint)((void*)_aUSBExt3c) + 60));
+                HDBaseTClass tmp = new HDBaseTClass((Jalrevan.BrainStem.HDBaseTClass*)(i * sizeof(Jalrevan.BrainStem.HDBaseTClass) + (nint)_aUSBExt3c + 60));
                 this._hdbt[i] = tmp;
             }
             
             // The hub wrapper points 12 bytes in, and its four ports are a further 8 bytes beyond
             // that.
-            _hub = new USBExt3c.HubClass((aUSBExt3c.HubClass*)((nint)((void*)_aUSBExt3c) + 12));
+            _hub = new USBExt3c.HubClass((aUSBExt3c.HubClass*)((nint)_aUSBExt3c + 12));
             // Two digital pins at the end of the layout, from offset 260.
             _digital = new DigitalClass[2];
             
             for (int i=0; i<this._digital.Length; ++i) {
-                DigitalClass tmp = new DigitalClass((Jalrevan.BrainStem.DigitalClass*)((int)(i * sizeof(Jalrevan.BrainStem.DigitalClass)) + (nint)((void*)_aUSBExt3c) + 260));
+                DigitalClass tmp = new DigitalClass((Jalrevan.BrainStem.DigitalClass*)(i * sizeof(Jalrevan.BrainStem.DigitalClass) + (nint)_aUSBExt3c + 260));
                 this._digital[i] = tmp;
             }
         }

@@ -71,7 +71,7 @@ namespace Jalrevan.BrainStem2CLI
                 for (int i=0; i<this._port.Length; ++i) {
                     // The wrapper only receives an address, so it stays valid only while the
                     // native hub it points into is alive.
-                    PortClass tmp = new PortClass((Jalrevan.BrainStem.PortClass*)((int)(i * sizeof(Jalrevan.BrainStem.PortClass)) + (nint)((void*)this._hub) + 8));
+                    PortClass tmp = new PortClass((Jalrevan.BrainStem.PortClass*)(i * sizeof(Jalrevan.BrainStem.PortClass) + (nint)this._hub + 8));
                     this._port[i] = tmp;
                 }
             }
@@ -276,12 +276,12 @@ namespace Jalrevan.BrainStem2CLI
             _module = new ModuleClass((Jalrevan.BrainStem.Module*)_aUSBHub3c);
             _i2c = new I2CClass[1];
             // A single I2C channel at offset 252.
-            I2CClass _i2c_tmp0 = new I2CClass((Jalrevan.BrainStem.I2CClass*)((nint)((void*)_aUSBHub3c) + 252));
+            I2CClass _i2c_tmp0 = new I2CClass((Jalrevan.BrainStem.I2CClass*)((nint)_aUSBHub3c + 252));
             _i2c[0] = _i2c_tmp0;
             _pd = new PowerDeliveryClass[8];
             
             for (int i=0; i<this._pd.Length; ++i) {
-                PowerDeliveryClass tmp = new PowerDeliveryClass((Jalrevan.BrainStem.PowerDeliveryClass*)((int)(i * sizeof(Jalrevan.BrainStem.PowerDeliveryClass)) + (nint)((void*)_aUSBHub3c) + 84));
+                PowerDeliveryClass tmp = new PowerDeliveryClass((Jalrevan.BrainStem.PowerDeliveryClass*)(i * sizeof(Jalrevan.BrainStem.PowerDeliveryClass) + (nint)_aUSBHub3c + 84));
                 this._pd[i] = tmp;
             }
             
@@ -289,38 +289,38 @@ namespace Jalrevan.BrainStem2CLI
             _rail = new RailClass[7];
             
             for (int i=0; i<this._rail.Length; ++i) {
-                RailClass tmp = new RailClass((Jalrevan.BrainStem.RailClass*)((int)(i * sizeof(Jalrevan.BrainStem.RailClass)) + (nint)((void*)_aUSBHub3c) + 148));
+                RailClass tmp = new RailClass((Jalrevan.BrainStem.RailClass*)(i * sizeof(Jalrevan.BrainStem.RailClass) + (nint)_aUSBHub3c + 148));
                 this._rail[i] = tmp;
             }
             
             // Offset 220 places system between the stores at 204 and the temperature sensors at
             // 228.
-            _system = new SystemClass((Jalrevan.BrainStem.SystemClass*)((nint)((void*)_aUSBHub3c) + 220));
+            _system = new SystemClass((Jalrevan.BrainStem.SystemClass*)((nint)_aUSBHub3c + 220));
             _store = new StoreClass[2];
             
             for (int i=0; i<this._store.Length; ++i) {
-                StoreClass tmp = new StoreClass((Jalrevan.BrainStem.StoreClass*)((int)(i * sizeof(Jalrevan.BrainStem.StoreClass)) + (nint)((void*)_aUSBHub3c) + 204));
+                StoreClass tmp = new StoreClass((Jalrevan.BrainStem.StoreClass*)(i * sizeof(Jalrevan.BrainStem.StoreClass) + (nint)_aUSBHub3c + 204));
                 this._store[i] = tmp;
             }
             
             _temperature = new TemperatureClass[3];
             
             for (int i=0; i<this._temperature.Length; ++i) {
-                TemperatureClass tmp = new TemperatureClass((Jalrevan.BrainStem.TemperatureClass*)((int)(i * sizeof(Jalrevan.BrainStem.TemperatureClass)) + (nint)((void*)_aUSBHub3c) + 228));
+                TemperatureClass tmp = new TemperatureClass((Jalrevan.BrainStem.TemperatureClass*)(i * sizeof(Jalrevan.BrainStem.TemperatureClass) + (nint)_aUSBHub3c + 228));
                 this._temperature[i] = tmp;
             }
             
             // The USB entity at 264, between the I2C channel (252 to 264) and the UARTs at 272.
-            _usb = new USBClass((Jalrevan.BrainStem.USBClass*)((nint)((void*)_aUSBHub3c) + 264));
+            _usb = new USBClass((Jalrevan.BrainStem.USBClass*)((nint)_aUSBHub3c + 264));
             _uart = new UARTClass[2];
             
             for (int i=0; i<this._uart.Length; ++i) {
-                UARTClass tmp = new UARTClass((Jalrevan.BrainStem.UARTClass*)((int)(i * sizeof(Jalrevan.BrainStem.UARTClass)) + (nint)((void*)_aUSBHub3c) + 272));
+                UARTClass tmp = new UARTClass((Jalrevan.BrainStem.UARTClass*)(i * sizeof(Jalrevan.BrainStem.UARTClass) + (nint)_aUSBHub3c + 272));
                 this._uart[i] = tmp;
             }
             
             // The hub wrapper points 12 bytes in, and its ports are a further 8 bytes beyond that.
-            _hub = new USBHub3c.HubClass((aUSBHub3c.HubClass*)((nint)((void*)_aUSBHub3c) + 12));
+            _hub = new USBHub3c.HubClass((aUSBHub3c.HubClass*)((nint)_aUSBHub3c + 12));
         }
 
         private void _Dispose()

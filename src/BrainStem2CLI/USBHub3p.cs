@@ -66,7 +66,7 @@ namespace Jalrevan.BrainStem2CLI
                 this._port = new PortClass[8];
                 
                 for (int i=0; i<this._port.Length; ++i) {
-                    PortClass tmp = new PortClass((Jalrevan.BrainStem.PortClass*)((int)(i * sizeof(Jalrevan.BrainStem.PortClass)) + (nint)((void*)this._hub) + 8));
+                    PortClass tmp = new PortClass((Jalrevan.BrainStem.PortClass*)(i * sizeof(Jalrevan.BrainStem.PortClass) + (nint)this._hub + 8));
                     this._port[i] = tmp;
                 }
             }
@@ -255,40 +255,40 @@ namespace Jalrevan.BrainStem2CLI
             _app = new AppClass[4];
             
             for (int i=0; i<this._app.Length; ++i) {
-                AppClass tmp = new AppClass((Jalrevan.BrainStem.AppClass*)((int)(i * sizeof(Jalrevan.BrainStem.AppClass)) + (nint)((void*)_aUSBHub3p) + 116));
+                AppClass tmp = new AppClass((Jalrevan.BrainStem.AppClass*)(i * sizeof(Jalrevan.BrainStem.AppClass) + (nint)_aUSBHub3p + 116));
                 this._app[i] = tmp;
             }
             
             _pointer = new PointerClass[4];
             
             for (int i=0; i<this._pointer.Length; ++i) {
-                PointerClass tmp = new PointerClass((Jalrevan.BrainStem.PointerClass*)((int)(i * sizeof(Jalrevan.BrainStem.PointerClass)) + (nint)((void*)_aUSBHub3p) + 148));
+                PointerClass tmp = new PointerClass((Jalrevan.BrainStem.PointerClass*)(i * sizeof(Jalrevan.BrainStem.PointerClass) + (nint)_aUSBHub3p + 148));
                 this._pointer[i] = tmp;
             }
             
             // Wrappers are created in a different order from their offsets; system at 196 comes
             // after the stores at 180.
-            _system = new SystemClass((Jalrevan.BrainStem.SystemClass*)((nint)((void*)_aUSBHub3p) + 196));
+            _system = new SystemClass((Jalrevan.BrainStem.SystemClass*)((nint)_aUSBHub3p + 196));
             _store = new StoreClass[2];
             
             for (int i=0; i<this._store.Length; ++i) {
-                StoreClass tmp = new StoreClass((Jalrevan.BrainStem.StoreClass*)((int)(i * sizeof(Jalrevan.BrainStem.StoreClass)) + (nint)((void*)_aUSBHub3p) + 180));
+                StoreClass tmp = new StoreClass((Jalrevan.BrainStem.StoreClass*)(i * sizeof(Jalrevan.BrainStem.StoreClass) + (nint)_aUSBHub3p + 180));
                 this._store[i] = tmp;
             }
             
             // A single temperature sensor on this device, not an array.
-            _temperature = new TemperatureClass((Jalrevan.BrainStem.TemperatureClass*)((nint)((void*)_aUSBHub3p) + 204));
+            _temperature = new TemperatureClass((Jalrevan.BrainStem.TemperatureClass*)((nint)_aUSBHub3p + 204));
             _timer = new TimerClass[8];
             
             for (int i=0; i<this._timer.Length; ++i) {
-                TimerClass tmp = new TimerClass((Jalrevan.BrainStem.TimerClass*)((int)(i * sizeof(Jalrevan.BrainStem.TimerClass)) + (nint)((void*)_aUSBHub3p) + 212));
+                TimerClass tmp = new TimerClass((Jalrevan.BrainStem.TimerClass*)(i * sizeof(Jalrevan.BrainStem.TimerClass) + (nint)_aUSBHub3p + 212));
                 this._timer[i] = tmp;
             }
             
             // The USB wrapper at 276 follows the eight timers that start at 212.
-            _usb = new USBClass((Jalrevan.BrainStem.USBClass*)((nint)((void*)_aUSBHub3p) + 276));
+            _usb = new USBClass((Jalrevan.BrainStem.USBClass*)((nint)_aUSBHub3p + 276));
             // The hub wrapper points 12 bytes in, and its ports are a further 8 bytes beyond that.
-            _hub = new USBHub3p.HubClass((aUSBHub3p.HubClass*)((nint)((void*)_aUSBHub3p) + 12));
+            _hub = new USBHub3p.HubClass((aUSBHub3p.HubClass*)((nint)_aUSBHub3p + 12));
         }
 
         private void _Dispose()

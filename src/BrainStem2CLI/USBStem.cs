@@ -194,38 +194,38 @@ namespace Jalrevan.BrainStem2CLI
             _analog = new AnalogClass[4];
             
             for (int i=0; i<this._analog.Length; ++i) {
-                AnalogClass tmp = new AnalogClass((Jalrevan.BrainStem.AnalogClass*)((int)(i * sizeof(Jalrevan.BrainStem.AnalogClass)) + (nint)((void*)_aUSBStem) + 12));
+                AnalogClass tmp = new AnalogClass((Jalrevan.BrainStem.AnalogClass*)(i * sizeof(Jalrevan.BrainStem.AnalogClass) + (nint)_aUSBStem + 12));
                 this._analog[i] = tmp;
             }
             
             _app = new AppClass[4];
             
             for (int i=0; i<this._app.Length; ++i) {
-                AppClass tmp = new AppClass((Jalrevan.BrainStem.AppClass*)((int)(i * sizeof(Jalrevan.BrainStem.AppClass)) + (nint)((void*)_aUSBStem) + 44));
+                AppClass tmp = new AppClass((Jalrevan.BrainStem.AppClass*)(i * sizeof(Jalrevan.BrainStem.AppClass) + (nint)_aUSBStem + 44));
                 this._app[i] = tmp;
             }
             
             // A single clock at offset 76, between the apps at 44 and the digital pins at 84.
-            _clock = new ClockClass((Jalrevan.BrainStem.ClockClass*)((nint)((void*)_aUSBStem) + 76));
+            _clock = new ClockClass((Jalrevan.BrainStem.ClockClass*)((nint)_aUSBStem + 76));
             // Fifteen digital pins from offset 84, ending before the I2C buses at 204.
             _digital = new DigitalClass[15];
             
             for (int i=0; i<this._digital.Length; ++i) {
-                DigitalClass tmp = new DigitalClass((Jalrevan.BrainStem.DigitalClass*)((int)(i * sizeof(Jalrevan.BrainStem.DigitalClass)) + (nint)((void*)_aUSBStem) + 84));
+                DigitalClass tmp = new DigitalClass((Jalrevan.BrainStem.DigitalClass*)(i * sizeof(Jalrevan.BrainStem.DigitalClass) + (nint)_aUSBStem + 84));
                 this._digital[i] = tmp;
             }
             
             _i2c = new I2CClass[2];
             
             for (int i=0; i<this._i2c.Length; ++i) {
-                I2CClass tmp = new I2CClass((Jalrevan.BrainStem.I2CClass*)((int)(i * sizeof(Jalrevan.BrainStem.I2CClass)) + (nint)((void*)_aUSBStem) + 204));
+                I2CClass tmp = new I2CClass((Jalrevan.BrainStem.I2CClass*)(i * sizeof(Jalrevan.BrainStem.I2CClass) + (nint)_aUSBStem + 204));
                 this._i2c[i] = tmp;
             }
             
             _pointer = new PointerClass[4];
             
             for (int i=0; i<this._pointer.Length; ++i) {
-                PointerClass tmp = new PointerClass((Jalrevan.BrainStem.PointerClass*)((int)(i * sizeof(Jalrevan.BrainStem.PointerClass)) + (nint)((void*)_aUSBStem) + 228));
+                PointerClass tmp = new PointerClass((Jalrevan.BrainStem.PointerClass*)(i * sizeof(Jalrevan.BrainStem.PointerClass) + (nint)_aUSBStem + 228));
                 this._pointer[i] = tmp;
             }
             
@@ -233,17 +233,17 @@ namespace Jalrevan.BrainStem2CLI
             _servo = new RCServoClass[8];
             
             for (int i=0; i<this._servo.Length; ++i) {
-                RCServoClass tmp = new RCServoClass((Jalrevan.BrainStem.RCServoClass*)((int)(i * sizeof(Jalrevan.BrainStem.RCServoClass)) + (nint)((void*)_aUSBStem) + 260));
+                RCServoClass tmp = new RCServoClass((Jalrevan.BrainStem.RCServoClass*)(i * sizeof(Jalrevan.BrainStem.RCServoClass) + (nint)_aUSBStem + 260));
                 this._servo[i] = tmp;
             }
             
             // Created before the stores even though system's offset of 348 lies after the stores
             // at 324.
-            _system = new SystemClass((Jalrevan.BrainStem.SystemClass*)((nint)((void*)_aUSBStem) + 348));
+            _system = new SystemClass((Jalrevan.BrainStem.SystemClass*)((nint)_aUSBStem + 348));
             _store = new StoreClass[3];
             
             for (int i=0; i<this._store.Length; ++i) {
-                StoreClass tmp = new StoreClass((Jalrevan.BrainStem.StoreClass*)((int)(i * sizeof(Jalrevan.BrainStem.StoreClass)) + (nint)((void*)_aUSBStem) + 324));
+                StoreClass tmp = new StoreClass((Jalrevan.BrainStem.StoreClass*)(i * sizeof(Jalrevan.BrainStem.StoreClass) + (nint)_aUSBStem + 324));
                 this._store[i] = tmp;
             }
             
@@ -251,7 +251,7 @@ namespace Jalrevan.BrainStem2CLI
             _timer = new TimerClass[8];
             
             for (int i=0; i<this._timer.Length; ++i) {
-                TimerClass tmp = new TimerClass((Jalrevan.BrainStem.TimerClass*)((int)(i * sizeof(Jalrevan.BrainStem.TimerClass)) + (nint)((void*)_aUSBStem) + 356));
+                TimerClass tmp = new TimerClass((Jalrevan.BrainStem.TimerClass*)(i * sizeof(Jalrevan.BrainStem.TimerClass) + (nint)_aUSBStem + 356));
                 this._timer[i] = tmp;
             }
         }
