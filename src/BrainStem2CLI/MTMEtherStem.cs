@@ -58,49 +58,49 @@ public partial class MTMEtherStem : IDisposable
             // Module sits at offset zero, so the object's own address is also its module address.
             m_module = new ModuleClass((bs.Module*)_aMTMEtherStem);
                 m_app = new AppClass[4];
-            for(int ___ind0_app=0; ___ind0_app < m_app.Length; ___ind0_app++)
+            for(int i=0; i < m_app.Length; i++)
             {
-                m_app[___ind0_app] = new AppClass((bs.AppClass*)((byte*)_aMTMEtherStem + 44 + ___ind0_app * 8));
+                m_app[i] = new AppClass((bs.AppClass*)((byte*)_aMTMEtherStem + 44 + i * 8));
             }
             m_clock = new ClockClass((bs.ClockClass*)((byte*)_aMTMEtherStem + 76));
                 m_digital = new DigitalClass[15];
-            for(int ___ind0_digital=0; ___ind0_digital < m_digital.Length; ___ind0_digital++)
+            for(int i=0; i < m_digital.Length; i++)
             {
                 // Fifteen 8-byte slots. digital[14] starts at 84 + 14*8 = 196 and ends at 204,
                 // where I2C begins.
-                m_digital[___ind0_digital] = new DigitalClass((bs.DigitalClass*)((byte*)_aMTMEtherStem + 84 + ___ind0_digital * 8));
+                m_digital[i] = new DigitalClass((bs.DigitalClass*)((byte*)_aMTMEtherStem + 84 + i * 8));
             }
                 m_i2c = new I2CClass[2];
-            for(int ___ind0_i2c=0; ___ind0_i2c < m_i2c.Length; ___ind0_i2c++)
+            for(int i=0; i < m_i2c.Length; i++)
             {
                 // I2C entries are 12 bytes apart, not 8, so bus 1 starts at 216.
-                m_i2c[___ind0_i2c] = new I2CClass((bs.I2CClass*)((byte*)_aMTMEtherStem + 204 + ___ind0_i2c * 12));
+                m_i2c[i] = new I2CClass((bs.I2CClass*)((byte*)_aMTMEtherStem + 204 + i * 12));
             }
                 m_pointer = new PointerClass[4];
-            for(int ___ind0_pointer=0; ___ind0_pointer < m_pointer.Length; ___ind0_pointer++)
+            for(int i=0; i < m_pointer.Length; i++)
             {
-                m_pointer[___ind0_pointer] = new PointerClass((bs.PointerClass*)((byte*)_aMTMEtherStem + 228 + ___ind0_pointer * 8));
+                m_pointer[i] = new PointerClass((bs.PointerClass*)((byte*)_aMTMEtherStem + 228 + i * 8));
             }
                 m_servo = new RCServoClass[8];
-            for(int ___ind0_servo=0; ___ind0_servo < m_servo.Length; ___ind0_servo++)
+            for(int i=0; i < m_servo.Length; i++)
             {
-                m_servo[___ind0_servo] = new RCServoClass((bs.RCServoClass*)((byte*)_aMTMEtherStem + 260 + ___ind0_servo * 8));
+                m_servo[i] = new RCServoClass((bs.RCServoClass*)((byte*)_aMTMEtherStem + 260 + i * 8));
             }
                 m_signal = new SignalClass[5];
-            for(int ___ind0_signal=0; ___ind0_signal < m_signal.Length; ___ind0_signal++)
+            for(int i=0; i < m_signal.Length; i++)
             {
-                m_signal[___ind0_signal] = new SignalClass((bs.SignalClass*)((byte*)_aMTMEtherStem + 324 + ___ind0_signal * 8));
+                m_signal[i] = new SignalClass((bs.SignalClass*)((byte*)_aMTMEtherStem + 324 + i * 8));
             }
             m_system = new SystemClass((bs.SystemClass*)((byte*)_aMTMEtherStem + 388));
                 m_store = new StoreClass[3];
-            for(int ___ind0_store=0; ___ind0_store < m_store.Length; ___ind0_store++)
+            for(int i=0; i < m_store.Length; i++)
             {
-                m_store[___ind0_store] = new StoreClass((bs.StoreClass*)((byte*)_aMTMEtherStem + 364 + ___ind0_store * 8));
+                m_store[i] = new StoreClass((bs.StoreClass*)((byte*)_aMTMEtherStem + 364 + i * 8));
             }
                 m_timer = new TimerClass[8];
-            for(int ___ind0_timer=0; ___ind0_timer < m_timer.Length; ___ind0_timer++)
+            for(int i=0; i < m_timer.Length; i++)
             {
-                m_timer[___ind0_timer] = new TimerClass((bs.TimerClass*)((byte*)_aMTMEtherStem + 396 + ___ind0_timer * 8));
+                m_timer[i] = new TimerClass((bs.TimerClass*)((byte*)_aMTMEtherStem + 396 + i * 8));
             }
     }
 

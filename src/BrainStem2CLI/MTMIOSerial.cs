@@ -66,59 +66,59 @@ public partial class MTMIOSerial : IDisposable
             // Module sits at offset zero, so the object's own address is also its module address.
             m_module = new ModuleClass((bs.Module*)_aMTMIOSerial);
                 m_app = new AppClass[4];
-            for(int ___ind0_app=0; ___ind0_app < m_app.Length; ___ind0_app++)
+            for(int i=0; i < m_app.Length; i++)
             {
-                m_app[___ind0_app] = new AppClass((bs.AppClass*)((byte*)_aMTMIOSerial + 60 + ___ind0_app * 8));
+                m_app[i] = new AppClass((bs.AppClass*)((byte*)_aMTMIOSerial + 60 + i * 8));
             }
                 m_digital = new DigitalClass[8];
-            for(int ___ind0_digital=0; ___ind0_digital < m_digital.Length; ___ind0_digital++)
+            for(int i=0; i < m_digital.Length; i++)
             {
-                m_digital[___ind0_digital] = new DigitalClass((bs.DigitalClass*)((byte*)_aMTMIOSerial + 92 + ___ind0_digital * 8));
+                m_digital[i] = new DigitalClass((bs.DigitalClass*)((byte*)_aMTMIOSerial + 92 + i * 8));
             }
                 m_uart = new UARTClass[4];
-            for(int ___ind0_uart=0; ___ind0_uart < m_uart.Length; ___ind0_uart++)
+            for(int i=0; i < m_uart.Length; i++)
             {
-                m_uart[___ind0_uart] = new UARTClass((bs.UARTClass*)((byte*)_aMTMIOSerial + 168 + ___ind0_uart * 8));
+                m_uart[i] = new UARTClass((bs.UARTClass*)((byte*)_aMTMIOSerial + 168 + i * 8));
             }
                 m_i2c = new I2CClass[1];
-            for(int ___ind0_i2c=0; ___ind0_i2c < m_i2c.Length; ___ind0_i2c++)
+            for(int i=0; i < m_i2c.Length; i++)
             {
                 // The single 12-byte I2C slot, 156..168, lies before the UART block even though
                 // UARTs are wrapped first.
-                m_i2c[___ind0_i2c] = new I2CClass((bs.I2CClass*)((byte*)_aMTMIOSerial + 156 + ___ind0_i2c * 12));
+                m_i2c[i] = new I2CClass((bs.I2CClass*)((byte*)_aMTMIOSerial + 156 + i * 12));
             }
                 m_pointer = new PointerClass[4];
-            for(int ___ind0_pointer=0; ___ind0_pointer < m_pointer.Length; ___ind0_pointer++)
+            for(int i=0; i < m_pointer.Length; i++)
             {
-                m_pointer[___ind0_pointer] = new PointerClass((bs.PointerClass*)((byte*)_aMTMIOSerial + 200 + ___ind0_pointer * 8));
+                m_pointer[i] = new PointerClass((bs.PointerClass*)((byte*)_aMTMIOSerial + 200 + i * 8));
             }
                 m_rail = new RailClass[3];
-            for(int ___ind0_rail=0; ___ind0_rail < m_rail.Length; ___ind0_rail++)
+            for(int i=0; i < m_rail.Length; i++)
             {
-                m_rail[___ind0_rail] = new RailClass((bs.RailClass*)((byte*)_aMTMIOSerial + 232 + ___ind0_rail * 8));
+                m_rail[i] = new RailClass((bs.RailClass*)((byte*)_aMTMIOSerial + 232 + i * 8));
             }
                 m_signal = new SignalClass[5];
-            for(int ___ind0_signal=0; ___ind0_signal < m_signal.Length; ___ind0_signal++)
+            for(int i=0; i < m_signal.Length; i++)
             {
-                m_signal[___ind0_signal] = new SignalClass((bs.SignalClass*)((byte*)_aMTMIOSerial + 320 + ___ind0_signal * 8));
+                m_signal[i] = new SignalClass((bs.SignalClass*)((byte*)_aMTMIOSerial + 320 + i * 8));
             }
                 m_store = new StoreClass[2];
-            for(int ___ind0_store=0; ___ind0_store < m_store.Length; ___ind0_store++)
+            for(int i=0; i < m_store.Length; i++)
             {
-                m_store[___ind0_store] = new StoreClass((bs.StoreClass*)((byte*)_aMTMIOSerial + 360 + ___ind0_store * 8));
+                m_store[i] = new StoreClass((bs.StoreClass*)((byte*)_aMTMIOSerial + 360 + i * 8));
             }
                 m_servo = new RCServoClass[8];
-            for(int ___ind0_servo=0; ___ind0_servo < m_servo.Length; ___ind0_servo++)
+            for(int i=0; i < m_servo.Length; i++)
             {
                 // Servos lie after the rails in memory. The last one is at 256 + 7*8 = 312.
-                m_servo[___ind0_servo] = new RCServoClass((bs.RCServoClass*)((byte*)_aMTMIOSerial + 256 + ___ind0_servo * 8));
+                m_servo[i] = new RCServoClass((bs.RCServoClass*)((byte*)_aMTMIOSerial + 256 + i * 8));
             }
             m_system = new SystemClass((bs.SystemClass*)((byte*)_aMTMIOSerial + 376));
             m_temperature = new TemperatureClass((bs.TemperatureClass*)((byte*)_aMTMIOSerial + 384));
                 m_timer = new TimerClass[8];
-            for(int ___ind0_timer=0; ___ind0_timer < m_timer.Length; ___ind0_timer++)
+            for(int i=0; i < m_timer.Length; i++)
             {
-                m_timer[___ind0_timer] = new TimerClass((bs.TimerClass*)((byte*)_aMTMIOSerial + 392 + ___ind0_timer * 8));
+                m_timer[i] = new TimerClass((bs.TimerClass*)((byte*)_aMTMIOSerial + 392 + i * 8));
             }
             m_usb = new USBClass((bs.USBClass*)((byte*)_aMTMIOSerial + 456));
             // The hub is the only part placed before the apps. It is cast to the nested native hub
@@ -199,11 +199,11 @@ public partial class MTMIOSerial : IDisposable
         private unsafe void init()
         {
                 m_port = new PortClass[4];
-            for(int ___ind0_port=0; ___ind0_port < m_port.Length; ___ind0_port++)
+            for(int i=0; i < m_port.Length; i++)
             {
                 // Ports start 8 bytes into the hub. port[3] is at hub + 32, which is parent offset
                 // 44.
-                m_port[___ind0_port] = new PortClass((bs.PortClass*)((byte*)_hub + 8 + ___ind0_port * 8));
+                m_port[i] = new PortClass((bs.PortClass*)((byte*)_hub + 8 + i * 8));
             }
         }
 

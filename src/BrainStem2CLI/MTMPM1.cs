@@ -55,44 +55,44 @@ public partial class MTMPM1 : IDisposable
             // Module sits at offset zero, so the object's own address is also its module address.
             m_module = new ModuleClass((bs.Module*)_aMTMPM1);
                 m_app = new AppClass[4];
-            for(int ___ind0_app=0; ___ind0_app < m_app.Length; ___ind0_app++)
+            for(int i=0; i < m_app.Length; i++)
             {
-                m_app[___ind0_app] = new AppClass((bs.AppClass*)((byte*)_aMTMPM1 + 12 + ___ind0_app * 8));
+                m_app[i] = new AppClass((bs.AppClass*)((byte*)_aMTMPM1 + 12 + i * 8));
             }
                 m_digital = new DigitalClass[2];
-            for(int ___ind0_digital=0; ___ind0_digital < m_digital.Length; ___ind0_digital++)
+            for(int i=0; i < m_digital.Length; i++)
             {
-                m_digital[___ind0_digital] = new DigitalClass((bs.DigitalClass*)((byte*)_aMTMPM1 + 44 + ___ind0_digital * 8));
+                m_digital[i] = new DigitalClass((bs.DigitalClass*)((byte*)_aMTMPM1 + 44 + i * 8));
             }
                 m_i2c = new I2CClass[1];
-            for(int ___ind0_i2c=0; ___ind0_i2c < m_i2c.Length; ___ind0_i2c++)
+            for(int i=0; i < m_i2c.Length; i++)
             {
                 // One I2C slot 12 bytes wide, 60..72, instead of the usual 8.
-                m_i2c[___ind0_i2c] = new I2CClass((bs.I2CClass*)((byte*)_aMTMPM1 + 60 + ___ind0_i2c * 12));
+                m_i2c[i] = new I2CClass((bs.I2CClass*)((byte*)_aMTMPM1 + 60 + i * 12));
             }
                 m_pointer = new PointerClass[4];
-            for(int ___ind0_pointer=0; ___ind0_pointer < m_pointer.Length; ___ind0_pointer++)
+            for(int i=0; i < m_pointer.Length; i++)
             {
-                m_pointer[___ind0_pointer] = new PointerClass((bs.PointerClass*)((byte*)_aMTMPM1 + 72 + ___ind0_pointer * 8));
+                m_pointer[i] = new PointerClass((bs.PointerClass*)((byte*)_aMTMPM1 + 72 + i * 8));
             }
                 m_rail = new RailClass[2];
-            for(int ___ind0_rail=0; ___ind0_rail < m_rail.Length; ___ind0_rail++)
+            for(int i=0; i < m_rail.Length; i++)
             {
-                m_rail[___ind0_rail] = new RailClass((bs.RailClass*)((byte*)_aMTMPM1 + 104 + ___ind0_rail * 8));
+                m_rail[i] = new RailClass((bs.RailClass*)((byte*)_aMTMPM1 + 104 + i * 8));
             }
             m_system = new SystemClass((bs.SystemClass*)((byte*)_aMTMPM1 + 136));
                 m_store = new StoreClass[2];
-            for(int ___ind0_store=0; ___ind0_store < m_store.Length; ___ind0_store++)
+            for(int i=0; i < m_store.Length; i++)
             {
                 // Stores are built after system but sit before it. store[1] is at 120 + 8 = 128
                 // and ends at 136.
-                m_store[___ind0_store] = new StoreClass((bs.StoreClass*)((byte*)_aMTMPM1 + 120 + ___ind0_store * 8));
+                m_store[i] = new StoreClass((bs.StoreClass*)((byte*)_aMTMPM1 + 120 + i * 8));
             }
             m_temperature = new TemperatureClass((bs.TemperatureClass*)((byte*)_aMTMPM1 + 144));
                 m_timer = new TimerClass[8];
-            for(int ___ind0_timer=0; ___ind0_timer < m_timer.Length; ___ind0_timer++)
+            for(int i=0; i < m_timer.Length; i++)
             {
-                m_timer[___ind0_timer] = new TimerClass((bs.TimerClass*)((byte*)_aMTMPM1 + 152 + ___ind0_timer * 8));
+                m_timer[i] = new TimerClass((bs.TimerClass*)((byte*)_aMTMPM1 + 152 + i * 8));
             }
     }
 

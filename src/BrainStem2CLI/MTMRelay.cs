@@ -160,15 +160,13 @@ namespace Jalrevan.BrainStem2CLI
 			for (int i = 0; i < _app.Length; i++)
 			{
 				// Four apps, 8 bytes apart, at offsets 12, 20, 28 and 36.
-				AppClass app = new AppClass((Jalrevan.BrainStem.AppClass*)(i * 8 + (nint)_aMTMRelay + 12));
-				_app[i] = app;
+				_app[i] = new AppClass((Jalrevan.BrainStem.AppClass*)(i * 8 + (nint)_aMTMRelay + 12));
 			}
 			_digital = new DigitalClass[4];
-			for (int j = 0; j < _digital.Length; j++)
+			for (int i = 0; i < _digital.Length; i++)
 			{
 				// Digital pins sit at 44, 52, 60 and 68.
-				DigitalClass digital = new DigitalClass((Jalrevan.BrainStem.DigitalClass*)(j * 8 + (nint)_aMTMRelay + 44));
-				_digital[j] = digital;
+				_digital[i] = new DigitalClass((Jalrevan.BrainStem.DigitalClass*)(i * 8 + (nint)_aMTMRelay + 44));
 			}
 			_i2c = new I2CClass[1];
 			int i2cIndex = 0;
@@ -179,8 +177,7 @@ namespace Jalrevan.BrainStem2CLI
 				{
 					// One I2C bus at offset 76; the 12-byte stride matters only if the array
 					// grows.
-					I2CClass i2C = new I2CClass((Jalrevan.BrainStem.I2CClass*)(i2cOffset + (nint)_aMTMRelay + 76));
-					_i2c[i2cIndex] = i2C;
+					_i2c[i2cIndex] = new I2CClass((Jalrevan.BrainStem.I2CClass*)(i2cOffset + (nint)_aMTMRelay + 76));
 				}
 			}
 			_pointer = new PointerClass[4];
@@ -191,8 +188,7 @@ namespace Jalrevan.BrainStem2CLI
 				// Pointers sit at 88, 96, 104 and 112.
 				for (pointerOffset = 88; pointerIndex < _pointer.Length; pointerIndex = pointerIndex + 1, pointerOffset = pointerOffset + 8)
 				{
-					PointerClass pointer = new PointerClass((Jalrevan.BrainStem.PointerClass*)(pointerOffset + (nint)_aMTMRelay));
-					_pointer[pointerIndex] = pointer;
+					_pointer[pointerIndex] = new PointerClass((Jalrevan.BrainStem.PointerClass*)(pointerOffset + (nint)_aMTMRelay));
 				}
 			}
 			_relay = new RelayClass[4];
@@ -203,8 +199,7 @@ namespace Jalrevan.BrainStem2CLI
 				// Relays sit at 120, 128, 136 and 144, after the pointers.
 				for (relayOffset = 120; relayIndex < _relay.Length; relayIndex = relayIndex + 1, relayOffset = relayOffset + 8)
 				{
-					RelayClass relay = new RelayClass((Jalrevan.BrainStem.RelayClass*)(relayOffset + (nint)_aMTMRelay));
-					_relay[relayIndex] = relay;
+					_relay[relayIndex] = new RelayClass((Jalrevan.BrainStem.RelayClass*)(relayOffset + (nint)_aMTMRelay));
 				}
 			}
 			// System sits at 168, between the stores at 152 and 160 and the timers.
@@ -216,8 +211,7 @@ namespace Jalrevan.BrainStem2CLI
 				int storeOffset;
 				for (storeOffset = 152; storeIndex < _store.Length; storeIndex = storeIndex + 1, storeOffset = storeOffset + 8)
 				{
-					StoreClass store = new StoreClass((Jalrevan.BrainStem.StoreClass*)(storeOffset + (nint)_aMTMRelay));
-					_store[storeIndex] = store;
+					_store[storeIndex] = new StoreClass((Jalrevan.BrainStem.StoreClass*)(storeOffset + (nint)_aMTMRelay));
 				}
 			}
 			_timer = new TimerClass[8];
@@ -228,8 +222,7 @@ namespace Jalrevan.BrainStem2CLI
 				// Eight timers, from 176 to 232.
 				for (timerOffset = 176; timerIndex < _timer.Length; timerIndex = timerIndex + 1, timerOffset = timerOffset + 8)
 				{
-					TimerClass timer = new TimerClass((Jalrevan.BrainStem.TimerClass*)(timerOffset + (nint)_aMTMRelay));
-					_timer[timerIndex] = timer;
+					_timer[timerIndex] = new TimerClass((Jalrevan.BrainStem.TimerClass*)(timerOffset + (nint)_aMTMRelay));
 				}
 			}
 		}

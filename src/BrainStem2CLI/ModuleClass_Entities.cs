@@ -321,47 +321,40 @@ namespace Jalrevan.BrainStem2CLI
 			_analog = new AnalogClass[18];
 			for (int i = 0; i < _analog.Length; i++)
 			{
-				AnalogClass analogClass = new AnalogClass((Jalrevan.BrainStem.AnalogClass*)(i * 8 + (nint)_aMTMDAQ1 + 12));
-				_analog[i] = analogClass;
+				_analog[i] = new AnalogClass((Jalrevan.BrainStem.AnalogClass*)(i * 8 + (nint)_aMTMDAQ1 + 12));
 			}
 			_app = new AppClass[4];
-			for (int j = 0; j < _app.Length; j++)
+			for (int i = 0; i < _app.Length; i++)
 			{
-				AppClass appClass = new AppClass((Jalrevan.BrainStem.AppClass*)(j * 8 + (nint)_aMTMDAQ1 + 156));
-				_app[j] = appClass;
+				_app[i] = new AppClass((Jalrevan.BrainStem.AppClass*)(i * 8 + (nint)_aMTMDAQ1 + 156));
 			}
 			_digital = new DigitalClass[2];
-			for (int k = 0; k < _digital.Length; k++)
+			for (int i = 0; i < _digital.Length; i++)
 			{
-				DigitalClass digitalClass = new DigitalClass((Jalrevan.BrainStem.DigitalClass*)(k * 8 + (nint)_aMTMDAQ1 + 188));
-				_digital[k] = digitalClass;
+				_digital[i] = new DigitalClass((Jalrevan.BrainStem.DigitalClass*)(i * 8 + (nint)_aMTMDAQ1 + 188));
 			}
 			_i2c = new I2CClass[1];
-			for (int l = 0; l < _i2c.Length; l++)
+			for (int i = 0; i < _i2c.Length; i++)
 			{
 				// I2C entries use a 12-byte stride, not 8.
-				I2CClass i2CClass = new I2CClass((Jalrevan.BrainStem.I2CClass*)(l * 12 + (nint)_aMTMDAQ1 + 204));
-				_i2c[l] = i2CClass;
+				_i2c[i] = new I2CClass((Jalrevan.BrainStem.I2CClass*)(i * 12 + (nint)_aMTMDAQ1 + 204));
 			}
 			_pointer = new PointerClass[4];
-			for (int m = 0; m < _pointer.Length; m++)
+			for (int i = 0; i < _pointer.Length; i++)
 			{
-				PointerClass pointerClass = new PointerClass((Jalrevan.BrainStem.PointerClass*)(m * 8 + (nint)_aMTMDAQ1 + 216));
-				_pointer[m] = pointerClass;
+				_pointer[i] = new PointerClass((Jalrevan.BrainStem.PointerClass*)(i * 8 + (nint)_aMTMDAQ1 + 216));
 			}
 			// System is created before store but sits after it in memory, at 264.
 			_system = new SystemClass((Jalrevan.BrainStem.SystemClass*)((nint)_aMTMDAQ1 + 264));
 			_store = new StoreClass[2];
-			for (int n = 0; n < _store.Length; n++)
+			for (int i = 0; i < _store.Length; i++)
 			{
-				StoreClass storeClass = new StoreClass((Jalrevan.BrainStem.StoreClass*)(n * 8 + (nint)_aMTMDAQ1 + 248));
-				_store[n] = storeClass;
+				_store[i] = new StoreClass((Jalrevan.BrainStem.StoreClass*)(i * 8 + (nint)_aMTMDAQ1 + 248));
 			}
 			_timer = new TimerClass[8];
-			for (int num = 0; num < _timer.Length; num++)
+			for (int i = 0; i < _timer.Length; i++)
 			{
-				TimerClass timerClass = new TimerClass((Jalrevan.BrainStem.TimerClass*)(num * 8 + (nint)_aMTMDAQ1 + 272));
-				_timer[num] = timerClass;
+				_timer[i] = new TimerClass((Jalrevan.BrainStem.TimerClass*)(i * 8 + (nint)_aMTMDAQ1 + 272));
 			}
 		}
 
@@ -546,45 +539,38 @@ namespace Jalrevan.BrainStem2CLI
 			_analog = new AnalogClass[18];
 			for (int i = 0; i < _analog.Length; i++)
 			{
-				AnalogClass analogClass = new AnalogClass((Jalrevan.BrainStem.AnalogClass*)(i * 8 + (nint)_aMTMDAQ2 + 12));
-				_analog[i] = analogClass;
+				_analog[i] = new AnalogClass((Jalrevan.BrainStem.AnalogClass*)(i * 8 + (nint)_aMTMDAQ2 + 12));
 			}
 			_app = new AppClass[4];
-			for (int j = 0; j < _app.Length; j++)
+			for (int i = 0; i < _app.Length; i++)
 			{
-				AppClass appClass = new AppClass((Jalrevan.BrainStem.AppClass*)(j * 8 + (nint)_aMTMDAQ2 + 156));
-				_app[j] = appClass;
+				_app[i] = new AppClass((Jalrevan.BrainStem.AppClass*)(i * 8 + (nint)_aMTMDAQ2 + 156));
 			}
 			_digital = new DigitalClass[2];
-			for (int k = 0; k < _digital.Length; k++)
+			for (int i = 0; i < _digital.Length; i++)
 			{
-				DigitalClass digitalClass = new DigitalClass((Jalrevan.BrainStem.DigitalClass*)(k * 8 + (nint)_aMTMDAQ2 + 188));
-				_digital[k] = digitalClass;
+				_digital[i] = new DigitalClass((Jalrevan.BrainStem.DigitalClass*)(i * 8 + (nint)_aMTMDAQ2 + 188));
 			}
 			_i2c = new I2CClass[1];
-			for (int l = 0; l < _i2c.Length; l++)
+			for (int i = 0; i < _i2c.Length; i++)
 			{
-				I2CClass i2CClass = new I2CClass((Jalrevan.BrainStem.I2CClass*)(l * 12 + (nint)_aMTMDAQ2 + 204));
-				_i2c[l] = i2CClass;
+				_i2c[i] = new I2CClass((Jalrevan.BrainStem.I2CClass*)(i * 12 + (nint)_aMTMDAQ2 + 204));
 			}
 			_pointer = new PointerClass[4];
-			for (int m = 0; m < _pointer.Length; m++)
+			for (int i = 0; i < _pointer.Length; i++)
 			{
-				PointerClass pointerClass = new PointerClass((Jalrevan.BrainStem.PointerClass*)(m * 8 + (nint)_aMTMDAQ2 + 216));
-				_pointer[m] = pointerClass;
+				_pointer[i] = new PointerClass((Jalrevan.BrainStem.PointerClass*)(i * 8 + (nint)_aMTMDAQ2 + 216));
 			}
 			_system = new SystemClass((Jalrevan.BrainStem.SystemClass*)((nint)_aMTMDAQ2 + 264));
 			_store = new StoreClass[2];
-			for (int n = 0; n < _store.Length; n++)
+			for (int i = 0; i < _store.Length; i++)
 			{
-				StoreClass storeClass = new StoreClass((Jalrevan.BrainStem.StoreClass*)(n * 8 + (nint)_aMTMDAQ2 + 248));
-				_store[n] = storeClass;
+				_store[i] = new StoreClass((Jalrevan.BrainStem.StoreClass*)(i * 8 + (nint)_aMTMDAQ2 + 248));
 			}
 			_timer = new TimerClass[8];
-			for (int num = 0; num < _timer.Length; num++)
+			for (int i = 0; i < _timer.Length; i++)
 			{
-				TimerClass timerClass = new TimerClass((Jalrevan.BrainStem.TimerClass*)(num * 8 + (nint)_aMTMDAQ2 + 272));
-				_timer[num] = timerClass;
+				_timer[i] = new TimerClass((Jalrevan.BrainStem.TimerClass*)(i * 8 + (nint)_aMTMDAQ2 + 272));
 			}
 		}
 

@@ -66,8 +66,7 @@ namespace Jalrevan.BrainStem2CLI
                 this._port = new PortClass[4];
                 
                 for (int i=0; i<this._port.Length; ++i) {
-                    PortClass tmp = new PortClass((Jalrevan.BrainStem.PortClass*)(i * sizeof(Jalrevan.BrainStem.PortClass) + (nint)this._hub + 8));
-                    this._port[i] = tmp;
+                    this._port[i] = new PortClass((Jalrevan.BrainStem.PortClass*)(i * sizeof(Jalrevan.BrainStem.PortClass) + (nint)this._hub + 8));
                 }
             }
 
@@ -297,15 +296,13 @@ namespace Jalrevan.BrainStem2CLI
             _pd = new PowerDeliveryClass[3];
             
             for (int i=0; i<this._pd.Length; ++i) {
-                PowerDeliveryClass tmp = new PowerDeliveryClass((Jalrevan.BrainStem.PowerDeliveryClass*)(i * sizeof(Jalrevan.BrainStem.PowerDeliveryClass) + (nint)_aUSBExt3c + 84));
-                this._pd[i] = tmp;
+                this._pd[i] = new PowerDeliveryClass((Jalrevan.BrainStem.PowerDeliveryClass*)(i * sizeof(Jalrevan.BrainStem.PowerDeliveryClass) + (nint)_aUSBExt3c + 84));
             }
             
             _store = new StoreClass[3];
             
             for (int i=0; i<this._store.Length; ++i) {
-                StoreClass tmp = new StoreClass((Jalrevan.BrainStem.StoreClass*)(i * sizeof(Jalrevan.BrainStem.StoreClass) + (nint)_aUSBExt3c + 108));
-                this._store[i] = tmp;
+                this._store[i] = new StoreClass((Jalrevan.BrainStem.StoreClass*)(i * sizeof(Jalrevan.BrainStem.StoreClass) + (nint)_aUSBExt3c + 108));
             }
             
             _system = new SystemClass((Jalrevan.BrainStem.SystemClass*)((nint)_aUSBExt3c + 132));
@@ -314,16 +311,14 @@ namespace Jalrevan.BrainStem2CLI
             _temperature = new TemperatureClass[7];
             
             for (int i=0; i<this._temperature.Length; ++i) {
-                TemperatureClass tmp = new TemperatureClass((Jalrevan.BrainStem.TemperatureClass*)(i * sizeof(Jalrevan.BrainStem.TemperatureClass) + (nint)_aUSBExt3c + 140));
-                this._temperature[i] = tmp;
+                this._temperature[i] = new TemperatureClass((Jalrevan.BrainStem.TemperatureClass*)(i * sizeof(Jalrevan.BrainStem.TemperatureClass) + (nint)_aUSBExt3c + 140));
             }
             
             // Seven UART channels from offset 196, ending before the USB wrapper at 252.
             _uart = new UARTClass[7];
             
             for (int i=0; i<this._uart.Length; ++i) {
-                UARTClass tmp = new UARTClass((Jalrevan.BrainStem.UARTClass*)(i * sizeof(Jalrevan.BrainStem.UARTClass) + (nint)_aUSBExt3c + 196));
-                this._uart[i] = tmp;
+                this._uart[i] = new UARTClass((Jalrevan.BrainStem.UARTClass*)(i * sizeof(Jalrevan.BrainStem.UARTClass) + (nint)_aUSBExt3c + 196));
             }
             
             _usb = new USBClass((Jalrevan.BrainStem.USBClass*)((nint)_aUSBExt3c + 252));
@@ -334,8 +329,7 @@ namespace Jalrevan.BrainStem2CLI
             _hdbt = new HDBaseTClass[2];
             
             for (int i=0; i<this._hdbt.Length; ++i) {
-                HDBaseTClass tmp = new HDBaseTClass((Jalrevan.BrainStem.HDBaseTClass*)(i * sizeof(Jalrevan.BrainStem.HDBaseTClass) + (nint)_aUSBExt3c + 60));
-                this._hdbt[i] = tmp;
+                this._hdbt[i] = new HDBaseTClass((Jalrevan.BrainStem.HDBaseTClass*)(i * sizeof(Jalrevan.BrainStem.HDBaseTClass) + (nint)_aUSBExt3c + 60));
             }
             
             // The hub wrapper points 12 bytes in, and its four ports are a further 8 bytes beyond
@@ -345,8 +339,7 @@ namespace Jalrevan.BrainStem2CLI
             _digital = new DigitalClass[2];
             
             for (int i=0; i<this._digital.Length; ++i) {
-                DigitalClass tmp = new DigitalClass((Jalrevan.BrainStem.DigitalClass*)(i * sizeof(Jalrevan.BrainStem.DigitalClass) + (nint)_aUSBExt3c + 260));
-                this._digital[i] = tmp;
+                this._digital[i] = new DigitalClass((Jalrevan.BrainStem.DigitalClass*)(i * sizeof(Jalrevan.BrainStem.DigitalClass) + (nint)_aUSBExt3c + 260));
             }
         }
 

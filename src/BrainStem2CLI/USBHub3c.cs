@@ -71,8 +71,7 @@ namespace Jalrevan.BrainStem2CLI
                 for (int i=0; i<this._port.Length; ++i) {
                     // The wrapper only receives an address, so it stays valid only while the
                     // native hub it points into is alive.
-                    PortClass tmp = new PortClass((Jalrevan.BrainStem.PortClass*)(i * sizeof(Jalrevan.BrainStem.PortClass) + (nint)this._hub + 8));
-                    this._port[i] = tmp;
+                    this._port[i] = new PortClass((Jalrevan.BrainStem.PortClass*)(i * sizeof(Jalrevan.BrainStem.PortClass) + (nint)this._hub + 8));
                 }
             }
 
@@ -276,21 +275,18 @@ namespace Jalrevan.BrainStem2CLI
             _module = new ModuleClass((Jalrevan.BrainStem.Module*)_aUSBHub3c);
             _i2c = new I2CClass[1];
             // A single I2C channel at offset 252.
-            I2CClass _i2c_tmp0 = new I2CClass((Jalrevan.BrainStem.I2CClass*)((nint)_aUSBHub3c + 252));
-            _i2c[0] = _i2c_tmp0;
+            _i2c[0] = new I2CClass((Jalrevan.BrainStem.I2CClass*)((nint)_aUSBHub3c + 252));
             _pd = new PowerDeliveryClass[8];
             
             for (int i=0; i<this._pd.Length; ++i) {
-                PowerDeliveryClass tmp = new PowerDeliveryClass((Jalrevan.BrainStem.PowerDeliveryClass*)(i * sizeof(Jalrevan.BrainStem.PowerDeliveryClass) + (nint)_aUSBHub3c + 84));
-                this._pd[i] = tmp;
+                this._pd[i] = new PowerDeliveryClass((Jalrevan.BrainStem.PowerDeliveryClass*)(i * sizeof(Jalrevan.BrainStem.PowerDeliveryClass) + (nint)_aUSBHub3c + 84));
             }
             
             
             _rail = new RailClass[7];
             
             for (int i=0; i<this._rail.Length; ++i) {
-                RailClass tmp = new RailClass((Jalrevan.BrainStem.RailClass*)(i * sizeof(Jalrevan.BrainStem.RailClass) + (nint)_aUSBHub3c + 148));
-                this._rail[i] = tmp;
+                this._rail[i] = new RailClass((Jalrevan.BrainStem.RailClass*)(i * sizeof(Jalrevan.BrainStem.RailClass) + (nint)_aUSBHub3c + 148));
             }
             
             // Offset 220 places system between the stores at 204 and the temperature sensors at
@@ -299,15 +295,13 @@ namespace Jalrevan.BrainStem2CLI
             _store = new StoreClass[2];
             
             for (int i=0; i<this._store.Length; ++i) {
-                StoreClass tmp = new StoreClass((Jalrevan.BrainStem.StoreClass*)(i * sizeof(Jalrevan.BrainStem.StoreClass) + (nint)_aUSBHub3c + 204));
-                this._store[i] = tmp;
+                this._store[i] = new StoreClass((Jalrevan.BrainStem.StoreClass*)(i * sizeof(Jalrevan.BrainStem.StoreClass) + (nint)_aUSBHub3c + 204));
             }
             
             _temperature = new TemperatureClass[3];
             
             for (int i=0; i<this._temperature.Length; ++i) {
-                TemperatureClass tmp = new TemperatureClass((Jalrevan.BrainStem.TemperatureClass*)(i * sizeof(Jalrevan.BrainStem.TemperatureClass) + (nint)_aUSBHub3c + 228));
-                this._temperature[i] = tmp;
+                this._temperature[i] = new TemperatureClass((Jalrevan.BrainStem.TemperatureClass*)(i * sizeof(Jalrevan.BrainStem.TemperatureClass) + (nint)_aUSBHub3c + 228));
             }
             
             // The USB entity at 264, between the I2C channel (252 to 264) and the UARTs at 272.
@@ -315,8 +309,7 @@ namespace Jalrevan.BrainStem2CLI
             _uart = new UARTClass[2];
             
             for (int i=0; i<this._uart.Length; ++i) {
-                UARTClass tmp = new UARTClass((Jalrevan.BrainStem.UARTClass*)(i * sizeof(Jalrevan.BrainStem.UARTClass) + (nint)_aUSBHub3c + 272));
-                this._uart[i] = tmp;
+                this._uart[i] = new UARTClass((Jalrevan.BrainStem.UARTClass*)(i * sizeof(Jalrevan.BrainStem.UARTClass) + (nint)_aUSBHub3c + 272));
             }
             
             // The hub wrapper points 12 bytes in, and its ports are a further 8 bytes beyond that.

@@ -66,8 +66,7 @@ namespace Jalrevan.BrainStem2CLI
                 this._port = new PortClass[8];
                 
                 for (int i=0; i<this._port.Length; ++i) {
-                    PortClass tmp = new PortClass((Jalrevan.BrainStem.PortClass*)(i * sizeof(Jalrevan.BrainStem.PortClass) + (nint)this._hub + 8));
-                    this._port[i] = tmp;
+                    this._port[i] = new PortClass((Jalrevan.BrainStem.PortClass*)(i * sizeof(Jalrevan.BrainStem.PortClass) + (nint)this._hub + 8));
                 }
             }
 
@@ -255,15 +254,13 @@ namespace Jalrevan.BrainStem2CLI
             _app = new AppClass[4];
             
             for (int i=0; i<this._app.Length; ++i) {
-                AppClass tmp = new AppClass((Jalrevan.BrainStem.AppClass*)(i * sizeof(Jalrevan.BrainStem.AppClass) + (nint)_aUSBHub3p + 116));
-                this._app[i] = tmp;
+                this._app[i] = new AppClass((Jalrevan.BrainStem.AppClass*)(i * sizeof(Jalrevan.BrainStem.AppClass) + (nint)_aUSBHub3p + 116));
             }
             
             _pointer = new PointerClass[4];
             
             for (int i=0; i<this._pointer.Length; ++i) {
-                PointerClass tmp = new PointerClass((Jalrevan.BrainStem.PointerClass*)(i * sizeof(Jalrevan.BrainStem.PointerClass) + (nint)_aUSBHub3p + 148));
-                this._pointer[i] = tmp;
+                this._pointer[i] = new PointerClass((Jalrevan.BrainStem.PointerClass*)(i * sizeof(Jalrevan.BrainStem.PointerClass) + (nint)_aUSBHub3p + 148));
             }
             
             // Wrappers are created in a different order from their offsets; system at 196 comes
@@ -272,8 +269,7 @@ namespace Jalrevan.BrainStem2CLI
             _store = new StoreClass[2];
             
             for (int i=0; i<this._store.Length; ++i) {
-                StoreClass tmp = new StoreClass((Jalrevan.BrainStem.StoreClass*)(i * sizeof(Jalrevan.BrainStem.StoreClass) + (nint)_aUSBHub3p + 180));
-                this._store[i] = tmp;
+                this._store[i] = new StoreClass((Jalrevan.BrainStem.StoreClass*)(i * sizeof(Jalrevan.BrainStem.StoreClass) + (nint)_aUSBHub3p + 180));
             }
             
             // A single temperature sensor on this device, not an array.
@@ -281,8 +277,7 @@ namespace Jalrevan.BrainStem2CLI
             _timer = new TimerClass[8];
             
             for (int i=0; i<this._timer.Length; ++i) {
-                TimerClass tmp = new TimerClass((Jalrevan.BrainStem.TimerClass*)(i * sizeof(Jalrevan.BrainStem.TimerClass) + (nint)_aUSBHub3p + 212));
-                this._timer[i] = tmp;
+                this._timer[i] = new TimerClass((Jalrevan.BrainStem.TimerClass*)(i * sizeof(Jalrevan.BrainStem.TimerClass) + (nint)_aUSBHub3p + 212));
             }
             
             // The USB wrapper at 276 follows the eight timers that start at 212.

@@ -194,15 +194,13 @@ namespace Jalrevan.BrainStem2CLI
             _analog = new AnalogClass[4];
             
             for (int i=0; i<this._analog.Length; ++i) {
-                AnalogClass tmp = new AnalogClass((Jalrevan.BrainStem.AnalogClass*)(i * sizeof(Jalrevan.BrainStem.AnalogClass) + (nint)_aUSBStem + 12));
-                this._analog[i] = tmp;
+                this._analog[i] = new AnalogClass((Jalrevan.BrainStem.AnalogClass*)(i * sizeof(Jalrevan.BrainStem.AnalogClass) + (nint)_aUSBStem + 12));
             }
             
             _app = new AppClass[4];
             
             for (int i=0; i<this._app.Length; ++i) {
-                AppClass tmp = new AppClass((Jalrevan.BrainStem.AppClass*)(i * sizeof(Jalrevan.BrainStem.AppClass) + (nint)_aUSBStem + 44));
-                this._app[i] = tmp;
+                this._app[i] = new AppClass((Jalrevan.BrainStem.AppClass*)(i * sizeof(Jalrevan.BrainStem.AppClass) + (nint)_aUSBStem + 44));
             }
             
             // A single clock at offset 76, between the apps at 44 and the digital pins at 84.
@@ -211,30 +209,26 @@ namespace Jalrevan.BrainStem2CLI
             _digital = new DigitalClass[15];
             
             for (int i=0; i<this._digital.Length; ++i) {
-                DigitalClass tmp = new DigitalClass((Jalrevan.BrainStem.DigitalClass*)(i * sizeof(Jalrevan.BrainStem.DigitalClass) + (nint)_aUSBStem + 84));
-                this._digital[i] = tmp;
+                this._digital[i] = new DigitalClass((Jalrevan.BrainStem.DigitalClass*)(i * sizeof(Jalrevan.BrainStem.DigitalClass) + (nint)_aUSBStem + 84));
             }
             
             _i2c = new I2CClass[2];
             
             for (int i=0; i<this._i2c.Length; ++i) {
-                I2CClass tmp = new I2CClass((Jalrevan.BrainStem.I2CClass*)(i * sizeof(Jalrevan.BrainStem.I2CClass) + (nint)_aUSBStem + 204));
-                this._i2c[i] = tmp;
+                this._i2c[i] = new I2CClass((Jalrevan.BrainStem.I2CClass*)(i * sizeof(Jalrevan.BrainStem.I2CClass) + (nint)_aUSBStem + 204));
             }
             
             _pointer = new PointerClass[4];
             
             for (int i=0; i<this._pointer.Length; ++i) {
-                PointerClass tmp = new PointerClass((Jalrevan.BrainStem.PointerClass*)(i * sizeof(Jalrevan.BrainStem.PointerClass) + (nint)_aUSBStem + 228));
-                this._pointer[i] = tmp;
+                this._pointer[i] = new PointerClass((Jalrevan.BrainStem.PointerClass*)(i * sizeof(Jalrevan.BrainStem.PointerClass) + (nint)_aUSBStem + 228));
             }
             
             // Eight servo channels from offset 260.
             _servo = new RCServoClass[8];
             
             for (int i=0; i<this._servo.Length; ++i) {
-                RCServoClass tmp = new RCServoClass((Jalrevan.BrainStem.RCServoClass*)(i * sizeof(Jalrevan.BrainStem.RCServoClass) + (nint)_aUSBStem + 260));
-                this._servo[i] = tmp;
+                this._servo[i] = new RCServoClass((Jalrevan.BrainStem.RCServoClass*)(i * sizeof(Jalrevan.BrainStem.RCServoClass) + (nint)_aUSBStem + 260));
             }
             
             // Created before the stores even though system's offset of 348 lies after the stores
@@ -243,16 +237,14 @@ namespace Jalrevan.BrainStem2CLI
             _store = new StoreClass[3];
             
             for (int i=0; i<this._store.Length; ++i) {
-                StoreClass tmp = new StoreClass((Jalrevan.BrainStem.StoreClass*)(i * sizeof(Jalrevan.BrainStem.StoreClass) + (nint)_aUSBStem + 324));
-                this._store[i] = tmp;
+                this._store[i] = new StoreClass((Jalrevan.BrainStem.StoreClass*)(i * sizeof(Jalrevan.BrainStem.StoreClass) + (nint)_aUSBStem + 324));
             }
             
             // Eight timers, the last group, from offset 356.
             _timer = new TimerClass[8];
             
             for (int i=0; i<this._timer.Length; ++i) {
-                TimerClass tmp = new TimerClass((Jalrevan.BrainStem.TimerClass*)(i * sizeof(Jalrevan.BrainStem.TimerClass) + (nint)_aUSBStem + 356));
-                this._timer[i] = tmp;
+                this._timer[i] = new TimerClass((Jalrevan.BrainStem.TimerClass*)(i * sizeof(Jalrevan.BrainStem.TimerClass) + (nint)_aUSBStem + 356));
             }
         }
 
