@@ -29,12 +29,7 @@ namespace Jalrevan.BrainStem2CLI
         unsafe public void init(ModuleClass module, Byte index)
         {
 
-            Jalrevan.BrainStem.UARTClass* local_r_entity;
-            Jalrevan.BrainStem.Module* local_module;
-
-            local_r_entity = this._rEntity;
-            local_module = module.getModule();
-            NativeMethods.UARTClass_init(local_r_entity, local_module, index);
+            NativeMethods.UARTClass_init(this._rEntity, module.getModule(), index);
 
             // The 35 must stay in step with the entity type the native layer uses for UART, or the
             // managed state will describe another entity.
@@ -50,15 +45,9 @@ namespace Jalrevan.BrainStem2CLI
         unsafe public aErr setEnable(Byte enabled)
         {
 
-            Jalrevan.BrainStem.UARTClass* local_r_entity;
-            Byte local_enabled;
-            global::aErr local_return;
-
-            local_r_entity = this._rEntity;
-            local_enabled = enabled;
             // The byte goes to the native driver unchanged; this wrapper does no range check, so
             // the return code is the only report of a rejected value.
-            local_return = NativeMethods.UARTClass_setEnable(local_r_entity, local_enabled);
+            global::aErr local_return = NativeMethods.UARTClass_setEnable(this._rEntity, enabled);
 
             // Keeps this object reachable until the native call returns, so the finalizer cannot
             // free the native entity while it is still in use.
@@ -73,15 +62,9 @@ namespace Jalrevan.BrainStem2CLI
         unsafe public aErr setBaudRate(UInt32 rate)
         {
 
-            Jalrevan.BrainStem.UARTClass* local_r_entity;
-            UInt32 local_rate;
-            global::aErr local_return;
-
-            local_r_entity = this._rEntity;
-            local_rate = rate;
             // The rate passes through unchanged as a 32-bit value; any limit on allowed rates
             // comes from the native driver's error code.
-            local_return = NativeMethods.UARTClass_setBaudRate(local_r_entity, local_rate);
+            global::aErr local_return = NativeMethods.UARTClass_setBaudRate(this._rEntity, rate);
 
             GC.KeepAlive(this);
 
@@ -94,13 +77,7 @@ namespace Jalrevan.BrainStem2CLI
         unsafe public aErr setProtocol(Byte protocol)
         {
 
-            Jalrevan.BrainStem.UARTClass* local_r_entity;
-            Byte local_protocol;
-            global::aErr local_return;
-
-            local_r_entity = this._rEntity;
-            local_protocol = protocol;
-            local_return = NativeMethods.UARTClass_setProtocol(local_r_entity, local_protocol);
+            global::aErr local_return = NativeMethods.UARTClass_setProtocol(this._rEntity, protocol);
 
             GC.KeepAlive(this);
 
@@ -113,13 +90,7 @@ namespace Jalrevan.BrainStem2CLI
         unsafe public aErr setLinkChannel(Byte channel)
         {
 
-            Jalrevan.BrainStem.UARTClass* local_r_entity;
-            Byte local_channel;
-            global::aErr local_return;
-
-            local_r_entity = this._rEntity;
-            local_channel = channel;
-            local_return = NativeMethods.UARTClass_setLinkChannel(local_r_entity, local_channel);
+            global::aErr local_return = NativeMethods.UARTClass_setLinkChannel(this._rEntity, channel);
 
             GC.KeepAlive(this);
 
@@ -132,13 +103,7 @@ namespace Jalrevan.BrainStem2CLI
         unsafe public aErr setStopBits(Byte stopBits)
         {
 
-            Jalrevan.BrainStem.UARTClass* local_r_entity;
-            Byte local_stopBits;
-            global::aErr local_return;
-
-            local_r_entity = this._rEntity;
-            local_stopBits = stopBits;
-            local_return = NativeMethods.UARTClass_setStopBits(local_r_entity, local_stopBits);
+            global::aErr local_return = NativeMethods.UARTClass_setStopBits(this._rEntity, stopBits);
 
             GC.KeepAlive(this);
 
@@ -151,13 +116,7 @@ namespace Jalrevan.BrainStem2CLI
         unsafe public aErr setParity(Byte parity)
         {
 
-            Jalrevan.BrainStem.UARTClass* local_r_entity;
-            Byte local_parity;
-            global::aErr local_return;
-
-            local_r_entity = this._rEntity;
-            local_parity = parity;
-            local_return = NativeMethods.UARTClass_setParity(local_r_entity, local_parity);
+            global::aErr local_return = NativeMethods.UARTClass_setParity(this._rEntity, parity);
 
             GC.KeepAlive(this);
 
@@ -170,13 +129,7 @@ namespace Jalrevan.BrainStem2CLI
         unsafe public aErr setDataBits(Byte dataBits)
         {
 
-            Jalrevan.BrainStem.UARTClass* local_r_entity;
-            Byte local_dataBits;
-            global::aErr local_return;
-
-            local_r_entity = this._rEntity;
-            local_dataBits = dataBits;
-            local_return = NativeMethods.UARTClass_setDataBits(local_r_entity, local_dataBits);
+            global::aErr local_return = NativeMethods.UARTClass_setDataBits(this._rEntity, dataBits);
 
             GC.KeepAlive(this);
 
@@ -189,13 +142,7 @@ namespace Jalrevan.BrainStem2CLI
         unsafe public aErr setFlowControl(Byte flowControl)
         {
 
-            Jalrevan.BrainStem.UARTClass* local_r_entity;
-            Byte local_flowControl;
-            global::aErr local_return;
-
-            local_r_entity = this._rEntity;
-            local_flowControl = flowControl;
-            local_return = NativeMethods.UARTClass_setFlowControl(local_r_entity, local_flowControl);
+            global::aErr local_return = NativeMethods.UARTClass_setFlowControl(this._rEntity, flowControl);
 
             GC.KeepAlive(this);
 

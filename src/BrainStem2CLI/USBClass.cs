@@ -29,12 +29,7 @@ namespace Jalrevan.BrainStem2CLI
         unsafe public void init(ModuleClass module, Byte index)
         {
 
-            Jalrevan.BrainStem.USBClass* local_r_entity;
-            Jalrevan.BrainStem.Module* local_module;
-
-            local_r_entity = this._rEntity;
-            local_module = module.getModule();
-            NativeMethods.USBClass_init(local_r_entity, local_module, index);
+            NativeMethods.USBClass_init(this._rEntity, module.getModule(), index);
 
             // The 18 must match the entity type the native layer uses for USB, or the managed
             // state will describe another entity.
@@ -52,15 +47,9 @@ namespace Jalrevan.BrainStem2CLI
         unsafe public aErr setPortEnable(Byte channel)
         {
 
-            Jalrevan.BrainStem.USBClass* local_r_entity;
-            Byte local_channel;
-            global::aErr local_return;
-
-            local_r_entity = this._rEntity;
-            local_channel = channel;
             // The channel byte is forwarded unchanged; an out-of-range port shows up only in the
             // returned error code.
-            local_return = NativeMethods.USBClass_setPortEnable(local_r_entity, local_channel);
+            global::aErr local_return = NativeMethods.USBClass_setPortEnable(this._rEntity, channel);
 
             // Keeps the wrapper alive across the native call so finalization cannot release the
             // entity during the call.
@@ -77,13 +66,7 @@ namespace Jalrevan.BrainStem2CLI
         unsafe public aErr setPortDisable(Byte channel)
         {
 
-            Jalrevan.BrainStem.USBClass* local_r_entity;
-            Byte local_channel;
-            global::aErr local_return;
-
-            local_r_entity = this._rEntity;
-            local_channel = channel;
-            local_return = NativeMethods.USBClass_setPortDisable(local_r_entity, local_channel);
+            global::aErr local_return = NativeMethods.USBClass_setPortDisable(this._rEntity, channel);
 
             GC.KeepAlive(this);
 
@@ -98,13 +81,7 @@ namespace Jalrevan.BrainStem2CLI
         unsafe public aErr setDataEnable(Byte channel)
         {
 
-            Jalrevan.BrainStem.USBClass* local_r_entity;
-            Byte local_channel;
-            global::aErr local_return;
-
-            local_r_entity = this._rEntity;
-            local_channel = channel;
-            local_return = NativeMethods.USBClass_setDataEnable(local_r_entity, local_channel);
+            global::aErr local_return = NativeMethods.USBClass_setDataEnable(this._rEntity, channel);
 
             GC.KeepAlive(this);
 
@@ -119,13 +96,7 @@ namespace Jalrevan.BrainStem2CLI
         unsafe public aErr setDataDisable(Byte channel)
         {
 
-            Jalrevan.BrainStem.USBClass* local_r_entity;
-            Byte local_channel;
-            global::aErr local_return;
-
-            local_r_entity = this._rEntity;
-            local_channel = channel;
-            local_return = NativeMethods.USBClass_setDataDisable(local_r_entity, local_channel);
+            global::aErr local_return = NativeMethods.USBClass_setDataDisable(this._rEntity, channel);
 
             GC.KeepAlive(this);
 
@@ -140,13 +111,7 @@ namespace Jalrevan.BrainStem2CLI
         unsafe public aErr setHiSpeedDataEnable(Byte channel)
         {
 
-            Jalrevan.BrainStem.USBClass* local_r_entity;
-            Byte local_channel;
-            global::aErr local_return;
-
-            local_r_entity = this._rEntity;
-            local_channel = channel;
-            local_return = NativeMethods.USBClass_setHiSpeedDataEnable(local_r_entity, local_channel);
+            global::aErr local_return = NativeMethods.USBClass_setHiSpeedDataEnable(this._rEntity, channel);
 
             GC.KeepAlive(this);
 
@@ -161,13 +126,7 @@ namespace Jalrevan.BrainStem2CLI
         unsafe public aErr setHiSpeedDataDisable(Byte channel)
         {
 
-            Jalrevan.BrainStem.USBClass* local_r_entity;
-            Byte local_channel;
-            global::aErr local_return;
-
-            local_r_entity = this._rEntity;
-            local_channel = channel;
-            local_return = NativeMethods.USBClass_setHiSpeedDataDisable(local_r_entity, local_channel);
+            global::aErr local_return = NativeMethods.USBClass_setHiSpeedDataDisable(this._rEntity, channel);
 
             GC.KeepAlive(this);
 
@@ -182,13 +141,7 @@ namespace Jalrevan.BrainStem2CLI
         unsafe public aErr setSuperSpeedDataEnable(Byte channel)
         {
 
-            Jalrevan.BrainStem.USBClass* local_r_entity;
-            Byte local_channel;
-            global::aErr local_return;
-
-            local_r_entity = this._rEntity;
-            local_channel = channel;
-            local_return = NativeMethods.USBClass_setSuperSpeedDataEnable(local_r_entity, local_channel);
+            global::aErr local_return = NativeMethods.USBClass_setSuperSpeedDataEnable(this._rEntity, channel);
 
             GC.KeepAlive(this);
 
@@ -203,13 +156,7 @@ namespace Jalrevan.BrainStem2CLI
         unsafe public aErr setSuperSpeedDataDisable(Byte channel)
         {
 
-            Jalrevan.BrainStem.USBClass* local_r_entity;
-            Byte local_channel;
-            global::aErr local_return;
-
-            local_r_entity = this._rEntity;
-            local_channel = channel;
-            local_return = NativeMethods.USBClass_setSuperSpeedDataDisable(local_r_entity, local_channel);
+            global::aErr local_return = NativeMethods.USBClass_setSuperSpeedDataDisable(this._rEntity, channel);
 
             GC.KeepAlive(this);
 
@@ -224,13 +171,7 @@ namespace Jalrevan.BrainStem2CLI
         unsafe public aErr setPowerEnable(Byte channel)
         {
 
-            Jalrevan.BrainStem.USBClass* local_r_entity;
-            Byte local_channel;
-            global::aErr local_return;
-
-            local_r_entity = this._rEntity;
-            local_channel = channel;
-            local_return = NativeMethods.USBClass_setPowerEnable(local_r_entity, local_channel);
+            global::aErr local_return = NativeMethods.USBClass_setPowerEnable(this._rEntity, channel);
 
             GC.KeepAlive(this);
 
@@ -245,13 +186,7 @@ namespace Jalrevan.BrainStem2CLI
         unsafe public aErr setPowerDisable(Byte channel)
         {
 
-            Jalrevan.BrainStem.USBClass* local_r_entity;
-            Byte local_channel;
-            global::aErr local_return;
-
-            local_r_entity = this._rEntity;
-            local_channel = channel;
-            local_return = NativeMethods.USBClass_setPowerDisable(local_r_entity, local_channel);
+            global::aErr local_return = NativeMethods.USBClass_setPowerDisable(this._rEntity, channel);
 
             GC.KeepAlive(this);
 
@@ -266,15 +201,9 @@ namespace Jalrevan.BrainStem2CLI
         unsafe public aErr setHubMode(UInt32 mode)
         {
 
-            Jalrevan.BrainStem.USBClass* local_r_entity;
-            UInt32 local_mode;
-            global::aErr local_return;
-
-            local_r_entity = this._rEntity;
-            local_mode = mode;
             // The full 32-bit mode value goes to the hub unchanged; this wrapper does not split or
             // check its bits.
-            local_return = NativeMethods.USBClass_setHubMode(local_r_entity, local_mode);
+            global::aErr local_return = NativeMethods.USBClass_setHubMode(this._rEntity, mode);
 
             GC.KeepAlive(this);
 
@@ -289,13 +218,7 @@ namespace Jalrevan.BrainStem2CLI
         unsafe public aErr clearPortErrorStatus(Byte channel)
         {
 
-            Jalrevan.BrainStem.USBClass* local_r_entity;
-            Byte local_channel;
-            global::aErr local_return;
-
-            local_r_entity = this._rEntity;
-            local_channel = channel;
-            local_return = NativeMethods.USBClass_clearPortErrorStatus(local_r_entity, local_channel);
+            global::aErr local_return = NativeMethods.USBClass_clearPortErrorStatus(this._rEntity, channel);
 
             GC.KeepAlive(this);
 
@@ -309,13 +232,7 @@ namespace Jalrevan.BrainStem2CLI
         unsafe public aErr setUpstreamMode(Byte mode)
         {
 
-            Jalrevan.BrainStem.USBClass* local_r_entity;
-            Byte local_mode;
-            global::aErr local_return;
-
-            local_r_entity = this._rEntity;
-            local_mode = mode;
-            local_return = NativeMethods.USBClass_setUpstreamMode(local_r_entity, local_mode);
+            global::aErr local_return = NativeMethods.USBClass_setUpstreamMode(this._rEntity, mode);
 
             GC.KeepAlive(this);
 
@@ -330,15 +247,9 @@ namespace Jalrevan.BrainStem2CLI
         unsafe public aErr setEnumerationDelay(UInt32 ms_delay)
         {
 
-            Jalrevan.BrainStem.USBClass* local_r_entity;
-            UInt32 local_ms_delay;
-            global::aErr local_return;
-
-            local_r_entity = this._rEntity;
-            local_ms_delay = ms_delay;
             // The delay is in milliseconds and is forwarded unchanged; zero is passed through like
             // any other value.
-            local_return = NativeMethods.USBClass_setEnumerationDelay(local_r_entity, local_ms_delay);
+            global::aErr local_return = NativeMethods.USBClass_setEnumerationDelay(this._rEntity, ms_delay);
 
             GC.KeepAlive(this);
 
@@ -354,17 +265,9 @@ namespace Jalrevan.BrainStem2CLI
         unsafe public aErr setPortCurrentLimit(Byte channel, UInt32 microamps)
         {
 
-            Jalrevan.BrainStem.USBClass* local_r_entity;
-            Byte local_channel;
-            UInt32 local_microamps;
-            global::aErr local_return;
-
-            local_r_entity = this._rEntity;
-            local_channel = channel;
-            local_microamps = microamps;
             // The limit is in microamps, so 500 mA is passed as 500000; the value is not checked
             // or rounded here.
-            local_return = NativeMethods.USBClass_setPortCurrentLimit(local_r_entity, local_channel, local_microamps);
+            global::aErr local_return = NativeMethods.USBClass_setPortCurrentLimit(this._rEntity, channel, microamps);
 
             GC.KeepAlive(this);
 
@@ -378,15 +281,7 @@ namespace Jalrevan.BrainStem2CLI
         unsafe public aErr setPortMode(Byte channel, UInt32 mode)
         {
 
-            Jalrevan.BrainStem.USBClass* local_r_entity;
-            Byte local_channel;
-            UInt32 local_mode;
-            global::aErr local_return;
-
-            local_r_entity = this._rEntity;
-            local_channel = channel;
-            local_mode = mode;
-            local_return = NativeMethods.USBClass_setPortMode(local_r_entity, local_channel, local_mode);
+            global::aErr local_return = NativeMethods.USBClass_setPortMode(this._rEntity, channel, mode);
 
             GC.KeepAlive(this);
 
@@ -401,13 +296,7 @@ namespace Jalrevan.BrainStem2CLI
         unsafe public aErr setUpstreamBoostMode(Byte setting)
         {
 
-            Jalrevan.BrainStem.USBClass* local_r_entity;
-            Byte local_setting;
-            global::aErr local_return;
-
-            local_r_entity = this._rEntity;
-            local_setting = setting;
-            local_return = NativeMethods.USBClass_setUpstreamBoostMode(local_r_entity, local_setting);
+            global::aErr local_return = NativeMethods.USBClass_setUpstreamBoostMode(this._rEntity, setting);
 
             GC.KeepAlive(this);
 
@@ -422,13 +311,7 @@ namespace Jalrevan.BrainStem2CLI
         unsafe public aErr setDownstreamBoostMode(Byte setting)
         {
 
-            Jalrevan.BrainStem.USBClass* local_r_entity;
-            Byte local_setting;
-            global::aErr local_return;
-
-            local_r_entity = this._rEntity;
-            local_setting = setting;
-            local_return = NativeMethods.USBClass_setDownstreamBoostMode(local_r_entity, local_setting);
+            global::aErr local_return = NativeMethods.USBClass_setDownstreamBoostMode(this._rEntity, setting);
 
             GC.KeepAlive(this);
 
@@ -444,17 +327,9 @@ namespace Jalrevan.BrainStem2CLI
         unsafe public aErr setConnectMode(Byte channel, Byte mode)
         {
 
-            Jalrevan.BrainStem.USBClass* local_r_entity;
-            Byte local_channel;
-            Byte local_mode;
-            global::aErr local_return;
-
-            local_r_entity = this._rEntity;
-            local_channel = channel;
-            local_mode = mode;
             // Both channel and mode are raw bytes; which mode values are valid is decided by the
             // native driver.
-            local_return = NativeMethods.USBClass_setConnectMode(local_r_entity, local_channel, local_mode);
+            global::aErr local_return = NativeMethods.USBClass_setConnectMode(this._rEntity, channel, mode);
 
             GC.KeepAlive(this);
 
@@ -470,15 +345,7 @@ namespace Jalrevan.BrainStem2CLI
         unsafe public aErr setCC1Enable(Byte channel, Byte enable)
         {
 
-            Jalrevan.BrainStem.USBClass* local_r_entity;
-            Byte local_channel;
-            Byte local_enable;
-            global::aErr local_return;
-
-            local_r_entity = this._rEntity;
-            local_channel = channel;
-            local_enable = enable;
-            local_return = NativeMethods.USBClass_setCC1Enable(local_r_entity, local_channel, local_enable);
+            global::aErr local_return = NativeMethods.USBClass_setCC1Enable(this._rEntity, channel, enable);
 
             GC.KeepAlive(this);
 
@@ -494,15 +361,7 @@ namespace Jalrevan.BrainStem2CLI
         unsafe public aErr setCC2Enable(Byte channel, Byte enable)
         {
 
-            Jalrevan.BrainStem.USBClass* local_r_entity;
-            Byte local_channel;
-            Byte local_enable;
-            global::aErr local_return;
-
-            local_r_entity = this._rEntity;
-            local_channel = channel;
-            local_enable = enable;
-            local_return = NativeMethods.USBClass_setCC2Enable(local_r_entity, local_channel, local_enable);
+            global::aErr local_return = NativeMethods.USBClass_setCC2Enable(this._rEntity, channel, enable);
 
             GC.KeepAlive(this);
 
@@ -518,15 +377,7 @@ namespace Jalrevan.BrainStem2CLI
         unsafe public aErr setSBUEnable(Byte channel, Byte enable)
         {
 
-            Jalrevan.BrainStem.USBClass* local_r_entity;
-            Byte local_channel;
-            Byte local_enable;
-            global::aErr local_return;
-
-            local_r_entity = this._rEntity;
-            local_channel = channel;
-            local_enable = enable;
-            local_return = NativeMethods.USBClass_setSBUEnable(local_r_entity, local_channel, local_enable);
+            global::aErr local_return = NativeMethods.USBClass_setSBUEnable(this._rEntity, channel, enable);
 
             GC.KeepAlive(this);
 
@@ -542,15 +393,7 @@ namespace Jalrevan.BrainStem2CLI
         unsafe public aErr setCableFlip(Byte channel, Byte enable)
         {
 
-            Jalrevan.BrainStem.USBClass* local_r_entity;
-            Byte local_channel;
-            Byte local_enable;
-            global::aErr local_return;
-
-            local_r_entity = this._rEntity;
-            local_channel = channel;
-            local_enable = enable;
-            local_return = NativeMethods.USBClass_setCableFlip(local_r_entity, local_channel, local_enable);
+            global::aErr local_return = NativeMethods.USBClass_setCableFlip(this._rEntity, channel, enable);
 
             GC.KeepAlive(this);
 
@@ -566,17 +409,9 @@ namespace Jalrevan.BrainStem2CLI
         unsafe public aErr setAltModeConfig(Byte channel, UInt32 configuration)
         {
 
-            Jalrevan.BrainStem.USBClass* local_r_entity;
-            Byte local_channel;
-            UInt32 local_configuration;
-            global::aErr local_return;
-
-            local_r_entity = this._rEntity;
-            local_channel = channel;
-            local_configuration = configuration;
             // The configuration is a bit mask sent whole, so to change one alt mode the caller
             // must build the full mask.
-            local_return = NativeMethods.USBClass_setAltModeConfig(local_r_entity, local_channel, local_configuration);
+            global::aErr local_return = NativeMethods.USBClass_setAltModeConfig(this._rEntity, channel, configuration);
 
             GC.KeepAlive(this);
 
