@@ -227,15 +227,15 @@ namespace Jalrevan.BrainStem2CLI
 			}
 		}
 
-		private void cfd()
+		private void ReleaseManaged()
 		{
-			cfe();
+			ReleaseNative();
 		}
 
 		/// <summary>
 		/// Frees the native device object once, on either path.
 		/// </summary>
-		private unsafe void cfe()
+		private unsafe void ReleaseNative()
 		{
 			NativeHeap.Delete(_aMTMRelay);
 			_aMTMRelay = null;
@@ -244,13 +244,14 @@ namespace Jalrevan.BrainStem2CLI
 		[HandleProcessCorruptedStateExceptions]
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
-			// Dispose calls cfd, which goes on to cfe; the finalizer calls cfe alone.
+			// Dispose calls ReleaseManaged, which goes on to ReleaseNative; the finalizer calls
+			// ReleaseNative alone.
 			if (disposing)
 			{
-				cfd();
+				ReleaseManaged();
 				return;
 			}
-			cfe();
+			ReleaseNative();
 		}
 
 		public void Dispose()

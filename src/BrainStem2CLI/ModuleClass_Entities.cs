@@ -9,7 +9,8 @@ namespace Jalrevan.BrainStem2CLI
 	public partial class USBSystemClass : EntityClass
 	{
 		/// <summary>
-		/// Native entity this wrapper owns, if it made one; only cbg reads it, to free it.
+		/// Native entity this wrapper owns, if it made one; only DisposeNativeResources reads it, to
+		/// free it.
 		/// </summary>
 		private unsafe Jalrevan.BrainStem.USBSystemClass* _pEntity;
 
@@ -129,15 +130,15 @@ namespace Jalrevan.BrainStem2CLI
 			return (aErr)val;
 		}
 
-		private void cbf()
+		private void DisposeManagedResources()
 		{
-			cbg();
+			DisposeNativeResources();
 		}
 
 		/// <summary>
 		/// Frees the native entity only if this wrapper owns it, and only once.
 		/// </summary>
-		private unsafe void cbg()
+		private unsafe void DisposeNativeResources()
 		{
 			NativeHeap.Delete(_pEntity);
 			_pEntity = null;
@@ -154,7 +155,7 @@ namespace Jalrevan.BrainStem2CLI
 			{
 				try
 				{
-					cbf();
+					DisposeManagedResources();
 				}
 				finally
 				{
@@ -165,7 +166,7 @@ namespace Jalrevan.BrainStem2CLI
 			{
 				try
 				{
-					cbg();
+					DisposeNativeResources();
 				}
 				finally
 				{
@@ -358,15 +359,15 @@ namespace Jalrevan.BrainStem2CLI
 			}
 		}
 
-		private void ccc()
+		private void ReleaseManaged()
 		{
-			ccd();
+			ReleaseNative();
 		}
 
 		/// <summary>
 		/// Frees the native device object once, on either path.
 		/// </summary>
-		private unsafe void ccd()
+		private unsafe void ReleaseNative()
 		{
 			NativeHeap.Delete(_aMTMDAQ1);
 			_aMTMDAQ1 = null;
@@ -381,10 +382,10 @@ namespace Jalrevan.BrainStem2CLI
 		{
 			if (disposing)
 			{
-				ccc();
+				ReleaseManaged();
 				return;
 			}
-			ccd();
+			ReleaseNative();
 		}
 
 		public void Dispose()
@@ -574,15 +575,15 @@ namespace Jalrevan.BrainStem2CLI
 			}
 		}
 
-		private void ccn()
+		private void ReleaseManaged()
 		{
-			cco();
+			ReleaseNative();
 		}
 
 		/// <summary>
 		/// Frees the native device object once, on either path.
 		/// </summary>
-		private unsafe void cco()
+		private unsafe void ReleaseNative()
 		{
 			NativeHeap.Delete(_aMTMDAQ2);
 			_aMTMDAQ2 = null;
@@ -593,10 +594,10 @@ namespace Jalrevan.BrainStem2CLI
 		{
 			if (disposing)
 			{
-				ccn();
+				ReleaseManaged();
 				return;
 			}
-			cco();
+			ReleaseNative();
 		}
 
 		public void Dispose()
