@@ -35,30 +35,27 @@ namespace Jalrevan.BrainStem2CLI
 		// setEnable
 		public aErr setEnable(byte enable)
 		{
-			aErr c;
-			c = (aErr)NativeModule.pModule_rcservo_setEnable(_rEntity, enable);
+			aErr result = (aErr)NativeModule.pModule_rcservo_setEnable(_rEntity, enable);
 			// Holds this object alive across the native call so finalization cannot free _rEntity
 			// mid-call.
 			System.GC.KeepAlive(this);
-			return c;
+			return result;
 		}
 
 		// setPosition
 		public aErr setPosition(byte position)
 		{
-			aErr c;
-			c = (aErr)NativeModule.pModule_rcservo_setPosition(_rEntity, position);
+			aErr result = (aErr)NativeModule.pModule_rcservo_setPosition(_rEntity, position);
 			System.GC.KeepAlive(this);
-			return c;
+			return result;
 		}
 
 		// setReverse
 		public aErr setReverse(byte reverse)
 		{
-			aErr c;
-			c = (aErr)NativeModule.pModule_rcservo_setReverse(_rEntity, reverse);
+			aErr result = (aErr)NativeModule.pModule_rcservo_setReverse(_rEntity, reverse);
 			System.GC.KeepAlive(this);
-			return c;
+			return result;
 		}
 
 		private void Destroy()

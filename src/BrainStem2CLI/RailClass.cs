@@ -38,113 +38,101 @@ namespace Jalrevan.BrainStem2CLI
 		// setCurrent
 		public aErr setCurrentSetpoint(int microamps)
 		{
-			aErr c;
-			c = (aErr)NativeModule.pModule_ioCurrent_setCurrent(_rEntity, microamps);
+			aErr result = (aErr)NativeModule.pModule_ioCurrent_setCurrent(_rEntity, microamps);
 			// Keeps this object alive until the native call returns, so a finalizer cannot release
 			// _rEntity while it is still in use.
 			System.GC.KeepAlive(this);
-			return c;
+			return result;
 		}
 
 		// setCurrentLimit
 		public aErr setCurrentLimit(int microamps)
 		{
-			aErr c;
-			c = (aErr)NativeModule.pModule_ioCurrent_setCurrentLimit(_rEntity, microamps);
+			aErr result = (aErr)NativeModule.pModule_ioCurrent_setCurrentLimit(_rEntity, microamps);
 			System.GC.KeepAlive(this);
-			return c;
+			return result;
 		}
 
 		// setEnable
 		public aErr setEnable(byte enable)
 		{
-			aErr c;
-			c = (aErr)NativeModule.pModule_ioCurrent_setEnable(_rEntity, enable);
+			aErr result = (aErr)NativeModule.pModule_ioCurrent_setEnable(_rEntity, enable);
 			System.GC.KeepAlive(this);
-			return c;
+			return result;
 		}
 
 		// setVoltage
 		public aErr setVoltageSetpoint(int microvolts)
 		{
-			aErr c;
 			// Values are in microvolts, so an int tops out near 2147 volts; callers must scale
 			// from volts before calling.
-			c = (aErr)NativeModule.pModule_rail_setVoltage(_rEntity, microvolts);
+			aErr result = (aErr)NativeModule.pModule_rail_setVoltage(_rEntity, microvolts);
 			System.GC.KeepAlive(this);
-			return c;
+			return result;
 		}
 
 		// setVoltageMinLimit
 		public aErr setVoltageMinLimit(int microvolts)
 		{
-			aErr c;
-			c = (aErr)NativeModule.pModule_rail_setVoltageMinLimit(_rEntity, microvolts);
+			aErr result = (aErr)NativeModule.pModule_rail_setVoltageMinLimit(_rEntity, microvolts);
 			System.GC.KeepAlive(this);
-			return c;
+			return result;
 		}
 
 		// setVoltageMaxLimit
 		public aErr setVoltageMaxLimit(int microvolts)
 		{
-			aErr c;
-			c = (aErr)NativeModule.pModule_rail_setVoltageMaxLimit(_rEntity, microvolts);
+			aErr result = (aErr)NativeModule.pModule_rail_setVoltageMaxLimit(_rEntity, microvolts);
 			System.GC.KeepAlive(this);
-			return c;
+			return result;
 		}
 
 		// setPower
 		public aErr setPowerSetpoint(int microwatts)
 		{
-			aErr c;
-			c = (aErr)NativeModule.pModule_rail_setPower(_rEntity, microwatts);
+			aErr result = (aErr)NativeModule.pModule_rail_setPower(_rEntity, microwatts);
 			System.GC.KeepAlive(this);
-			return c;
+			return result;
 		}
 
 		// setPowerLimit
 		public aErr setPowerLimit(int microwatts)
 		{
-			aErr c;
-			c = (aErr)NativeModule.pModule_rail_setPowerLimit(_rEntity, microwatts);
+			aErr result = (aErr)NativeModule.pModule_rail_setPowerLimit(_rEntity, microwatts);
 			System.GC.KeepAlive(this);
-			return c;
+			return result;
 		}
 
 		// setResistance
 		public aErr setResistanceSetpoint(int microohms)
 		{
-			aErr c;
-			c = (aErr)NativeModule.pModule_rail_setResistance(_rEntity, microohms);
+			aErr result = (aErr)NativeModule.pModule_rail_setResistance(_rEntity, microohms);
 			System.GC.KeepAlive(this);
-			return c;
+			return result;
 		}
 
 		// setKelvinSensingEnable
 		public aErr setKelvinSensingEnable(byte enable)
 		{
-			aErr c;
-			c = (aErr)NativeModule.pModule_rail_setKelvinSensingEnable(_rEntity, enable);
+			aErr result = (aErr)NativeModule.pModule_rail_setKelvinSensingEnable(_rEntity, enable);
 			System.GC.KeepAlive(this);
-			return c;
+			return result;
 		}
 
 		// setOperationalMode
 		public aErr setOperationalMode(byte mode)
 		{
-			aErr c;
-			c = (aErr)NativeModule.pModule_rail_setOperationalMode(_rEntity, mode);
+			aErr result = (aErr)NativeModule.pModule_rail_setOperationalMode(_rEntity, mode);
 			System.GC.KeepAlive(this);
-			return c;
+			return result;
 		}
 
 		// clearFaults
 		public aErr clearFaults()
 		{
-			aErr c;
-			c = (aErr)NativeModule.pModule_rail_clearFaults(_rEntity);
+			aErr result = (aErr)NativeModule.pModule_rail_clearFaults(_rEntity);
 			System.GC.KeepAlive(this);
-			return c;
+			return result;
 		}
 
 		private void Destroy()

@@ -32,11 +32,10 @@ namespace Jalrevan.BrainStem2CLI
 		// setEnable
 		public aErr setEnable(byte enable)
 		{
-			aErr c;
-			c = (aErr)NativeModule.pModule_relay_setEnable(_rEntity, enable);
+			aErr result = (aErr)NativeModule.pModule_relay_setEnable(_rEntity, enable);
 			// Prevents this object being finalized while the native call still uses _rEntity.
 			System.GC.KeepAlive(this);
-			return c;
+			return result;
 		}
 
 		private void Destroy()

@@ -32,39 +32,35 @@ namespace Jalrevan.BrainStem2CLI
 		// setEnable
 		public aErr setEnable(byte enable)
 		{
-			aErr c;
-			c = (aErr)NativeModule.pModule_signal_setEnable(_rEntity, enable);
+			aErr result = (aErr)NativeModule.pModule_signal_setEnable(_rEntity, enable);
 			// Keeps this object reachable until the native call completes.
 			System.GC.KeepAlive(this);
-			return c;
+			return result;
 		}
 
 		// setInvert
 		public aErr setInvert(byte invert)
 		{
-			aErr c;
-			c = (aErr)NativeModule.pModule_signal_setInvert(_rEntity, invert);
+			aErr result = (aErr)NativeModule.pModule_signal_setInvert(_rEntity, invert);
 			System.GC.KeepAlive(this);
-			return c;
+			return result;
 		}
 
 		// setT3Time
 		public aErr setT3Time(uint t3_nsec)
 		{
 			// The time is in nanoseconds as a uint, so the largest value is about 4.29 seconds.
-			aErr c;
-			c = (aErr)NativeModule.pModule_signal_setT3Time(_rEntity, t3_nsec);
+			aErr result = (aErr)NativeModule.pModule_signal_setT3Time(_rEntity, t3_nsec);
 			System.GC.KeepAlive(this);
-			return c;
+			return result;
 		}
 
 		// setT2Time
 		public aErr setT2Time(uint t2_nsec)
 		{
-			aErr c;
-			c = (aErr)NativeModule.pModule_signal_setT2Time(_rEntity, t2_nsec);
+			aErr result = (aErr)NativeModule.pModule_signal_setT2Time(_rEntity, t2_nsec);
 			System.GC.KeepAlive(this);
-			return c;
+			return result;
 		}
 
 		private void Destroy()

@@ -32,29 +32,26 @@ namespace Jalrevan.BrainStem2CLI
 		// Slot Enable
 		public aErr slotEnable(byte slot)
 		{
-			aErr c;
-			c = (aErr)NativeModule.pModule_store_slotEnable(_rEntity, slot);
+			aErr result = (aErr)NativeModule.pModule_store_slotEnable(_rEntity, slot);
 			// Stops finalization from releasing _rEntity during the native call.
 			System.GC.KeepAlive(this);
-			return c;
+			return result;
 		}
 
 		// Slot Disable
 		public aErr slotDisable(byte slot)
 		{
-			aErr c;
-			c = (aErr)NativeModule.pModule_store_slotDisable(_rEntity, slot);
+			aErr result = (aErr)NativeModule.pModule_store_slotDisable(_rEntity, slot);
 			System.GC.KeepAlive(this);
-			return c;
+			return result;
 		}
 
 		// Slot Lock
 		public aErr setSlotLocked(byte slot, byte @lock)
 		{
-			aErr c;
-			c = (aErr)NativeModule.pModule_store_setSlotLocked(_rEntity, slot, @lock);
+			aErr result = (aErr)NativeModule.pModule_store_setSlotLocked(_rEntity, slot, @lock);
 			System.GC.KeepAlive(this);
-			return c;
+			return result;
 		}
 
 		private void Destroy()

@@ -32,74 +32,66 @@ namespace Jalrevan.BrainStem2CLI
 		// Set/Get Router
 		public aErr setRouter(byte address)
 		{
-			aErr c;
-			c = (aErr)NativeModule.pModule_system_setRouter(_rEntity, address);
+			aErr result = (aErr)NativeModule.pModule_system_setRouter(_rEntity, address);
 			// Keeps this object alive until the native call returns, so _rEntity stays valid.
 			System.GC.KeepAlive(this);
-			return c;
+			return result;
 		}
 
 		// Set/Get Heartbeat
 		public aErr setHBInterval(byte interval)
 		{
-			aErr c;
-			c = (aErr)NativeModule.pModule_system_setHBInterval(_rEntity, interval);
+			aErr result = (aErr)NativeModule.pModule_system_setHBInterval(_rEntity, interval);
 			System.GC.KeepAlive(this);
-			return c;
+			return result;
 		}
 
 		// Led Enable
 		public aErr setLED(byte ledOn)
 		{
-			aErr c;
-			c = (aErr)NativeModule.pModule_system_setLED(_rEntity, ledOn);
+			aErr result = (aErr)NativeModule.pModule_system_setLED(_rEntity, ledOn);
 			System.GC.KeepAlive(this);
-			return c;
+			return result;
 		}
 
 		// Led Max Brightness setting
 		public aErr setLEDMaxBrightness(byte brightness)
 		{
-			aErr c;
-			c = (aErr)NativeModule.pModule_system_setLEDMaxBrightness(_rEntity, brightness);
+			aErr result = (aErr)NativeModule.pModule_system_setLEDMaxBrightness(_rEntity, brightness);
 			System.GC.KeepAlive(this);
-			return c;
+			return result;
 		}
 
 		// Boot slot setting
 		public aErr setBootSlot(byte slot)
 		{
-			aErr c;
-			c = (aErr)NativeModule.pModule_system_setBootSlot(_rEntity, slot);
+			aErr result = (aErr)NativeModule.pModule_system_setBootSlot(_rEntity, slot);
 			System.GC.KeepAlive(this);
-			return c;
+			return result;
 		}
 
 		// System save used to save the settings.
 		public aErr save()
 		{
-			aErr c;
-			c = (aErr)NativeModule.pModule_system_save(_rEntity);
+			aErr result = (aErr)NativeModule.pModule_system_save(_rEntity);
 			System.GC.KeepAlive(this);
-			return c;
+			return result;
 		}
 
 		// Reset Device
 		public aErr reset()
 		{
-			aErr c;
-			c = (aErr)NativeModule.pModule_system_reset(_rEntity);
+			aErr result = (aErr)NativeModule.pModule_system_reset(_rEntity);
 			System.GC.KeepAlive(this);
-			return c;
+			return result;
 		}
 
 		// Log Events
 		public aErr logEvents()
 		{
-			aErr c;
-			c = (aErr)NativeModule.pModule_system_logEvents(_rEntity);
+			aErr result = (aErr)NativeModule.pModule_system_logEvents(_rEntity);
 			System.GC.KeepAlive(this);
-			return c;
+			return result;
 		}
 
 		/// <summary>
@@ -107,18 +99,16 @@ namespace Jalrevan.BrainStem2CLI
 		/// </summary>
 		public aErr setModuleSoftwareOffset(byte address)
 		{
-			aErr c;
-			c = (aErr)NativeModule.pModule_system_setModuleSoftwareOffset(_rEntity, address);
+			aErr result = (aErr)NativeModule.pModule_system_setModuleSoftwareOffset(_rEntity, address);
 			System.GC.KeepAlive(this);
-			return c;
+			return result;
 		}
 
 		public aErr routeToMe(byte enable)
 		{
-			aErr c;
-			c = (aErr)NativeModule.pModule_system_routeToMe(_rEntity, enable);
+			aErr result = (aErr)NativeModule.pModule_system_routeToMe(_rEntity, enable);
 			System.GC.KeepAlive(this);
-			return c;
+			return result;
 		}
 
 		/// <summary>
@@ -126,18 +116,16 @@ namespace Jalrevan.BrainStem2CLI
 		/// </summary>
 		public aErr setPowerLimitMax(uint power)
 		{
-			aErr c;
-			c = (aErr)NativeModule.pModule_system_setPowerLimitMax(_rEntity, power);
+			aErr result = (aErr)NativeModule.pModule_system_setPowerLimitMax(_rEntity, power);
 			System.GC.KeepAlive(this);
-			return c;
+			return result;
 		}
 
 		public aErr setInputPowerBehavior(byte behavior)
 		{
-			aErr c;
-			c = (aErr)NativeModule.pModule_system_setInputPowerBehavior(_rEntity, behavior);
+			aErr result = (aErr)NativeModule.pModule_system_setInputPowerBehavior(_rEntity, behavior);
 			System.GC.KeepAlive(this);
-			return c;
+			return result;
 		}
 
 		/// <summary>
@@ -145,18 +133,16 @@ namespace Jalrevan.BrainStem2CLI
 		/// </summary>
 		public aErr resetDeviceToFactoryDefaults()
 		{
-			aErr c;
-			c = (aErr)NativeModule.pModule_system_resetDeviceToFactoryDefaults(_rEntity);
+			aErr result = (aErr)NativeModule.pModule_system_resetDeviceToFactoryDefaults(_rEntity);
 			System.GC.KeepAlive(this);
-			return c;
+			return result;
 		}
 
 		public aErr setLinkInterface(byte linkInterface)
 		{
-			aErr c;
-			c = (aErr)NativeModule.pModule_system_setLinkInterface(_rEntity, linkInterface);
+			aErr result = (aErr)NativeModule.pModule_system_setLinkInterface(_rEntity, linkInterface);
 			System.GC.KeepAlive(this);
-			return c;
+			return result;
 		}
 
 		private void Destroy()

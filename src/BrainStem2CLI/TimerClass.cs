@@ -35,19 +35,17 @@ namespace Jalrevan.BrainStem2CLI
 		/// </summary>
 		public aErr setExpiration(uint usecDuration)
 		{
-			aErr c;
-			c = (aErr)NativeModule.pModule_timer_setExpiration(_rEntity, usecDuration);
+			aErr result = (aErr)NativeModule.pModule_timer_setExpiration(_rEntity, usecDuration);
 			// Prevents finalization from freeing _rEntity while the native call runs.
 			System.GC.KeepAlive(this);
-			return c;
+			return result;
 		}
 
 		public aErr setMode(byte mode)
 		{
-			aErr c;
-			c = (aErr)NativeModule.pModule_timer_setMode(_rEntity, mode);
+			aErr result = (aErr)NativeModule.pModule_timer_setMode(_rEntity, mode);
 			System.GC.KeepAlive(this);
-			return c;
+			return result;
 		}
 
 		private void Destroy()
